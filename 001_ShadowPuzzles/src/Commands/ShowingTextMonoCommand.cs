@@ -1,0 +1,93 @@
+using SyroLio.Core;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace ShadowPuzzles.Commands
+{
+	/// <summary>
+	/// Types the given texts letter by letter, one text after another, one letter per update.
+	/// </summary>
+	public class ShowingTextMonoCommand : StateCommand
+	{
+		public class Params
+		{
+			public readonly Text[] ShowingTxt;
+			public readonly float Delay;
+
+			public Params(Text[] text, float delay = 0)
+			{
+				ShowingTxt = text;
+				Delay = delay;
+			}
+
+			public Params(Text text, float delay = 0)
+			{
+				ShowingTxt = new Text[] {text};
+				Delay = delay;
+			}
+		}
+
+		private Params _txt;
+		private string[] _message;
+		private int _countLetter;
+		private int _countTxt;
+
+		public ShowingTextMonoCommand()
+		{
+
+		}
+
+		protected override void OnStart(object[] args)
+		{
+			// Takes the text set in the labels as the message and clears the labels before typing
+			// starts.
+			_txt = args[0] as Params;
+			
+			_message = new string[_txt.ShowingTxt.Length];
+
+			for (int i = 0; i < _txt.ShowingTxt.Length; ++i)
+			{
+				_message [i] = _txt.ShowingTxt [i].text;
+				_txt.ShowingTxt [i].text = string.Empty;
+			}
+
+			_countTxt = 0;
+			_countLetter = 0;
+			// The first update comes after Delay; from there it switches to repeating every frame.
+			ScheduleUpdate(_txt.Delay, false);
+		}
+
+		protected override void OnScheduledUpdate()
+		{
+			base.OnScheduledUpdate();
+			// A null label ends the whole command, so labels after it are never typed.
+			if (_txt.ShowingTxt.Length <= _countTxt || _txt.ShowingTxt[_countTxt] == null)
+			{
+				UnscheduleUpdate();
+				FinishCommand(true);
+			}
+			else
+			{
+				if (_countTxt == 0 && _countLetter == 0)
+				{
+					ScheduleUpdate(0, true);
+				}
+				if (_countTxt == _txt.ShowingTxt.Length)
+				{
+					UnscheduleUpdate();
+					FinishCommand(true);
+				} 
+				else if (_countLetter == _message[_countTxt].Length)
+				{
+					_countLetter = 0;
+					++_countTxt;
+				} 
+				else
+				{
+					_txt.ShowingTxt[_countTxt].text += _message[_countTxt][_countLetter];
+					++_countLetter;
+				}
+			}
+		}
+	}
+}
