@@ -1,0 +1,7 @@
+// Stands in for the global LoopType enum that goes with the iTween extension methods.
+public enum LoopType
+{
+	none,
+	loop,
+	pingPong
+}

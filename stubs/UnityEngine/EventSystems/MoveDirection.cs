@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.EventSystems.MoveDirection, with Unity's values.
+namespace UnityEngine.EventSystems
+{
+	public enum MoveDirection
+	{
+		Left = 0,
+		Up = 1,
+		Right = 2,
+		Down = 3,
+		None = 4
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Events.UnityEvent<T0>: an event with one argument.
+namespace UnityEngine.Events
+{
+	public abstract class UnityEvent<T0> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0> call)
+		{
+			AddCall(call);
+		}
+
+		public void RemoveListener(UnityAction<T0> call)
+		{
+			RemoveCall(call);
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in Calls())
+			{
+				call(arg0);
+			}
+		}
+	}
+}

@@ -1,0 +1,44 @@
+// Stands in for Unity's yield instructions: YieldInstruction, Coroutine, WaitForSeconds and AsyncOperation.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class YieldInstruction
+	{
+	}
+
+	/// <summary>A running routine: a stack of enumerators (nested ones on top) and what it waits for.</summary>
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal readonly MonoBehaviour Owner;
+		internal readonly Stack<IEnumerator> Routines = new Stack<IEnumerator>();
+		internal bool Done;
+		internal object Waiting;
+		internal float ResumeAt;
+		internal int SteppedFrame = -1;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			Owner = owner;
+			Routines.Push(routine);
+		}
+	}
+
+	/// <summary>Resumes after this many seconds of scaled time.</summary>
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float Seconds;
+
+		public WaitForSeconds(float seconds)
+		{
+			Seconds = seconds;
+		}
+	}
+
+	/// <summary>A scene load: done once the frame loop has built the scene.</summary>
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get; internal set; }
+	}
+}
