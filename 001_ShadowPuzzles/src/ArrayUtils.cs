@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using SyroLio.Helpers;
 
 public static class ArrayUtils {
   /// <summary>

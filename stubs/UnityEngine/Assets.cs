@@ -18,10 +18,6 @@ namespace UnityEngine
 		internal Texture2D()
 		{
 		}
-
-		public Texture2D(int width, int height)
-		{
-		}
 	}
 
 	public sealed class AudioClip : Object

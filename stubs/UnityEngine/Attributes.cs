@@ -1,4 +1,4 @@
-// Stands in for the Unity attributes and options the code uses: SerializeField, RequireComponent, SendMessageOptions.
+// Stands in for the Unity attributes the code uses: SerializeField and RequireComponent.
 using System;
 
 namespace UnityEngine
@@ -18,11 +18,5 @@ namespace UnityEngine
 		{
 			Type = requiredComponent;
 		}
-	}
-
-	public enum SendMessageOptions
-	{
-		RequireReceiver = 0,
-		DontRequireReceiver = 1
 	}
 }

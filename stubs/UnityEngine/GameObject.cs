@@ -1,7 +1,6 @@
 // Stands in for UnityEngine.GameObject: components, activity, tags and calls by method name.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -245,28 +244,6 @@ namespace UnityEngine
 			GameObject blank = new GameObject(tag, true);
 			blank.tag = tag;
 			return blank;
-		}
-
-		/// <summary>Calls the named method, whatever its access, on every MonoBehaviour of this active object.</summary>
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			if (activeInHierarchy)
-			{
-				foreach (Component c in Components.ToArray())
-				{
-					MethodInfo method = c is MonoBehaviour ? Messages.FindForValue(c.GetType(), methodName, value) : null;
-					if (method != null)
-					{
-						received = true;
-						Messages.Invoke(method, c, method.GetParameters().Length == 0 ? null : new object[] { value });
-					}
-				}
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-			{
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-			}
 		}
 	}
 }

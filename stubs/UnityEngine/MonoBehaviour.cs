@@ -18,15 +18,5 @@ namespace UnityEngine
 			Engine.Step(coroutine);
 			return coroutine;
 		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			routine.Done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
-		}
 	}
 }

@@ -55,11 +55,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object exists)
-		{
-			return !IsNull(exists);
-		}
-
 		private static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o.IsDestroyed;
@@ -105,11 +100,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			return Cloner.Clone(original);
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Cloner.Clone(original);
 		}
 	}
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return ParentRef; }
-			set { SetParent(value, true); }
 		}
 
 		public Transform root

@@ -1,21 +1,10 @@
-// Stands in for UnityEngine.WWW and WWWForm: there is no network here, so every request ends at once with an error.
+// Stands in for UnityEngine.WWW (URL escaping) and WWWForm (posted to the Facebook stand-in, which has no network).
 using System.Web;
 
 namespace UnityEngine
 {
 	public sealed class WWW
 	{
-		public WWW(string url)
-		{
-			this.url = url;
-		}
-
-		public string url { get; private set; }
-		public bool isDone { get { return true; } }
-		public string error { get { return "Cannot resolve destination host"; } }
-		public string text { get { return string.Empty; } }
-		public byte[] bytes { get { return new byte[0]; } }
-
 		/// <summary>Form encoding, as Unity's: spaces become '+'.</summary>
 		public static string EscapeURL(string s)
 		{

@@ -1,4 +1,4 @@
-// Part of the Unity stand-in: message methods (Awake, Update...) and calls by name, found by reflection whatever their access.
+// Part of the Unity stand-in: message methods (Awake, Update...), found by reflection whatever their access.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -27,32 +27,6 @@ namespace UnityEngine
 			{
 				Invoke(method, target, null);
 			}
-		}
-
-		/// <summary>A method of that name taking the value, or else taking nothing.</summary>
-		internal static MethodInfo FindForValue(Type type, string name, object value)
-		{
-			MethodInfo parameterless = null;
-			for (Type t = type; t != null; t = t.BaseType)
-			{
-				foreach (MethodInfo method in t.GetMethods(Declared))
-				{
-					if (method.Name != name)
-					{
-						continue;
-					}
-					ParameterInfo[] parameters = method.GetParameters();
-					if (parameters.Length == 1 && (value == null ? !parameters[0].ParameterType.IsValueType : parameters[0].ParameterType.IsInstanceOfType(value)))
-					{
-						return method;
-					}
-					if (parameters.Length == 0 && parameterless == null)
-					{
-						parameterless = method;
-					}
-				}
-			}
-			return parameterless;
 		}
 
 		internal static void Invoke(MethodInfo method, object target, object[] args)

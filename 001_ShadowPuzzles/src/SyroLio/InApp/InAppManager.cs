@@ -35,7 +35,7 @@ namespace SyroLio.InApp
 	    
 		#endregion
 		
-		public AsyncToken<StateCommand> Buy( string id, int count)
+		public AsyncToken<StateCommand> Buy( string id, int count = 1)
 	    {
             return _stateMachine.Execute<InAppBuyCommand>(id, count).AsyncToken;
 	    }

@@ -5,10 +5,6 @@ using System.Reflection;
 using UnityEngine;
 
 using SyroLio.Core;
-using SyroLio.Core.Commands;
-using SyroLio.Core.Events;
-using SyroLio.Core.Patterns;
-using SyroLio.Core.Resources;
 using SyroLio.UI.Commands;
 
 namespace SyroLio.UI {

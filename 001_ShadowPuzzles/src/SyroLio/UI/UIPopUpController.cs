@@ -6,15 +6,7 @@ using UnityEngine.UI;
 
 using SyroLio.Core;
 using SyroLio.Core.Cameras;
-using SyroLio.Core.Commands;
-using SyroLio.Core.Patterns;
-using SyroLio.Core.Resources;
-using SyroLio.Managers;
-using SyroLio.Networking;
-using SyroLio.Persistence;
-using SyroLio.Systems;
 using SyroLio.UI.Commands;
-using SyroLio.UI.Hierarchy.Windows;
 
 namespace SyroLio.UI {
   /// <summary>

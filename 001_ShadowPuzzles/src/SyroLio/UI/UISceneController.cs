@@ -1,13 +1,8 @@
-using SyroLio.Core.Patterns;
-using SyroLio.Managers;
-using SyroLio.Systems;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
 using SyroLio.Core;
 using SyroLio.Core.Cameras;
-using SyroLio.Networking;
-using SyroLio.Routing;
 
 namespace SyroLio.UI {
   /// <summary>

@@ -1,7 +1,6 @@
 using SyroLio.Core;
 using SyroLio.UI;
 using SyroLio.UI.Atlas;
-using SyroLio.Utils.MathUtils;
 using ShadowPuzzles.Domain.GameBonuses;
 using ShadowPuzzles.UI.PopUps;
 using System;

@@ -75,7 +75,7 @@ namespace ShadowPuzzles.UI.EditorAddLevelTroubles
 			SaveLevel();
 
 			// Game types other than the three handled stay on this screen after saving.
-			if (AppModel.Instance.CurrentGameType == GameType.Crouse)
+			if (AppModel.Instance.CurrentGameType == GameType.Crouser)
 			{
 				LoadScene<EditorCrouseSceneController>();
 			}

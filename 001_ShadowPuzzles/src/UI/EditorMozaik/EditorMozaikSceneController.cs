@@ -8,7 +8,6 @@ using ShadowPuzzles.Domain.Pipe;
 using ShadowPuzzles.Triggers;
 using ShadowPuzzles.UI.EditorMozaik.Components;
 using ShadowPuzzles.UI.EditorMozaik.States;
-using ShadowPuzzles.UI.Preloader;
 using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.UI.Game.Mozaik.Elements;
 using ShadowPuzzles.UI.Game.Pipe.Elements;

@@ -5,7 +5,6 @@ using ShadowPuzzles.UI.Components;
 using ShadowPuzzles.UI.Game;
 using ShadowPuzzles.UI.Map.Components;
 using ShadowPuzzles.UI.Map.States;
-using ShadowPuzzles.UI.Pool;
 using UnityEngine;
 
 namespace ShadowPuzzles.UI.Map

@@ -1,22 +1,14 @@
 using SyroLio.Core;
 using SyroLio.InApp;
-using SyroLio.ServerConnection.DataProviders;
 using SyroLio.UI;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.GameBonuses;
-using ShadowPuzzles.UI.Claims.States;
-using ShadowPuzzles.UI.Core;
-using ShadowPuzzles.UI.DataManagment;
 using ShadowPuzzles.UI.Game;
 using ShadowPuzzles.UI.Game.States;
-using ShadowPuzzles.UI.Game.States.BuyStates;
-using ShadowPuzzles.UI.Game.States.UIStates;
-using ShadowPuzzles.UI.InApp;
 using ShadowPuzzles.UI.Menu;
 using ShadowPuzzles.UI.PopUps;
 using UnityEngine;
 using UnityEngine.UI;
-using SyroLio.Advertising;
 
 namespace ShadowPuzzles.UI.PopUps
 {

@@ -4,18 +4,13 @@ using SyroLio.Core;
 using SyroLio.Extentions;
 using SyroLio.InApp;
 using SyroLio.InApp.Commands;
-using SyroLio.ServerConnection;
-using SyroLio.ServerConnection.DataProviders;
 using SyroLio.Social.TheFacebook;
 using SyroLio.UI;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.UI.ChartBoost;
-using ShadowPuzzles.UI.Core;
-using ShadowPuzzles.UI.DataManagment;
 using ShadowPuzzles.UI.Menu;
 using UnityEngine;
 using UnityEngine.UI;
-using SyroLio.Advertising;
 
 namespace ShadowPuzzles.UI.PopUps
 {

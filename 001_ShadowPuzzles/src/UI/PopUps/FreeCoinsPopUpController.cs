@@ -4,13 +4,9 @@ using SyroLio.Social.TheFacebook;
 using SyroLio.UI;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.UI.ChartBoost;
-using ShadowPuzzles.UI.Constants;
-using ShadowPuzzles.UI.Core;
-using ShadowPuzzles.UI.DataManagment;
 using ShadowPuzzles.UI.Menu;
 using UnityEngine;
 using UnityEngine.UI;
-using SyroLio.Advertising;
 
 namespace ShadowPuzzles.UI.PopUps
 {

@@ -1,6 +1,5 @@
 using SyroLio.Extentions;
 using SyroLio.UI;
-using ShadowPuzzles.UI.DataManagment;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using ShadowPuzzles.UI.Game.Mozaik;
 using ShadowPuzzles.UI.Game.Mozaik.Elements;
 using UnityEngine;
 using SyroLio.Core;
-using ShadowPuzzles.Domain.Helpers;
 using ShadowPuzzles.UI.Game.Elements;
 
 namespace ShadowPuzzles.UI.EditorMozaik.States

@@ -3,7 +3,6 @@ using ShadowPuzzles.Domain;
 using ShadowPuzzles.UI.Game;
 using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.UI.Game.Pipe.Elements;
-using ShadowPuzzles.UI.MessageBox;
 using UnityEngine;
 using ShadowPuzzles.UI.EditorPipe.States;
 

@@ -4,6 +4,7 @@ using SyroLio.UI;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Pipe;
 using ShadowPuzzles.UI.Game;
+using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.UI.Game.Pipe.Elements;
 using ShadowPuzzles.UI.LevelSolutionUtils.PipeUtils;
 using UnityEngine;

@@ -6,10 +6,8 @@ using SyroLio.Core;
 using SyroLio.UI;
 using ShadowPuzzles.UI.Map;
 using ShadowPuzzles.UI.ChartBoost;
-using ShadowPuzzles.UI.Facebook;
 using ShadowPuzzles.UI.PopUps;
 using Sources.ShadowPuzzles.Domain;
-using ShadowPuzzles.UI.Gift;
 
 namespace ShadowPuzzles.UI.FairyStore.States
 {

@@ -1,4 +1,3 @@
-using ShadowPuzzles.Domain.Finger;
 using ShadowPuzzles.UI.Game.States;
 
 namespace ShadowPuzzles.UI.Game.Commands

@@ -1,10 +1,8 @@
 using SyroLio.Core;
-using SyroLio.UI.Widgets;
 using UnityEngine;
 using System.Collections.Generic;
 using ShadowPuzzles.Domain;
 using UnityEngine.EventSystems;
-using ShadowPuzzles.UI.Game.Elements.GatePuzzleElements;
 
 namespace ShadowPuzzles.UI.Game.Elements
 {

@@ -38,7 +38,7 @@ namespace ShadowPuzzles.UI.Game.States
             View.MozaikFullImage.gameObject.SetActive(false);
             View.BtnShowMozaik.gameObject.SetActive(false);
             View.ObjHowUseBonus.gameObject.SetActive(false);
-            MonoSingleton<FieldController>.Instance.ReInitField();
+            MonoSingleton<FieldController>.Instance.ReInitField(true);
             MonoSingleton<MozaikFieldController>.Instance.ReInitField();
             CreateFieldElements();
             View.TroubleController.StateMachine.ApplyState<GameCheckTroublesState>();

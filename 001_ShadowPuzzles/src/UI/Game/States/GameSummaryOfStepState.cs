@@ -5,20 +5,14 @@ using System.Linq;
 
 using SyroLio.Core;
 using SyroLio.Extentions;
-using SyroLio.MonoLogLib.Debug;
 using SyroLio.UI;
-using SyroLio.UI.MGComponent.Prompts;
-using SyroLio.UI.Prompts;
 using SyroLio.Utils;
 
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Crouser;
 using ShadowPuzzles.Domain.Troubles;
-using ShadowPuzzles.Domain.Tutorials;
-using ShadowPuzzles.Domain.Zodiacs;
 using ShadowPuzzles.UI.Game.Commands;
 using ShadowPuzzles.UI.Game.Commands.TutorialCommands;
-using ShadowPuzzles.UI.Game.Crouser.Elements.Spinner;
 using ShadowPuzzles.UI.Game.Crouser.States;
 using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.UI.PopUps;

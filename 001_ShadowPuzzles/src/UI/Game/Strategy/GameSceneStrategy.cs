@@ -10,11 +10,8 @@ using ShadowPuzzles.UI.Game.Commands;
 using ShadowPuzzles.UI.Game.Crouser.States;
 using ShadowPuzzles.UI.Game.Pipe.States;
 using ShadowPuzzles.UI.Game.Mozaik.States;
-using ShadowPuzzles.UI.Game.Crouser.Commands.Levels;
-using ShadowPuzzles.UI.Game.Pipe.Commands;
 using ShadowPuzzles.UI.Game.Mozaik.Commands;
 using ShadowPuzzles.UI.Game.Commands.TutorialCommands;
-using ShadowPuzzles.Domain.Tutorials;
 
 
 namespace ShadowPuzzles.UI.Game.Strategy

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using animationsyur;
 using SyroLio.Core;
 using SyroLio.UI;
 using ShadowPuzzles.Domain;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using animationsyur;
 using ShadowPuzzles.Domain;
 using Sources.ShadowPuzzles.Domain;
 using SyroLio.Core;

@@ -5,7 +5,6 @@ using ShadowPuzzles.Domain.Troubles;
 using System.Collections.Generic;
 using ShadowPuzzles.Domain.Crouser;
 using ShadowPuzzles.UI.Game.Elements;
-using ShadowPuzzles.Domain.Behaviours;
 using ShadowPuzzles.UI.EditorCrouse;
 using SyroLio.Core;
 using UnityEngine;

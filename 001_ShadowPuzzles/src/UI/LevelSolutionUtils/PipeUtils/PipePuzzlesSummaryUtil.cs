@@ -9,14 +9,9 @@ using SyroLio.Utils;
 using ShadowPuzzles;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Pipe;
-using ShadowPuzzles.Platforms.Mobile.UI.Components.Game;
-using ShadowPuzzles.Platforms.Mobile.UI.Components.Settings;
 using ShadowPuzzles.UI;
 using ShadowPuzzles.UI.Game.Elements;
-using ShadowPuzzles.UI.Map.Popups;
 using ShadowPuzzles.UI.Map.States;
-using ShadowPuzzles.UI.PersonalScene;
-using ShadowPuzzles.UI.PersonalScene.Components;
 using ShadowPuzzles.UI.EditorPipe;
 using ShadowPuzzles.UI.Game.Pipe.Elements;
 

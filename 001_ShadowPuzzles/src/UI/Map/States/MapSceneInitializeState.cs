@@ -1,5 +1,6 @@
 using System;
 using SyroLio.Core;
+using SyroLio.UI;
 using ShadowPuzzles.UI.ChartBoost;
 using ShadowPuzzles.UI.PopUps;
 

@@ -1,5 +1,4 @@
 using SyroLio.Core;
-using SyroLio.Sound;
 using SyroLio.UI;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.UI.FairyStore;

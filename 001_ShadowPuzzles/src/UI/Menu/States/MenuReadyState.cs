@@ -1,5 +1,4 @@
 using SyroLio.Core;
-using ShadowPuzzles.UI.Core;
 using ShadowPuzzles.UI.Game;
 using UnityEngine;
 using SyroLio.UI;
@@ -7,10 +6,6 @@ using ShadowPuzzles.Domain;
 using ShadowPuzzles.UI.EditorCrouse;
 using ShadowPuzzles.UI.EditorMozaik;
 using ShadowPuzzles.UI.EditorPipe;
-using ShadowPuzzles.UI.GameMenu.States;
-using ShadowPuzzles.UI.GameResult;
-using ShadowPuzzles.UI.GameResult.States;
-using ShadowPuzzles.UI.GameResult.States.PrizeStates;
 using ShadowPuzzles.UI.Map;
 
 

@@ -1,14 +1,10 @@
 using System;
 using SyroLio.UI;
-using ShadowPuzzles.AdvancedEditor.Models;
 using ShadowPuzzles.Domain;
-using ShadowPuzzles.Game.Models;
-using ShadowPuzzles.UI.Core;
 using UnityEngine;
 using ShadowPuzzles.UI.EditorCrouse;
 using ShadowPuzzles.UI.EditorMozaik;
 using ShadowPuzzles.UI.EditorPipe;
-using ShadowPuzzles.UI.GameMenu.States;
 using ShadowPuzzles.UI.Menu.Components;
 
 namespace ShadowPuzzles.UI.Menu.States

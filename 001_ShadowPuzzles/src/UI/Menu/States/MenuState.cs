@@ -1,6 +1,4 @@
 using SyroLio.Core;
-using ShadowPuzzles.UI.Core;
-using ShadowPuzzles.UI.DataManagment;
 using ShadowPuzzles.UI.Menu.States;
 namespace ShadowPuzzles.UI.Menu.States
 {

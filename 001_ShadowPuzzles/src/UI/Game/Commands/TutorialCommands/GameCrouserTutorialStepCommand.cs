@@ -1,11 +1,8 @@
 using SyroLio.Core;
-using SyroLio.Logger;
 using SyroLio.UI;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Crouser;
-using ShadowPuzzles.UI.Game.Commands.GameCommands;
 using ShadowPuzzles.UI.Game.Components;
-using ShadowPuzzles.UI.Game.Controllers;
 using ShadowPuzzles.UI.Game.Crouser.Elements;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,9 +1,6 @@
 using SyroLio.Core;
 using SyroLio.UI;
-using ShadowPuzzles.UI.Game.Commands.GameCommands;
-using ShadowPuzzles.UI.Game.Controllers;
 using ShadowPuzzles.UI.Game.Elements;
-using ShadowPuzzles.UI.Game.GameStates;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,9 +1,7 @@
-using ShadowPuzzles.Core;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.UI.Game.Elements;
 using SyroLio.Core;
 using UnityEngine;
-using SyroLio.Logger;
 using ShadowPuzzles.UI.Game.Crouser.Elements;
 using ShadowPuzzles.UI.Game.Crouser.Elements.Navigator;
 using ShadowPuzzles.UI.Game.Crouser;

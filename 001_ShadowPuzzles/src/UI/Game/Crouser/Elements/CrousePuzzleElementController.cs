@@ -1,4 +1,3 @@
-using SyroLio.Logger;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.UI.Game.Crouser.Elements;
 using ShadowPuzzles.UI.Game.Crouser.Elements.Commands;

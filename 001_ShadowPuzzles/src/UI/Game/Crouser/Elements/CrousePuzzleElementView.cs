@@ -1,4 +1,3 @@
-using SyroLio.Logger;
 using SyroLio.UI.Atlas;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.UI.Game.Elements;

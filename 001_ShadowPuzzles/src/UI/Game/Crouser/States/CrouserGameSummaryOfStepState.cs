@@ -1,5 +1,4 @@
 using SyroLio.Core;
-using SyroLio.UI.Widgets;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Crouser;
 using ShadowPuzzles.UI.Game.Crouser.Elements;

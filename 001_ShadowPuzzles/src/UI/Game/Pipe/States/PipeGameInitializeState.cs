@@ -4,7 +4,6 @@ using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Pipe;
 using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.UI.Game.Pipe.Elements;
-using ShadowPuzzles.UI.Game.Pipe.Navigator;
 using ShadowPuzzles.UI.Game.States;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using SyroLio.Core;
 using ShadowPuzzles.Domain;
-using ShadowPuzzles.UI.Analytics;
 using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.UI.Game.States;
 using UnityEngine;

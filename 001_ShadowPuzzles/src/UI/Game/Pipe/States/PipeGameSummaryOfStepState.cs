@@ -3,7 +3,6 @@ using SyroLio.UI;
 using SyroLio.Utils;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Pipe;
-using ShadowPuzzles.UI.Analytics;
 using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.UI.Game.States;
 using ShadowPuzzles.UI.LevelSolutionUtils.PipeUtils;

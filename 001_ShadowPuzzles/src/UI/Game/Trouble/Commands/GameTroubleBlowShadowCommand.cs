@@ -4,6 +4,7 @@ using SyroLio.Extentions;
 using ShadowPuzzles.UI.Game.Mozaik.Elements;
 using ShadowPuzzles.UI.Game.Crouser.Elements;
 using ShadowPuzzles.UI.Game.Pipe.Elements;
+using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.Domain.Troubles;
 
 using UnityEngine;

@@ -6,7 +6,6 @@ using ShadowPuzzles.UI.Game.Elements;
 using UnityEngine;
 using ShadowPuzzles.UI.Game.Crouser.Elements;
 using ShadowPuzzles.Domain;
-using ShadowPuzzles.UI.Game.Crouser.Elements.Spinner;
 
 namespace ShadowPuzzles.UI.Game.Trouble.Commands
 {

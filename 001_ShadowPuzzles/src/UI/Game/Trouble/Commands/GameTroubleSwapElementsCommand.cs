@@ -7,7 +7,6 @@ using ShadowPuzzles.Domain;
 
 using UnityEngine;
 using ShadowPuzzles.UI.Game.Crouser.Elements;
-using ShadowPuzzles.UI.Game.Crouser.Elements.Spinner;
 
 namespace ShadowPuzzles.UI.Game.Trouble.Commands
 {

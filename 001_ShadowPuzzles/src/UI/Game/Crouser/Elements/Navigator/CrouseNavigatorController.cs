@@ -1,6 +1,5 @@
 using System;
 using SyroLio.Core;
-using SyroLio.Logger;
 using SyroLio.UI;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Crouser;

@@ -1,4 +1,3 @@
-using SyroLio.Logger;
 using SyroLio.UI;
 using System;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SyroLio.Core;
-using SyroLio.UI.Widgets;
 using ShadowPuzzles.UI.Game.Elements;
 using SyroLio.UI;
 

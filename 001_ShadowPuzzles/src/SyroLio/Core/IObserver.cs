@@ -1,0 +1,7 @@
+namespace SyroLio.Core
+{
+	public interface IObserver
+	{
+		void OnObjectChanged(Observable observable);
+	}
+}

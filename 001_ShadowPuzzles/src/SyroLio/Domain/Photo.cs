@@ -1,0 +1,23 @@
+using System.IO;
+using UnityEngine;
+
+namespace SyroLio.Domain
+{
+	/// <summary>
+	/// A photo kept in the documents folder under FileName.
+	/// </summary>
+	public sealed class Photo
+	{
+		public readonly string FileName;
+
+		public Photo(string fileName)
+		{
+			FileName = fileName;
+		}
+
+		public static string GetFilePath(Photo photo)
+		{
+			return Path.Combine(Application.persistentDataPath, photo.FileName);
+		}
+	}
+}

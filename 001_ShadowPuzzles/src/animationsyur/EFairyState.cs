@@ -1,0 +1,12 @@
+namespace animationsyur
+{
+	public enum EFairyState
+	{
+		Idle,
+		Happy,
+		Sad,
+		Point,
+		Celebration,
+		GetSad
+	}
+}

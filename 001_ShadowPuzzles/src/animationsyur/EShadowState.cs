@@ -1,0 +1,12 @@
+namespace animationsyur
+{
+	public enum EShadowState
+	{
+		Idle,
+		Happy,
+		Angry,
+		Celebration,
+		GetSad,
+		Action
+	}
+}
