@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using ShadowPuzzles.UI.FairyStore;
+using ShadowPuzzles.UI.Map;
+using ShadowPuzzles.UI.Menu;
 using UnityEngine;
 
 namespace ShadowPuzzles.Tests
@@ -30,6 +33,50 @@ namespace ShadowPuzzles.Tests
 			for (int i = 0; i < 10 && !controller.IsReady; i++)
 				Frames(1);
 			return controller;
+		}
+
+		/// <summary>A fresh engine at the Menu, with the scenes it leads to registered as the Player does.</summary>
+		public static string StartMenu(string documents = null)
+		{
+			documents = Start(documents);
+			EngineHost.RegisterScene("Menu", typeof(MenuSceneController));
+			EngineHost.RegisterScene("Map", typeof(MapSceneController));
+			EngineHost.RegisterScene("FairyStore", typeof(FairyStoreSceneController));
+			EngineHost.LoadScene("Menu");
+			Frames(10);
+			return documents;
+		}
+
+		/// <summary>The object named so under root, itself included.</summary>
+		public static GameObject Find(Component root, string name)
+		{
+			foreach (Transform t in root.gameObject.GetComponentsInChildren<Transform>(true))
+			{
+				if (t.gameObject.name == name)
+					return t.gameObject;
+			}
+			return null;
+		}
+
+		/// <summary>A tap on the object, then frames for what it starts.</summary>
+		public static void Click(GameObject target, int frames = 10)
+		{
+			EngineHost.Click(target);
+			Frames(frames);
+		}
+
+		public static void Click(Component root, string name, int frames = 10)
+		{
+			Click(Find(root, name), frames);
+		}
+
+		/// <summary>The Escape (back) key pressed for one frame, then frames for what it starts.</summary>
+		public static void Escape()
+		{
+			EngineHost.SetKey(KeyCode.Escape, true);
+			Frames(1);
+			EngineHost.SetKey(KeyCode.Escape, false);
+			Frames(10);
 		}
 	}
 }

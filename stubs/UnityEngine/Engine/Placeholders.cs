@@ -1,6 +1,7 @@
 // Part of the Unity stand-in: blank stand-ins for the serialized references that missing scenes and prefabs would have set.
 using System;
 using System.Collections;
+using System.IO;
 using System.Reflection;
 
 namespace UnityEngine
@@ -9,9 +10,11 @@ namespace UnityEngine
 	/// A null serialized field (public and not [NonSerialized], or [SerializeField]) of a game component, or a null public
 	/// reference field of a Unity component (ScrollRect.content), gets, in order:
 	/// the descendant named like the field (its component of the field's type, added if missing); a component of that
-	/// game type on this object or higher up; a new child named like the field carrying a component of the field's type
-	/// (itself filled the same way), or a blank asset (Sprite, AudioClip...) named like the field. Null strings become
-	/// empty, null lists and arrays empty. Abstract field types stay null.
+	/// game type on this object or higher up; for a component type T whose GameData/Resources/(T's name).json is shipped
+	/// (the prefab PrefabFactory.CreateInstance of T loads), a copy of that prefab as a child named like the field; else a
+	/// new child named like the field carrying a component of the field's type (itself filled the same way), or a blank
+	/// asset (Sprite, AudioClip...) named like the field. Null strings become empty, null lists and arrays empty. Abstract
+	/// field types stay null.
 	/// </summary>
 	internal static class Placeholders
 	{
@@ -91,6 +94,13 @@ namespace UnityEngine
 			if (type.IsAbstract)
 			{
 				return null;
+			}
+			if (typeof(Component).IsAssignableFrom(type) && File.Exists(Path.Combine(Application.dataPath, "GameData", "Resources", type.Name + ".json")))
+			{
+				Component shipped = (Component)Cloner.Clone(Resources.Load(type.Name, type));
+				shipped.GameObjectRef.name = name;
+				shipped.transform.SetParent(go.transform, false);
+				return shipped;
 			}
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
