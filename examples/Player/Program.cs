@@ -132,8 +132,7 @@ namespace ShadowPuzzles.Player
 		private static GameObject Find(string address)
 		{
 			GameObject target;
-			if (!Addresses.TryGetValue(address, out target) || target == null)
-				Show(false);
+			Show(false);
 			if (!Addresses.TryGetValue(address, out target) || target == null)
 				throw new KeyNotFoundException("no object at " + address + " (run show)");
 			return target;

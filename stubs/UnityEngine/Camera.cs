@@ -1,18 +1,16 @@
-// Stands in for UnityEngine.Camera: an orthographic camera (size 5) looking at its own position.
+// Stands in for UnityEngine.Camera: an orthographic camera looking at its own position, one world unit to a screen pixel
+// (the units of blank canvases, whose scale is 1).
 namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		private const float OrthographicSize = 5f;
-
 		/// <summary>The camera on the object tagged "MainCamera" (a blank one when nothing carries the tag).</summary>
 		public static Camera main { get { return GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>(); } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
-			float unitsPerPixel = 2f * OrthographicSize / Screen.height;
 			Vector3 centre = transform.position;
-			return new Vector3(centre.x + (position.x - Screen.width / 2f) * unitsPerPixel, centre.y + (position.y - Screen.height / 2f) * unitsPerPixel, centre.z + position.z);
+			return new Vector3(centre.x + position.x - Screen.width / 2f, centre.y + position.y - Screen.height / 2f, centre.z + position.z);
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
 	/// (the prefab PrefabFactory.CreateInstance of T loads), a copy of that prefab as a child named like the field; else a
 	/// new child named like the field carrying a component of the field's type (itself filled the same way), or a blank
 	/// asset (Sprite, AudioClip...) named like the field. Null strings become empty, null lists and arrays empty. Abstract
-	/// field types stay null.
+	/// field types, and scene root types (EngineHost.RegisterScene) not found higher up, stay null.
 	/// </summary>
 	internal static class Placeholders
 	{
@@ -91,7 +91,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			if (type.IsAbstract)
+			if (type.IsAbstract || Engine.Scenes.ContainsValue(type))
 			{
 				return null;
 			}
@@ -115,7 +115,7 @@ namespace UnityEngine
 			return asset;
 		}
 
-		private static Transform FindDescendant(Transform parent, string name)
+		internal static Transform FindDescendant(Transform parent, string name)
 		{
 			foreach (Transform child in parent.Children)
 			{

@@ -12,7 +12,7 @@
 //     "components": {                       optional: component type name (simple or full) -> member values
 //       "Text": { "text": "Play" },         each value sets the field or property of that name, whatever its access,
 //       "MapScrollItem": {}                 read with System.Text.Json (fields included: a Vector2 is {"x": 1, "y": 2},
-//     },                                    an enum is its name or number)
+//     },                                    an enum is its name or number; a List of components is its descendants' names)
 //     "children": [ { ...the same... } ]    optional, in sibling order
 //   }
 // Every object of it has a RectTransform and is a placeholder. Once built, the null serialized references are filled
@@ -140,6 +140,22 @@ namespace UnityEngine
 			return new Vector3(xyz[0], xyz[1], xyz[2]);
 		}
 
+		private static bool IsComponentList(System.Type type)
+		{
+			return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && typeof(Component).IsAssignableFrom(type.GetGenericArguments()[0]);
+		}
+
+		/// <summary>A list of components given as descendants' names: each one's component of the list's type.</summary>
+		private static object Descendants(Component target, System.Type listType, JsonElement names)
+		{
+			System.Collections.IList list = (System.Collections.IList)System.Activator.CreateInstance(listType);
+			foreach (JsonElement name in names.EnumerateArray())
+			{
+				list.Add(Placeholders.FindDescendant(target.transform, name.GetString()).GameObjectRef.GetComponentRaw(listType.GetGenericArguments()[0]));
+			}
+			return list;
+		}
+
 		private static void SetMember(Component target, string name, JsonElement value)
 		{
 			const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -148,7 +164,7 @@ namespace UnityEngine
 				FieldInfo field = t.GetField(name, any);
 				if (field != null)
 				{
-					field.SetValue(target, value.Deserialize(field.FieldType, ValueOptions));
+					field.SetValue(target, IsComponentList(field.FieldType) ? Descendants(target, field.FieldType, value) : value.Deserialize(field.FieldType, ValueOptions));
 					return;
 				}
 				PropertyInfo property = t.GetProperty(name, any);

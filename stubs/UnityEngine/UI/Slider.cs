@@ -1,9 +1,11 @@
-// Stand-in for UnityEngine.UI.Slider: a value kept within its range; a change fires onValueChanged.
+// Stand-in for UnityEngine.UI.Slider: a value kept within its range; a change fires onValueChanged. A press or drag sets
+// the value from where the pointer lies across the slider's width (Unity's default 160 when the view gives none).
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Slider : Selectable
+	public class Slider : Selectable, IPointerDownHandler, IDragHandler
 	{
 		public class SliderEvent : UnityEvent<float>
 		{
@@ -39,6 +41,21 @@ namespace UnityEngine.UI
 		{
 			get { return m_Value; }
 			set { Set(value); }
+		}
+
+		public void OnPointerDown(PointerEventData eventData)
+		{
+			OnDrag(eventData);
+		}
+
+		public void OnDrag(PointerEventData eventData)
+		{
+			if (IsInteractable())
+			{
+				float width = ((RectTransform)transform).sizeDelta.x > 0f ? ((RectTransform)transform).sizeDelta.x : 160f;
+				float along = (Camera.main.ScreenToWorldPoint(eventData.position).x - transform.position.x) / width + 0.5f;
+				Set(m_MinValue + (m_MaxValue - m_MinValue) * along);
+			}
 		}
 
 		private void Set(float input)

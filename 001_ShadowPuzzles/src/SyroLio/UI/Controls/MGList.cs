@@ -27,8 +27,16 @@ namespace SyroLio.UI.Controls
 			return _freeRows.Count > 0 ? _freeRows.Dequeue() : null;
 		}
 
+		/// <summary>
+		/// Without a controller yet (its model set before its own start) there is nothing to ask; the controller calls
+		/// this again once it is attached.
+		/// </summary>
 		public void InvalidateData()
 		{
+			if (ListController == null)
+			{
+				return;
+			}
 			_freeRows.Clear();
 			foreach (MGComponent row in _rows)
 			{

@@ -73,7 +73,7 @@ namespace ShadowPuzzles.UI.EditorAddLevelTroubles.TroubleCreator
 		/// </summary>
 		private void OnChangeNavigatorTypeClick()
 		{
-			var popUp = UIManager.OpenPopUp<GameChangeCrouserTypePopUpController>();
+			var popUp = UIManager.OpenPopUp<GameChangeCrouserTypePopUpController>(Model.TargetCrouserType);
 			popUp.Closed += OnPopUpClosed;
 		}
 

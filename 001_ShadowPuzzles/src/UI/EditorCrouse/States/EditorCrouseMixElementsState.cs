@@ -122,10 +122,11 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
                 if (_fieldUtil.Mix())
                 {
                     MakeNextStep();
-                    // When an obstacle cannot be placed, this returns without restoring positions
-                    // or resetting the helpers. Only the other failure paths do that.
+                    // When an obstacle cannot be placed, the positions are restored; unlike the
+                    // other failure paths, the helpers are not reset.
                     if (!IsAllTroubleCorrectRealized())
                     {
+                        ReturnStartingElementPos();
                         return false;
                     }
                 }

@@ -124,7 +124,7 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
 
         private void OnNavigatorClick()
         {
-            var popUp = UIManager.OpenPopUp<GameChangeCrouserTypePopUpController>();
+            var popUp = UIManager.OpenPopUp<GameChangeCrouserTypePopUpController>(Model.Crouser);
             popUp.Closed += closedPopUp =>
             {
                 // A null result means the popup was closed without choosing a type.
@@ -222,9 +222,9 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
             for (int i = 0; i < Model.LstPuzzleElements.Count; i++)
             {
                 // Relies on the column-major element order: with vertical gates, row index matches
-                // i % Width; otherwise column index covers i from Height*index to
+                // i % Height; otherwise column index covers i from Height*index to
                 // Height*(index+1)-1.
-                var needChangeType = Model.IsVerticalGatesType ? i % Model.Width == index : i >= Model.Height * index && i < Model.Height * (index + 1);
+                var needChangeType = Model.IsVerticalGatesType ? i % Model.Height == index : i >= Model.Height * index && i < Model.Height * (index + 1);
                 if (needChangeType)
                 {
                     Model.LstPuzzleElements[i].Type = newType;

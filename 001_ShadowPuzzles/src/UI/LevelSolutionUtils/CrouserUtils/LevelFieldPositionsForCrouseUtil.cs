@@ -351,9 +351,9 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
                 List<CrousePuzzleElementController> playerElements = _controller.CrouseNavigator.Strategy.GetTargetElements();
                 if (IsCanRotateElements(playerElements))
                 {
-                    // This sequence is lazy. It is read after the rotation, so it sees the same
-                    // element objects at their new positions.
-                    IEnumerable<PositionInField> posBeforeRotation = playerElements.Where((CrousePuzzleElementController element) => element != null).Select((CrousePuzzleElementController element) => element.Model.Position);
+                    // Copied into a list before the rotation: these are the cells the elements stood
+                    // on, so the one the rotation leaves empty can be found after it.
+                    IEnumerable<PositionInField> posBeforeRotation = new List<PositionInField>(playerElements.Where((CrousePuzzleElementController element) => element != null).Select((CrousePuzzleElementController element) => element.Model.Position));
                     Model.LstSolutionSteps.Add(_controller.CrouseNavigator.Model.PositionOfUpperLeftAncor);
                     RotateTargetElements(playerElements);
                     isMixingSuccess = true;
