@@ -49,6 +49,7 @@ namespace ShadowPuzzles.Tests
 			TestEngine.Click(joystick, 240);
 			LevelCompletePopUpController complete = Object.FindObjectOfType<LevelCompletePopUpController>();
 			Assert.Equal("Score: 300", Label(complete, "_txtScore"));
+			Assert.Equal("IconGem_ON", TestEngine.Find(complete, "_imgStar3").GetComponent<Image>().sprite.name);
 			AppModel saved = Config<AppModel, JSonSerializationPolicy>.Load(StorageType.Documents, AppModel.FILE_NAME);
 			Assert.Equal(300, saved.Player.Statistic.Levels[0].Score);
 			Assert.Equal(3, saved.Player.Statistic.Levels[0].LevelStars);

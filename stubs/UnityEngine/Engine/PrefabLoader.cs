@@ -12,7 +12,7 @@
 //     "components": {                       optional: component type name (simple or full) -> member values
 //       "Text": { "text": "Play" },         each value sets the field or property of that name, whatever its access,
 //       "MapScrollItem": {}                 read with System.Text.Json (fields included: a Vector2 is {"x": 1, "y": 2},
-//     },                                    an enum is its name or number; a List of components is its descendants' names)
+//     },                                    an enum is its name or number; a List of components or GameObjects is its descendants' names)
 //     "children": [ { ...the same... } ]    optional, in sibling order
 //   }
 // Every object of it has a RectTransform and is a placeholder. Once built, the null serialized references are filled
@@ -142,16 +142,17 @@ namespace UnityEngine
 
 		private static bool IsComponentList(System.Type type)
 		{
-			return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && typeof(Component).IsAssignableFrom(type.GetGenericArguments()[0]);
+			return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && (typeof(Component).IsAssignableFrom(type.GetGenericArguments()[0]) || type.GetGenericArguments()[0] == typeof(GameObject));
 		}
 
-		/// <summary>A list of components given as descendants' names: each one's component of the list's type.</summary>
+		/// <summary>A list given as descendants' names: each one, or its component of the list's type.</summary>
 		private static object Descendants(Component target, System.Type listType, JsonElement names)
 		{
 			System.Collections.IList list = (System.Collections.IList)System.Activator.CreateInstance(listType);
 			foreach (JsonElement name in names.EnumerateArray())
 			{
-				list.Add(Placeholders.FindDescendant(target.transform, name.GetString()).GameObjectRef.GetComponentRaw(listType.GetGenericArguments()[0]));
+				GameObject descendant = Placeholders.FindDescendant(target.transform, name.GetString()).GameObjectRef;
+				list.Add(listType.GetGenericArguments()[0] == typeof(GameObject) ? (object)descendant : descendant.GetComponentRaw(listType.GetGenericArguments()[0]));
 			}
 			return list;
 		}

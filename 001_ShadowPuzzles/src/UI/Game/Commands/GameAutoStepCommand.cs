@@ -24,7 +24,7 @@ namespace ShadowPuzzles.UI.Game.Commands
 		{
 			if (Model.CurrentLevel.LstSolutionSteps.Count > 0)
 			{
-				if (AppModel.Instance.CurrentGameType == Domain.GameType.Mozaik)
+				if (AppModel.Instance.CurrentGameType == Domain.GameType.Crouser)
 				{
 					Controller.CrouseNavigator.MakeStep(Model.CurrentLevel.LstSolutionSteps[0]);
 				}

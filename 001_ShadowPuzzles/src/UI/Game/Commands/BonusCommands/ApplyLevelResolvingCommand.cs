@@ -7,7 +7,7 @@ using ShadowPuzzles.Domain.GameBonuses;
 namespace ShadowPuzzles.UI.Game.Commands.BonusCommands
 {
 	/// <summary>
-	/// Spends one RemovePuzzle bonus and reloads the game scene with the argument true.
+	/// Spends one ResolveLevel bonus and reloads the game scene with the argument true.
 	/// </summary>
 	[Singletone]
 	internal sealed class ApplyLevelResolvingCommand : GameCommand
@@ -18,7 +18,7 @@ namespace ShadowPuzzles.UI.Game.Commands.BonusCommands
 		{
 			Dictionary<GameBonusType,int> dictBonuses = AppModel.Instance.Player.GameBonuses;
 			// Assumes the key is present; a missing key throws.
-			dictBonuses[GameBonusType.RemovePuzzle] = dictBonuses[GameBonusType.RemovePuzzle] - 1;
+			dictBonuses[GameBonusType.ResolveLevel] = dictBonuses[GameBonusType.ResolveLevel] - 1;
 			AppModel.Instance.SetChanged();
 			Controller.LoadScene<GameSceneController>(true);
 		}
