@@ -25,16 +25,6 @@ namespace UnityEngine
 			return GameObjectRef.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return GameObjectRef.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return GameObjectRef.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return GameObjectRef.GetComponentInChildren<T>();

@@ -15,10 +15,6 @@ namespace UnityEngine
 		internal bool IsTemplate;
 		internal bool KeepOnLoad;
 
-		public GameObject() : this("New Game Object", false)
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
 		}

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 
@@ -13,40 +12,17 @@ namespace UnityEngine
 	{
 		private static readonly HashSet<KeyCode> Held = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> Pressed = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> Released = new HashSet<KeyCode>();
 		private static bool _mouseHeld;
-		private static bool _mousePressed;
 		private static bool _mouseReleased;
 
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static Vector3 mousePosition { get; private set; }
-
-		public static bool GetKey(KeyCode key)
-		{
-			return Held.Contains(key);
-		}
 
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return Pressed.Contains(key);
 		}
 
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return Released.Contains(key);
-		}
-
 		/// <summary>Button 0 is the mouse or the touch.</summary>
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && _mouseHeld;
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return button == 0 && _mousePressed;
-		}
-
 		public static bool GetMouseButtonUp(int button)
 		{
 			return button == 0 && _mouseReleased;
@@ -58,20 +34,15 @@ namespace UnityEngine
 			{
 				Pressed.Add(key);
 			}
-			else if (!down && Held.Remove(key))
+			else if (!down)
 			{
-				Released.Add(key);
+				Held.Remove(key);
 			}
 		}
 
 		internal static void SetMouse(Vector2 position, bool down)
 		{
-			mousePosition = position;
-			if (down && !_mouseHeld)
-			{
-				_mousePressed = true;
-			}
-			else if (!down && _mouseHeld)
+			if (!down && _mouseHeld)
 			{
 				_mouseReleased = true;
 			}
@@ -81,8 +52,6 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			Pressed.Clear();
-			Released.Clear();
-			_mousePressed = false;
 			_mouseReleased = false;
 		}
 
@@ -91,7 +60,6 @@ namespace UnityEngine
 			Held.Clear();
 			EndFrame();
 			_mouseHeld = false;
-			mousePosition = Vector3.zero;
 			multiTouchEnabled = true;
 		}
 	}

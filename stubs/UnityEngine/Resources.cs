@@ -13,11 +13,6 @@ namespace UnityEngine
 			return Load(path, typeof(Object));
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return (T)Load(path, typeof(T));
-		}
-
 		/// <summary>
 		/// A GameObject or component type gives the prefab (an inactive template until instantiated, the same one on every
 		/// call); any other type a blank asset of that type named after the path's last segment.

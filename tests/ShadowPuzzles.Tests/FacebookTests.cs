@@ -184,7 +184,7 @@ namespace ShadowPuzzles.Tests
 			TestEngine.Frames(10);
 
 			Dictionary<string, string> feed = _calls.Single(call => call.Key == "me/feed").Value;
-			Assert.Equal("Shadow of Puzzless", feed["name"]);
+			Assert.Equal(AppConfig.Facebook.MessageTittle, feed["name"]);
 			Assert.Equal("Just played another challenging level. Try it out! \n" + AppConfig.Facebook.LinkInAppStore, feed["description"]);
 			Assert.Equal("https://images.example/ShadowPuzzle_iconFacebook.png", feed["picture"]);
 		}

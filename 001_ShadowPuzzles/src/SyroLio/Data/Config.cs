@@ -44,13 +44,11 @@ namespace SyroLio.Data
 		}
 
 		/// <summary>
-		/// The folder of the storage.
+		/// The folder of the storage: Documents is Application.persistentDataPath.
 		/// </summary>
 		public static string GetPath(StorageType storage)
 		{
-			if (storage == StorageType.Documents)
-				return Application.persistentDataPath;
-			return Path.Combine(Application.dataPath, "GameData");
+			return Application.persistentDataPath;
 		}
 
 		private static string GetFilePath(StorageType storage, string fileName)

@@ -1,12 +1,10 @@
 namespace SyroLio.Data
 {
 	/// <summary>
-	/// Where a config file lives: Documents is the writable per-app folder (Application.persistentDataPath),
-	/// DataSource the data shipped with the app (Application.dataPath/GameData).
+	/// Where a config file lives: Documents is the writable per-app folder (Application.persistentDataPath).
 	/// </summary>
 	public enum StorageType
 	{
 		Documents,
-		DataSource,
 	}
 }
