@@ -40,6 +40,14 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
+		public void J05_LoadingAControllerWithoutASceneNameThrows()
+		{
+			TestEngine.StartMenu();
+			System.Exception exception = Assert.Throws<System.Exception>(() => UIManager.Load(typeof(UISceneController)));
+			Assert.StartsWith("Scene name for type", exception.Message);
+		}
+
+		[Fact]
 		public void J06_TheMenuShowsMapAndOptions_MapLoadsTheMap_EscapeThereComesBackAndEscapeInTheMenuQuits()
 		{
 			TestEngine.StartMenu();
