@@ -1,4 +1,4 @@
-// Stands in for Unity's yield instructions: YieldInstruction, Coroutine, WaitForSeconds and AsyncOperation.
+// Stands in for Unity's yield instructions: YieldInstruction, Coroutine and AsyncOperation.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -8,31 +8,18 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>A running routine: a stack of enumerators (nested ones on top) and what it waits for.</summary>
+	/// <summary>A running routine: a stack of enumerators (nested ones on top).</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour Owner;
 		internal readonly Stack<IEnumerator> Routines = new Stack<IEnumerator>();
 		internal bool Done;
-		internal object Waiting;
-		internal float ResumeAt;
 		internal int SteppedFrame = -1;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Owner = owner;
 			Routines.Push(routine);
-		}
-	}
-
-	/// <summary>Resumes after this many seconds of scaled time.</summary>
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float Seconds;
-
-		public WaitForSeconds(float seconds)
-		{
-			Seconds = seconds;
 		}
 	}
 

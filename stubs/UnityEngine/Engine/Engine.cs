@@ -262,7 +262,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs the coroutine until it yields: nested enumerators run on top of it, anything else is waited for.</summary>
+		/// <summary>Runs the coroutine until it yields: nested enumerators run on top of it; anything else resumes at the next frame.</summary>
 		internal static void Step(Coroutine coroutine)
 		{
 			coroutine.SteppedFrame = FrameCount;
@@ -292,31 +292,8 @@ namespace UnityEngine
 					coroutine.Routines.Push((IEnumerator)yielded);
 					continue;
 				}
-				coroutine.Waiting = yielded;
-				if (yielded is WaitForSeconds)
-				{
-					coroutine.ResumeAt = Time.time + ((WaitForSeconds)yielded).Seconds;
-				}
 				return;
 			}
-		}
-
-		private static bool IsReady(Coroutine coroutine)
-		{
-			object waiting = coroutine.Waiting;
-			if (waiting is WaitForSeconds)
-			{
-				return Time.time >= coroutine.ResumeAt;
-			}
-			if (waiting is Coroutine)
-			{
-				return ((Coroutine)waiting).Done;
-			}
-			if (waiting is AsyncOperation)
-			{
-				return ((AsyncOperation)waiting).isDone;
-			}
-			return true;
 		}
 
 		/// <summary>An unknown scene is reported and the current one stays.</summary>
@@ -411,7 +388,7 @@ namespace UnityEngine
 			}
 			foreach (Coroutine coroutine in Coroutines.ToArray())
 			{
-				if (!coroutine.Done && coroutine.SteppedFrame != FrameCount && IsReady(coroutine))
+				if (!coroutine.Done && coroutine.SteppedFrame != FrameCount)
 				{
 					Step(coroutine);
 				}
