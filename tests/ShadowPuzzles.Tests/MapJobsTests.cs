@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ShadowPuzzles.UI.Game;
 using ShadowPuzzles.UI.Map;
 using ShadowPuzzles.UI.Map.Components;
@@ -45,12 +46,16 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J10_ALevelShowsItsNumberScoreAndStepsAndPlayLoadsIt_WithoutLivesTheLivesShopOpens()
+		public void J08_J10_ALevelShowsItsStarsNumberScoreAndStepsAndPlayLoadsIt_WithoutLivesTheLivesShopOpens()
 		{
 			AppModel model = StartWithUnlocked(0);
+			model.Player.Statistic.Levels[0].LevelStars = 2;
 			MapSceneController map = OpenMap();
+			string[] stars = { "_imgStar1", "_imgStar2", "_imgStar3" };
+			Assert.Equal(new[] { true, true, false }, stars.Select(star => TestEngine.Find(map.MapScroll.GetLevelItemByIndex(0), star).activeSelf));
 			ClickLevel(map, 0);
 			LevelInfoPopUpController popUp = Object.FindObjectOfType<LevelInfoPopUpController>();
+			Assert.Equal(new[] { "IconGem_ON", "IconGem_ON", "IconGem_OFF" }, stars.Select(star => TestEngine.Find(popUp, star).GetComponent<Image>().sprite.name));
 			Assert.Equal("1", TextOf(popUp, "_txtTittle"));
 			Assert.Equal("best score 0", TextOf(popUp, "_txtBestScore"));
 			Assert.Equal("Complete the level within 2 steps", TextOf(popUp, "_txtDescription"));
