@@ -22,6 +22,7 @@ using SyroLio.Core;
 using SyroLio.Data;
 using SyroLio.Data.Serialization;
 using SyroLio.InApp;
+using SyroLio.InApp.Commands;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -31,7 +32,7 @@ namespace ShadowPuzzles.Tests
 {
 	/// <summary>
 	/// J19, J20, J23–J28: coins, lives, bonuses, ads and the fairy store, from a save that has the progress each needs.
-	/// Billing is unpaid unless a test pays; no ad is ever cached.
+	/// Billing is reachable and unpaid unless a test pays; no ad is ever cached.
 	/// </summary>
 	public sealed class ShopTests : IDisposable
 	{
@@ -63,7 +64,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J25_J26_TheCoinShopShowsFourPacksAtCachedPrices_OfflineItSaysSo_PastThatUnpaidChangesNothingPaidCreditsOrRemovesAds()
+		public void J25_J26_TheCoinShopShowsFourPacksAtCachedPrices_OfflineItSaysSo_PastThatUnpaidChangesNothingPaidCreditsOrRemovesAds_ARestoreOnAFreshSaveFindsRemoveAds()
 		{
 			MapSceneController map = OpenMap(Save(model => { }));
 			TestEngine.Click(map.CoinsWithLives, "_btnBuyCoins");
@@ -89,6 +90,16 @@ namespace ShadowPuzzles.Tests
 			Assert.True(AppModel.Instance.RemoveAds);
 			Assert.False(TestEngine.Find(shop, "_btnRemoveAds").activeSelf);
 			Assert.True(Saved().RemoveAds);
+
+			// OnRestorePurhaseClick past the connection check, from a fresh save: the store still owns remove-ads.
+			map = OpenMap(Save(model => { }));
+			TestEngine.Click(map.CoinsWithLives, "_btnBuyCoins");
+			shop = Object.FindObjectOfType<BuyGameCoinsPopUpController>();
+			AppController.Instance.StateMachine.Execute<DownloadInAppTransactionsCommand>().AsyncToken.AddResponder(new Responder<StateCommand>(
+				Handler(shop, "OnListOfMakedPurchasesDownloaded"), Handler(shop, "OnListOfMakedPurchasesFalled")));
+			TestEngine.Frames(5);
+			Assert.True(AppModel.Instance.RemoveAds);
+			Assert.Null(Object.FindObjectOfType<MessagePopUpController>());
 		}
 
 		[Fact]

@@ -1,4 +1,4 @@
-// Stands in for Prime31's GoogleIAB (Google Play billing): unpaid unless a test sets GoogleIABStandIn; answers come through GoogleIABManager on a later frame.
+// Stands in for Prime31's GoogleIAB (Google Play billing): the store is reachable and answers every purchase unpaid unless a test sets GoogleIABStandIn; answers come through GoogleIABManager on a later frame.
 using System.Collections.Generic;
 
 namespace Prime31
@@ -6,7 +6,6 @@ namespace Prime31
 	public static class GoogleIAB
 	{
 		private const int kUserCancelled = 1;
-		private const int kBillingUnavailable = 3;
 
 		public static void init(string publicKey)
 		{
@@ -15,33 +14,20 @@ namespace Prime31
 		/// <summary>The game's "billing available" check.</summary>
 		public static bool areSubscriptionsSupported()
 		{
-			return GoogleIABStandIn.StoreReachable;
+			return true;
 		}
 
+		/// <summary>Every owned product, as the store lists them whatever ids are asked for; the store gives no prices.</summary>
 		public static void queryInventory(string[] skus)
 		{
 			StandInDriver.Later(() =>
 			{
-				if (!GoogleIABStandIn.StoreReachable)
-				{
-					GoogleIABManager.RaiseQueryInventoryFailed("Billing service unavailable");
-					return;
-				}
 				var purchases = new List<GooglePurchase>();
-				var skuInfos = new List<GoogleSkuInfo>();
-				foreach (string sku in skus)
+				foreach (string sku in GoogleIABStandIn.OwnedProducts)
 				{
-					if (GoogleIABStandIn.OwnedProducts.Contains(sku))
-					{
-						purchases.Add(new GooglePurchase(sku));
-					}
-					string price;
-					if (GoogleIABStandIn.Prices.TryGetValue(sku, out price))
-					{
-						skuInfos.Add(new GoogleSkuInfo(sku, price));
-					}
+					purchases.Add(new GooglePurchase(sku));
 				}
-				GoogleIABManager.RaiseQueryInventorySucceeded(purchases, skuInfos);
+				GoogleIABManager.RaiseQueryInventorySucceeded(purchases, new List<GoogleSkuInfo>());
 			});
 		}
 
@@ -54,13 +40,9 @@ namespace Prime31
 					GoogleIABStandIn.OwnedProducts.Add(sku);
 					GoogleIABManager.RaisePurchaseSucceeded(new GooglePurchase(sku));
 				}
-				else if (GoogleIABStandIn.StoreReachable)
-				{
-					GoogleIABManager.RaisePurchaseFailed("Purchase not paid", kUserCancelled);
-				}
 				else
 				{
-					GoogleIABManager.RaisePurchaseFailed("Billing service unavailable", kBillingUnavailable);
+					GoogleIABManager.RaisePurchaseFailed("Purchase not paid", kUserCancelled);
 				}
 			});
 		}

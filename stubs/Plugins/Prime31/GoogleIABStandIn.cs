@@ -1,16 +1,10 @@
-// Part of the Prime31 Google billing stand-in, for tests only: what the store answers. By default it cannot be reached, owns nothing and takes no payment.
+// Part of the Prime31 Google billing stand-in, for tests only: what the player has paid for. By default nothing is paid and nothing is owned.
 using System.Collections.Generic;
 
 namespace Prime31
 {
 	public static class GoogleIABStandIn
 	{
-		/// <summary>False by default: areSubscriptionsSupported answers false and queryInventory fails.</summary>
-		public static bool StoreReachable;
-
-		/// <summary>Prices by product id: queryInventory lists a sku info for each requested id found here.</summary>
-		public static readonly Dictionary<string, string> Prices = new Dictionary<string, string>();
-
 		/// <summary>Product ids the player owns: queryInventory lists them as purchases; a paid purchase adds its id, consumeProduct removes it.</summary>
 		public static readonly List<string> OwnedProducts = new List<string>();
 

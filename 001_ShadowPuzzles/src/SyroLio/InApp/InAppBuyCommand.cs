@@ -42,7 +42,9 @@ namespace SyroLio.InApp
 			MonoLog.Log( MonoLogChannel.InApp, "Successfully processed transaction with product:" + transaction.productId);
 
 		    TransactionId = transaction.productId;
-            GoogleIAB.consumeProduct(TransactionId);
+            // Remove-ads stays owned, so a later restore finds it.
+            if (TransactionId != ShadowPuzzles.AppConfig.Purchases.RemoveAdId)
+                GoogleIAB.consumeProduct(TransactionId);
             FinishCommand(true);
 		}
 
