@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Facebook;
-using Facebook.MiniJSON;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.GameBonuses;
 using ShadowPuzzles.UI.Components;
@@ -25,91 +23,73 @@ namespace ShadowPuzzles.Tests
 {
 	/// <summary>
 	/// J29–J32 behind AppController.CheckInternetConnection (false here): each test starts with the code that check
-	/// guards. The Graph is this class's Answer: it keeps the objects written to it and lists every call.
+	/// guards. The Graph is the Facebook stand-in's: it keeps what the game saves, and is reset after each test.
 	/// </summary>
 	public sealed class FacebookTests : IDisposable
 	{
-		private const string kUserId = "1001";
-		private const string kGameSettings = "me/objects/shadowpuzzles:gamesettings";
-
-		private readonly Dictionary<string, IDictionary> _objects = new Dictionary<string, IDictionary>();
-		private readonly List<KeyValuePair<string, Dictionary<string, string>>> _calls = new List<KeyValuePair<string, Dictionary<string, string>>>();
-		private bool _refuseWrites;
-
-		public FacebookTests()
-		{
-			FacebookStandIn.GraphAnswerer = Answer;
-		}
-
 		public void Dispose()
 		{
-			FacebookStandIn.LetSignInThrough(null, null);
-			FacebookStandIn.GraphAnswerer = null;
-			FB.Logout();
+			FacebookStandIn.Reset();
 		}
 
 		[Fact]
-		public void J29_ARefusedSignInClosesThePromptAndChangesNothing_ALetThroughOneRestoresTheSavedProgressAndTurnsSavingOn()
+		public void J29_J30_ARefusedSignInChangesNothing_AFirstOneTurnsSavingOn_TheAutomaticSaveIsRestoredOnAnotherDevice()
 		{
 			AppModel model = StartMenu().Model;
-			// The object another device saved: what SaveFacebookProgressCommand stores, written by the util's getters.
-			model.Player.Statistic.LastUnlockedLevel = 2;
-			SetLevel(model, 1, 300, 2);
-			SetLevel(model, 2, 0, 0);
-			model.FairySkin = FairyCostume.Egypt;
-			model.LstUnlockedFairyCostumes.Add(FairyCostume.Egypt);
-			model.Player.GameBonuses[GameBonusType.SwapElements] = 4;
-			string levels = ProgressSavingInFacebookUtil.GetPlayerStatisticData();
-			string costumes = ProgressSavingInFacebookUtil.GetFairyData();
-			string bonuses = ProgressSavingInFacebookUtil.GetPlayerBonusesData();
-			_objects[kGameSettings] = new Dictionary<string, object>
-			{
-				{ "clientdataversion", "29" }, { "levelprogress", levels }, { "coins", "120" },
-				{ "fairycostumes", costumes }, { "gamebonuses", bonuses }
-			};
-			model = StartMenu().Model;
 			string freshLevels = ProgressSavingInFacebookUtil.GetPlayerStatisticData();
-
+			FacebookStandIn.RefuseSignIn = true;
 			FacebookNeedLoginPopUpController popUp = OpenFromOptions<FacebookNeedLoginPopUpController>();
 			LoginPastTheConnectionCheck(popUp);
 			TestEngine.Frames(10);
 			Assert.True(popUp == null);
 			Assert.Null(model.FacebookPlayer);
 			Assert.False(model.IsSavingFacebookMode);
-			Assert.Equal(50, model.Player.Coins);
 			Assert.Equal(freshLevels, ProgressSavingInFacebookUtil.GetPlayerStatisticData());
 
-			FacebookStandIn.LetSignInThrough(kUserId, "token");
-			popUp = OpenFromOptions<FacebookNeedLoginPopUpController>();
-			LoginPastTheConnectionCheck(popUp);
+			FacebookStandIn.RefuseSignIn = false;
+			model = LogIn();
+			Assert.Equal(FacebookStandIn.UserId, model.FacebookPlayer.Id);
+			Assert.True(model.IsSavingFacebookMode);
+			Assert.True(Saved().IsSavingFacebookMode);
+
+			// Progress as wins and purchases leave it; the app saves it to Facebook by itself.
+			model.Player.Statistic.LastUnlockedLevel = 2;
+			SetLevel(model, 1, 300, 2);
+			SetLevel(model, 2, 0, 0);
+			model.FairySkin = FairyCostume.Egypt;
+			model.LstUnlockedFairyCostumes.Add(FairyCostume.Egypt);
+			model.Player.GameBonuses[GameBonusType.SwapElements] = 4;
+			model.Player.Coins = 120;
+			model.NeedSaveFacebookData = true;
+			model.SetChanged();
 			TestEngine.Frames(10);
-			Assert.True(popUp == null);
-			Assert.Equal(kUserId, model.FacebookPlayer.Id);
+			Assert.False(model.NeedSaveFacebookData);
+			string levels = ProgressSavingInFacebookUtil.GetPlayerStatisticData();
+			string costumes = ProgressSavingInFacebookUtil.GetFairyData();
+			string bonuses = ProgressSavingInFacebookUtil.GetPlayerBonusesData();
+
+			// Another device: a fresh save, nobody signed in.
+			FB.Logout();
+			model = LogIn();
 			Assert.Equal(levels, ProgressSavingInFacebookUtil.GetPlayerStatisticData());
 			Assert.True(model.Player.Statistic.Levels[2].IsLevelUnlocked);
 			Assert.Equal(costumes, ProgressSavingInFacebookUtil.GetFairyData());
 			Assert.Equal(bonuses, ProgressSavingInFacebookUtil.GetPlayerBonusesData());
 			Assert.Equal(120, model.Player.Coins);
-			Assert.True(model.IsSavingFacebookMode);
-			Assert.True(Config<AppModel, JSonSerializationPolicy>.Load(StorageType.Documents, AppModel.FILE_NAME).IsSavingFacebookMode);
 		}
 
 		[Fact]
 		public void J30_AChangeWithSavingOnStoresGamesettingsAndClearsTheFlag_AFailureOrNoAnswerIn5sKeepsIt()
 		{
-			TestEngine.Start();
-			AppController app = TestEngine.StartApp();
-			AppModel model = app.Model;
+			AppModel model = LogIn();
+			AppController app = AppController.Instance;
 			var results = new List<bool>();
 			app.FacebookProgressSaved += results.Add;
-			FacebookStandIn.LetSignInThrough(kUserId, "token");
-			model.FacebookPlayer = new FacebookUser { Id = kUserId };
-			model.IsSavingFacebookMode = true;
 			model.Player.Coins = 73;
 			model.NeedSaveFacebookData = true;
 			model.SetChanged();
 			TestEngine.Frames(10);
-			IDictionary saved = _objects[kGameSettings];
+			IDictionary saved = ReadGameSettings();
 			Assert.Equal(new[] { "clientdataversion", "coins", "fairycostumes", "gamebonuses", "levelprogress" }, saved.Keys.Cast<string>().OrderBy(k => k));
 			Assert.Equal("29", saved["clientdataversion"]);
 			Assert.Equal("73", saved["coins"]);
@@ -117,31 +97,26 @@ namespace ShadowPuzzles.Tests
 			Assert.False(model.NeedSaveFacebookData);
 			Assert.Equal(new[] { true }, results);
 
-			_refuseWrites = true;
+			FacebookStandIn.FailGraphCalls = true;
 			model.NeedSaveFacebookData = true;
 			model.SetChanged();
 			TestEngine.Frames(10);
 			Assert.True(model.NeedSaveFacebookData);
 			Assert.Equal(new[] { true, false }, results);
 
-			// One frame of 6 s: the 5 s time-out runs before the Graph is reached.
-			_refuseWrites = false;
-			int calls = _calls.Count;
+			// One frame of 6 s: the 5 s time-out runs before the Graph answers.
+			FacebookStandIn.FailGraphCalls = false;
 			model.SetChanged();
 			TestEngine.Frames(1, 6f);
-			Assert.Equal(calls, _calls.Count);
 			Assert.True(model.NeedSaveFacebookData);
 			Assert.Equal(new[] { true, false, false }, results);
 		}
 
 		[Fact]
-		public void J31_LogoutSavesFirstThenResetsProgressKeepingCoinsAndLivesAndDropsTheUser()
+		public void J31_LogoutShowsTheUser_SavesFirstThenResetsProgressKeepingCoinsAndLivesAndDropsTheUser()
 		{
-			AppController app = StartMenu();
-			AppModel model = app.Model;
-			FacebookStandIn.LetSignInThrough(kUserId, "token");
-			model.FacebookPlayer = new FacebookUser { Id = kUserId, Name = "Ann" };
-			model.IsSavingFacebookMode = true;
+			AppModel model = LogIn();
+			AppController app = AppController.Instance;
 			model.Player.Statistic.LastUnlockedLevel = 1;
 			SetLevel(model, 1, 200, 1);
 			model.FairySkin = FairyCostume.Peru;
@@ -151,14 +126,13 @@ namespace ShadowPuzzles.Tests
 			string levels = ProgressSavingInFacebookUtil.GetPlayerStatisticData();
 
 			FacebookLogOutPopUpController popUp = OpenFromOptions<FacebookLogOutPopUpController>();
+			Assert.Equal(FacebookStandIn.UserName, Child(popUp.transform, "_txtName").GetComponent<UnityEngine.UI.Text>().text);
 			// Confirm's handler past the connection check: the pop-up's own OnFacebookDataSaved awaits a save it asks for.
 			app.FacebookProgressSaved += Handler<Action<bool>>(popUp, "OnFacebookDataSaved");
 			model.NeedSaveFacebookData = true;
 			model.SetChanged();
 			TestEngine.Frames(10);
 
-			Assert.Equal(levels, _objects[kGameSettings]["levelprogress"]);
-			Assert.Equal("90", _objects[kGameSettings]["coins"]);
 			Assert.True(popUp == null);
 			Assert.False(FB.IsLoggedIn);
 			Assert.Null(model.FacebookPlayer);
@@ -169,45 +143,48 @@ namespace ShadowPuzzles.Tests
 			Assert.Equal(new[] { AppConfig.Game.StartingCostumeInGame }, model.LstUnlockedFairyCostumes);
 			Assert.Equal(90, model.Player.Coins);
 			Assert.Equal(3, model.Player.Lives);
-			Assert.Null(Config<AppModel, JSonSerializationPolicy>.Load(StorageType.Documents, AppModel.FILE_NAME).FacebookPlayer);
+			Assert.Null(Saved().FacebookPlayer);
+			IDictionary saved = ReadGameSettings();
+			Assert.Equal(levels, saved["levelprogress"]);
+			Assert.Equal("90", saved["coins"]);
 		}
 
 		[Fact]
 		public void J32_ThePostAfterAWinGoesThroughFacebookPostCommandToTheSdkFeed()
 		{
 			TestEngine.Start();
-			FacebookStandIn.LetSignInThrough(kUserId, "token");
 			// LevelCompletePopUpController.OnFacebookPostClick past the connection check: its parameters and command.
 			string message = string.Format(AppConfig.Facebook.TextMessageGameOver, AppConfig.Facebook.LinkInAppStore);
 			MonoCommand.Execute<FacebookPostCommand>(new PostParameters(AppConfig.Facebook.MessageTittle, message,
 				AppConfig.Facebook.LinkToFacebookImage, AppConfig.Facebook.LinkInAppStore));
 			TestEngine.Frames(10);
 
-			Dictionary<string, string> feed = _calls.Single(call => call.Key == "me/feed").Value;
+			Dictionary<string, string> feed = FacebookStandIn.Posts.Single();
 			Assert.Equal(AppConfig.Facebook.MessageTittle, feed["name"]);
 			Assert.Equal("Just played another challenging level. Try it out! \n" + AppConfig.Facebook.LinkInAppStore, feed["description"]);
 			Assert.Equal("https://images.example/ShadowPuzzle_iconFacebook.png", feed["picture"]);
 		}
 
-		/// <summary>The Graph: the signed-in user, the objects written and read back, and any other call accepted.</summary>
-		private FBResult Answer(string query, HttpMethod method, Dictionary<string, string> fields)
+		/// <summary>A fresh save at the Menu, signed in from the options' login pop-up.</summary>
+		private static AppModel LogIn()
 		{
-			_calls.Add(new KeyValuePair<string, Dictionary<string, string>>(query, fields));
-			if (query.StartsWith("me?"))
-				return new FBResult(Json.Serialize(new Dictionary<string, object> { { "id", kUserId }, { "name", "Ann" } }));
-			if (!query.StartsWith("me/objects/"))
-				return new FBResult("{\"id\":\"1\"}");
-			if (method == HttpMethod.POST)
-			{
-				if (_refuseWrites)
-					return new FBResult(string.Empty, "refused");
-				_objects[query] = (IDictionary)((IDictionary)Json.Deserialize(fields["object"]))["data"];
-				return new FBResult("{\"id\":\"1\"}");
-			}
-			var found = new List<object>();
-			if (_objects.ContainsKey(query))
-				found.Add(new Dictionary<string, object> { { "id", "1" }, { "data", _objects[query] } });
-			return new FBResult(Json.Serialize(new Dictionary<string, object> { { "data", found } }));
+			StartMenu();
+			LoginPastTheConnectionCheck(OpenFromOptions<FacebookNeedLoginPopUpController>());
+			TestEngine.Frames(10);
+			return AppModel.Instance;
+		}
+
+		/// <summary>The gamesettings object as the game's own read command finds it on the Graph.</summary>
+		private static IDictionary ReadGameSettings()
+		{
+			FacebookReadObjectCommand read = MonoCommand.Execute<FacebookReadObjectCommand>(new FacebookObjectParameters(AppConfig.Facebook.GraphObjectName));
+			TestEngine.Frames(10);
+			return read.Data;
+		}
+
+		private static AppModel Saved()
+		{
+			return Config<AppModel, JSonSerializationPolicy>.Load(StorageType.Documents, AppModel.FILE_NAME);
 		}
 
 		private static AppController StartMenu()

@@ -1,20 +1,32 @@
-// Part of the Facebook SDK stand-in, for tests only: lets a sign-in through and answers Graph calls.
-using System;
+// Part of the Facebook SDK stand-in: its one user, and what the game saved to the Graph in this process.
+// Tests refuse a sign-in or fail the Graph calls here, and Reset it between them.
 using System.Collections.Generic;
-using Facebook;
 
 public static class FacebookStandIn
 {
-	internal static string SignInUserId;
-	internal static string SignInAccessToken;
+	public const string UserId = "100001";
+	public const string UserName = "Stand-in Player";
+	internal const string AccessToken = "stand-in-token";
 
-	/// <summary>Answers FB.API (query, method, form fields), and the dialogs FB.Feed ("me/feed") and FB.AppRequest ("me/apprequests"); null: every call answers with an error.</summary>
-	public static Func<string, HttpMethod, Dictionary<string, string>, FBResult> GraphAnswerer;
+	/// <summary>The objects written with a POST to "me/objects/{namespace}:{name}", by that query: the last one's id and data.</summary>
+	internal static readonly Dictionary<string, Dictionary<string, object>> Objects = new Dictionary<string, Dictionary<string, object>>();
 
-	/// <summary>Every later FB.Login signs this user in; a null user id makes sign-ins cancel again.</summary>
-	public static void LetSignInThrough(string userId, string accessToken)
+	/// <summary>The fields of each feed post, in order.</summary>
+	public static readonly List<Dictionary<string, string>> Posts = new List<Dictionary<string, string>>();
+
+	/// <summary>True: every later FB.Login is cancelled.</summary>
+	public static bool RefuseSignIn;
+
+	/// <summary>True: every Graph call answers with an error.</summary>
+	public static bool FailGraphCalls;
+
+	/// <summary>Nobody signed in, nothing saved, nothing refused.</summary>
+	public static void Reset()
 	{
-		SignInUserId = userId;
-		SignInAccessToken = accessToken;
+		FB.Logout();
+		Objects.Clear();
+		Posts.Clear();
+		RefuseSignIn = false;
+		FailGraphCalls = false;
 	}
 }

@@ -58,6 +58,8 @@ namespace ShadowPuzzles.UI.PopUps
 
         private void OnGameSettingsRead(FacebookReadObjectCommand command)
         {
+            // From now on progress is saved to Facebook, whether or not a saved object was read.
+            AppModel.Instance.IsSavingFacebookMode = true;
             // Saved data is applied only if it has a client data version equal to the app's own;
             // otherwise local progress is kept and the pop-up still closes.
             if (command.Data != null && command.Data.Contains(AppConfig.Facebook.KeyCliendDataVersion) &&
@@ -68,11 +70,10 @@ namespace ShadowPuzzles.UI.PopUps
                 ProgressSavingInFacebookUtil.UpdatePlayerStatistic(command.Data[AppConfig.Facebook.KeyProgress].ToString());
                 ProgressSavingInFacebookUtil.UpdateFairyInformation(command.Data[AppConfig.Facebook.KeyFairyCostumes].ToString());
                 ProgressSavingInFacebookUtil.UpdatePlayerBonusesData(command.Data[AppConfig.Facebook.KeyBonuses].ToString());
-                AppModel.Instance.IsSavingFacebookMode = true;
                 // The saved coin balance replaces the local one; it is not added to it.
                 AppModel.Instance.Player.Coins = int.Parse(command.Data[AppConfig.Facebook.KeyMoney].ToString());
-                AppModel.Instance.SetChanged();
             }
+            AppModel.Instance.SetChanged();
             MonoLog.Log(MonoLogChannel.Facebook, "On game setting loaded success");
 
             // Fires on success even when no data was applied, so local statistics are uploaded
