@@ -135,7 +135,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J36_APipeLevelIsPaintedWithAMovedGap_MixNeedsTwoSources_ThenFindsAShuffledStartAndItsSolution()
+		public void J36_APipeLevelIsPaintedWithAMovedGap_MixNeedsTwoSources_ThenFindsAShuffledStartAndItsSolution_ClearFieldEmptiesIt()
 		{
 			EditorPipeSceneController editor = StartEditor<EditorPipeSceneController>("EditorPipe");
 			PaintPipe(editor, 3, 0, 1);
@@ -156,10 +156,16 @@ namespace ShadowPuzzles.Tests
 			Assert.Equal(10, level.LstSolutionSteps.Count);
 			Assert.Same(level, AppModel.Instance.CurrentLevel);
 			AssertSolutionLeadsToTheWinningLayout(level, level.EmptyElementPos, level.EmptyElementFinalPos);
+
+			// Clear field hands every tile type 0 again: Play is off and no source is left.
+			TestEngine.Click(editor.View.BtnClearField.gameObject);
+			Assert.False(editor.View.BtnPlay.interactable);
+			TestEngine.Click(editor.View.BtnMixPuzzles.gameObject);
+			Assert.Equal("Need at least two source in field", editor.View.TxtEditorState.text);
 		}
 
 		[Fact]
-		public void J37_ACrouserLevelIsSizedAndRecolouredRowByRow_ItsCursorPopUpOpensAtTheLevelsType_MixFindsASolution()
+		public void J37_ACrouserLevelIsSizedAndRecolouredRowByRow_ItsCursorPopUpOpensAtTheLevelsType_MixFindsASolution_AgainWithTheSameColours()
 		{
 			EditorCrouseSceneController editor = StartEditor<EditorCrouseSceneController>("EditorCrouse");
 			TestEngine.Click(editor.View.TglIsVerticalGate.gameObject);
@@ -187,12 +193,28 @@ namespace ShadowPuzzles.Tests
 			TestEngine.Click(editor.View.BtnMixPuzzles.gameObject, 60);
 			Assert.True(level.IsLevelHaveSolution);
 			Assert.Equal(10, level.LstSolutionSteps.Count);
+
+			// Mix again keeps the chosen colours; a new layout drops the solution.
+			int[] colours = level.LstPuzzleGates.Select(gate => gate.Type).ToArray();
+			TestEngine.Click(editor.View.BtnMixPuzzles.gameObject, 60);
+			Assert.Equal(colours, level.LstPuzzleGates.Select(gate => gate.Type));
+			Assert.True(level.IsLevelHaveSolution);
+			TestEngine.Click(editor.View.TglIsVerticalGate.gameObject);
+			Assert.False(level.IsLevelHaveSolution);
+			Assert.False(editor.View.BtnPlay.interactable);
 		}
 
 		[Fact]
-		public void J38_AMozaikLevelIsSizedWithAMovedGap_MixFindsAShuffledStartAndItsSolution()
+		public void J38_OverAPipeLevelAMozaikLevelIsSizedWithAMovedGap_MixFindsAShuffledStartAndItsSolution_AgainWithTheSameGap()
 		{
-			EditorMozaikSceneController editor = StartEditor<EditorMozaikSceneController>("EditorMozaik");
+			// The level last played or edited is a Pipe one: the Mozaik editor starts a level of its own.
+			StartScenes();
+			AppModel model = TestEngine.StartApp().Model;
+			model.LevelNumberInLocation = 3;
+			model.CurrentLevel = new PipeLevelInfo(3);
+			model.CurrentLevel.LstPuzzleElements.Add(new PuzzleElementInfo(new PositionInField(0, 0), 1));
+			EditorMozaikSceneController editor = Load<EditorMozaikSceneController>("EditorMozaik");
+			Assert.IsType<MozaikLevelInfo>(model.CurrentLevel);
 			Slide(editor.View.SldrFieldSize, 4);
 			MozaikFieldController field = MozaikFieldController.Instance;
 			Drag(editor.View.EmptyElement, field.GetPosForElement(new PositionInField(0, 0)), field.GetPosForElement(new PositionInField(3, 3)));
@@ -202,6 +224,11 @@ namespace ShadowPuzzles.Tests
 
 			TestEngine.Click(editor.View.BtnMixPuzzles.gameObject, 30);
 			Assert.True(level.IsLevelHaveSolution);
+			AssertSolutionLeadsToTheWinningLayout(level, level.EmptyElementPos, level.EmptyElementFinalPos);
+
+			// Mixing again keeps the designed gap.
+			TestEngine.Click(editor.View.BtnMixPuzzles.gameObject, 30);
+			Assert.Equal(new PositionInField(3, 3), level.EmptyElementFinalPos);
 			AssertSolutionLeadsToTheWinningLayout(level, level.EmptyElementPos, level.EmptyElementFinalPos);
 		}
 

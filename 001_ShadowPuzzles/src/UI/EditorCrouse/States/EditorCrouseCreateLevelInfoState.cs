@@ -18,10 +18,11 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
         {
             base.OnStart(args);
             Model.LstSolutionSteps.Clear();
+            Model.IsLevelHaveSolution = false;
+            Model.SetChanged();
             CreateDefaultInfo(Model.Width, Model.Height);
             CreatePuzzleGageInfos();
-            // The start arguments are passed on unchanged, so a true flag from the mix state makes
-            // the build state mix again.
+            // The start arguments are passed on unchanged to the build state.
             Controller.StateMachine.ApplyState<EditorCrouseBuildFieldState>(args);
         }
 

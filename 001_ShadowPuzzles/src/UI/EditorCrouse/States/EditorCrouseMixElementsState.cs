@@ -41,8 +41,8 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
             base.OnStart(args);
 
             // When solution steps already exist, pressing mix means starting again: pieces go back
-            // to the solved layout, the level info is rebuilt, and mixing runs again with the true
-            // flag.
+            // to the solved layout, the field is rebuilt with the designer's colours, and mixing
+            // runs again with the true flag.
             if (Model.LstSolutionSteps.Count == 0)
             {
                 // Obstacle settings are checked once before any attempt, because no number of
@@ -65,7 +65,8 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
             {
                 ReturnStartingElementPos();
                 Model.LstSolutionSteps.Clear();
-                Controller.StateMachine.ApplyState<EditorCrouseCreateLevelInfoState>(true);
+                Model.IsLevelHaveSolution = false;
+                Controller.StateMachine.ApplyState<EditorCrouseBuildFieldState>(true);
             }
         }
 

@@ -48,9 +48,9 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
 
         private void CreateModel()
         {
-            if (AppModel.Instance.CurrentLevel != null)
+            // A level of another type counts as no level.
+            if (AppModel.Instance.CurrentLevel is CrouserLevelInfo)
             {
-                // If the current level is not a CrouserLevelInfo, the cast gives null.
                 Controller.Model = AppModel.Instance.CurrentLevel as CrouserLevelInfo;
             }
             else

@@ -16,9 +16,9 @@ namespace ShadowPuzzles.UI.EditorMozaik.States
 			MonoSingleton<FieldController>.Instance.ReInitField(false);
 			MonoSingleton<MozaikFieldController>.Instance.ReInitField();
 			Controller.PuzzleSpriteControll.TurnState(false);
-			// An existing level with tiles is edited in place; otherwise a new default level is
-			// made and stored as the current level.
-			if (AppModel.Instance.CurrentLevel != null && AppModel.Instance.CurrentLevel.LstPuzzleElements.Count > 0)
+			// An existing Mozaik level with tiles is edited in place; otherwise a new default level
+			// is made and stored as the current level.
+			if (AppModel.Instance.CurrentLevel is MozaikLevelInfo && AppModel.Instance.CurrentLevel.LstPuzzleElements.Count > 0)
 			{
 				Controller.Model = AppModel.Instance.CurrentLevel as MozaikLevelInfo;
 				View.Model = Model;

@@ -35,8 +35,9 @@ namespace ShadowPuzzles.UI.EditorMozaik.States
 				Controller.Model.LstPuzzleElements.Add(new PuzzleElementInfo(Model.LstPuzzleWinnerPos[j], j));
             }
 
-			// Keeps the empty tile inside the board after shrinking; on a size 3 board an X of 5
-			// becomes 2.
+			// Starts from the designed empty tile, kept inside the board after shrinking; on a size 3
+			// board an X of 5 becomes 2.
+			Model.EmptyElementPos = Model.EmptyElementFinalPos;
 			Model.EmptyElementPos.X = Mathf.Min (Model.EmptyElementPos.X, Model.FieldSize - 1);
 			Model.EmptyElementPos.Y = Mathf.Min (Model.EmptyElementPos.Y, Model.FieldSize - 1);
 			Model.EmptyElementFinalPos = Model.EmptyElementPos;

@@ -86,9 +86,9 @@ namespace ShadowPuzzles.UI.EditorPipe.States
 
         private void CreateModel()
         {
-            // With no level, or an empty one, a blank Width by Height grid of type 0 is made, with
-            // every winner position equal to its start and the empty slot at (0,0).
-            if (AppModel.Instance.CurrentLevel == null || AppModel.Instance.CurrentLevel.LstPuzzleElements.Count == 0)
+            // With no Pipe level, or an empty one, a blank Width by Height grid of type 0 is made,
+            // with every winner position equal to its start and the empty slot at (0,0).
+            if (!(AppModel.Instance.CurrentLevel is PipeLevelInfo) || AppModel.Instance.CurrentLevel.LstPuzzleElements.Count == 0)
             {
                 PipeLevelInfo levelInfo = new PipeLevelInfo(AppModel.Instance.LevelNumberInLocation);
 

@@ -139,6 +139,7 @@ namespace ShadowPuzzles.UI.EditorPipe.States
                 // the same length and in the same order.
                 Model.Level.LstPuzzleElements[i].Type = 0;
                 Model.Level.LstPuzzleElements[i].SetChanged();
+                FieldController.Instance.LstPuzzlesElements[i].Model = Model.Level.LstPuzzleElements[i];
             }
 
             Model.Level.IsLevelHaveSolution = false;
@@ -147,6 +148,7 @@ namespace ShadowPuzzles.UI.EditorPipe.States
             // Start and final empty slot both go back to the default position.
             Model.Level.EmptyElementPos = default (PositionInField);
             Model.Level.EmptyElementFinalPos = default(PositionInField);
+            Model.SetChanged();
         }
 
         private void OnBtnTroublesClick()
