@@ -44,7 +44,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void LivesRefillOnePerHalfHourUpToFiveAndABackwardClockEmptiesThem()
+		public void LivesRefillOnePerHalfHourUpToFive_AllAfterAYearChange_AndABackwardClockEmptiesThem()
 		{
 			TestEngine.Start();
 			AppModel model = TestEngine.StartApp().Model;
@@ -54,6 +54,11 @@ namespace ShadowPuzzles.Tests
 			Assert.Equal(4, model.Player.Lives);
 
 			model.Player.TimeOfLastRespawningLive = DateTime.Now.AddHours(-3);
+			TestEngine.Frames(70);
+			Assert.Equal(5, model.Player.Lives);
+
+			model.Player.Lives = 1;
+			model.Player.TimeOfLastRespawningLive = new DateTime(DateTime.Now.Year - 1, 12, 31, 23, 59, 59);
 			TestEngine.Frames(70);
 			Assert.Equal(5, model.Player.Lives);
 

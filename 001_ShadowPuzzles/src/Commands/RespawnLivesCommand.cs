@@ -93,8 +93,10 @@ namespace ShadowPuzzles.Commands
 				int currentDateInSecond = DateUtils.SecondsFromStartYear(DateTime.Now);
 				int playerLastFixingInSecond = DateUtils.SecondsFromStartYear(Model.Player.TimeOfLastRespawningLive) + AppConfig.Game.NeedSecondToRespawnOnLife;
 				// Example: last refill at 1000 seconds, now 2000, gives 1000 + 1800 - 2000 = 800
-				// seconds left.
-				Model.Player.TimeLeftToNextLiveRespawningInSecond = Mathf.Clamp(playerLastFixingInSecond - currentDateInSecond, 0, kMaxTimeLeftToRespawn);
+				// seconds left. A refill in an earlier year leaves none, so the new year's full
+				// refill is given.
+				Model.Player.TimeLeftToNextLiveRespawningInSecond = Model.Player.TimeOfLastRespawningLive.Year != DateTime.Now.Year ? 0 :
+					Mathf.Clamp(playerLastFixingInSecond - currentDateInSecond, 0, kMaxTimeLeftToRespawn);
 			}
 
 			ActionUtils.SafeInvoke(Controller.TimeLeftForLiveRespawnChanged, Model.Player.TimeLeftToNextLiveRespawningInSecond);
