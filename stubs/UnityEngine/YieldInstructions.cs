@@ -23,9 +23,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A scene load: done once the frame loop has built the scene.</summary>
+	/// <summary>A scene load, which the frame loop builds at the next frame.</summary>
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get; internal set; }
 	}
 }

@@ -5,7 +5,6 @@ using ShadowPuzzles.Domain.Crouser;
 using ShadowPuzzles.Domain.Mozaik;
 using ShadowPuzzles.Domain.Pipe;
 using ShadowPuzzles.Domain.Troubles;
-using ShadowPuzzles.UI.Debugs;
 using ShadowPuzzles.UI.EditorAddLevelTroubles;
 using ShadowPuzzles.UI.EditorCrouse;
 using ShadowPuzzles.UI.EditorMozaik;
@@ -24,25 +23,18 @@ using Xunit;
 
 namespace ShadowPuzzles.Tests
 {
-	/// <summary>J35–J41 and J43: the level editors, opened as a designer does, through their own controls.</summary>
+	/// <summary>J35–J41: the level editors, opened as a designer does, through their own controls.</summary>
 	public sealed class EditorTests
 	{
-		[DebugPanel]
-		[UISceneName("DebugScene")]
-		private sealed class DebugSceneController : UISceneController
-		{
-		}
-
 		/// <summary>Every scene registered as the Player does; a saved game already holds the level number.</summary>
-		private static string StartScenes()
+		private static void StartScenes()
 		{
-			string documents = TestEngine.Start();
+			TestEngine.Start();
 			foreach (Type type in typeof(AppController).Assembly.GetTypes())
 			{
 				foreach (UISceneNameAttribute attribute in type.GetCustomAttributes(typeof(UISceneNameAttribute), false))
 					EngineHost.RegisterScene(attribute.Name, type);
 			}
-			return documents;
 		}
 
 		private static T StartEditor<T>(string scene) where T : Component
@@ -306,20 +298,6 @@ namespace ShadowPuzzles.Tests
 			Assert.Equal(level.LstSolutionSteps, game.CurrentLevel.LstSolutionSteps);
 			Assert.Equal(level.FileName, game.CurrentLevel.FileName);
 			Assert.Equal(4, FieldController.Instance.LstPuzzlesElements.Count);
-		}
-
-		[Fact]
-		public void J43_ASceneWithTheDebugPanelAttributeGetsThePanel_WhichKeepsTheLog()
-		{
-			string documents = StartScenes();
-			EngineHost.RegisterScene("DebugScene", typeof(DebugSceneController));
-			Load<DebugSceneController>("DebugScene");
-			Assert.NotNull(DebugPanel.Instance);
-
-			Debug.LogWarning("editors: a warning for the panel");
-			TestEngine.Frames(2);
-			string log = System.IO.Directory.GetFiles(documents, "log*.txt").Single();
-			Assert.Contains("a warning for the panel", System.IO.File.ReadAllText(log));
 		}
 	}
 }

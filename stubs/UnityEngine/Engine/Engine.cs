@@ -23,7 +23,6 @@ namespace UnityEngine
 		internal static int FrameCount;
 		internal static string LoadedScene;
 		private static string _pendingScene;
-		private static AsyncOperation _pendingLoad;
 		private static bool _unloaded;
 
 		internal static bool IsEngineType(Type type)
@@ -305,9 +304,8 @@ namespace UnityEngine
 				return null;
 			}
 			_pendingScene = name;
-			_pendingLoad = new AsyncOperation();
 			_unloaded = false;
-			return _pendingLoad;
+			return new AsyncOperation();
 		}
 
 		/// <summary>Ends the scene's root objects, except those kept with DontDestroyOnLoad.</summary>
@@ -330,7 +328,6 @@ namespace UnityEngine
 		private static void BuildScene()
 		{
 			string name = _pendingScene;
-			AsyncOperation load = _pendingLoad;
 			_pendingScene = null;
 			LoadedScene = name;
 			Time.LevelLoadTime = Time.time;
@@ -351,7 +348,6 @@ namespace UnityEngine
 			}
 			Sync(eventSystem);
 			Sync(root);
-			load.isDone = true;
 		}
 
 		internal static void RunFrame(float deltaSeconds)
@@ -463,7 +459,6 @@ namespace UnityEngine
 			FrameCount = 0;
 			LoadedScene = null;
 			_pendingScene = null;
-			_pendingLoad = null;
 			_unloaded = false;
 			Time.Reset();
 			Input.Reset();

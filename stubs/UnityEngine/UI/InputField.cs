@@ -8,16 +8,7 @@ namespace UnityEngine.UI
 	{
 		public enum ContentType
 		{
-			Standard,
-			Autocorrected,
-			IntegerNumber,
-			DecimalNumber,
-			Alphanumeric,
-			Name,
-			EmailAddress,
-			Password,
-			Pin,
-			Custom
+			IntegerNumber = 2
 		}
 
 		public class SubmitEvent : UnityEvent<string>

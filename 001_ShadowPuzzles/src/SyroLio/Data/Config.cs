@@ -12,7 +12,7 @@ namespace SyroLio.Data
 		where T : Config<T, TPolicy>
 		where TPolicy : ISerializationPolicy, new()
 	{
-		private static readonly TPolicy Policy = new TPolicy();
+		private static readonly TPolicy _policy = new TPolicy();
 
 		[NonSerialized]
 		private string _fileName;
@@ -28,7 +28,7 @@ namespace SyroLio.Data
 		public void Save(StorageType storage)
 		{
 			Directory.CreateDirectory(GetPath(storage));
-			File.WriteAllText(GetFilePath(storage, _fileName), Policy.Serialize(this, typeof(T)));
+			File.WriteAllText(GetFilePath(storage, _fileName), _policy.Serialize(this, typeof(T)));
 		}
 
 		public static bool IsExists(StorageType storage, string fileName)
@@ -38,7 +38,7 @@ namespace SyroLio.Data
 
 		public static T Load(StorageType storage, string fileName)
 		{
-			T config = (T)Policy.Deserialize(File.ReadAllText(GetFilePath(storage, fileName)), typeof(T));
+			T config = (T)_policy.Deserialize(File.ReadAllText(GetFilePath(storage, fileName)), typeof(T));
 			((Config<T, TPolicy>)config)._fileName = fileName;
 			return config;
 		}
@@ -53,7 +53,7 @@ namespace SyroLio.Data
 
 		private static string GetFilePath(StorageType storage, string fileName)
 		{
-			return Path.Combine(GetPath(storage), fileName + Policy.Extension);
+			return Path.Combine(GetPath(storage), fileName + _policy.Extension);
 		}
 	}
 }

@@ -10,11 +10,6 @@ namespace SyroLio.Domain
 	{
 		public readonly string FileName;
 
-		public Photo(string fileName)
-		{
-			FileName = fileName;
-		}
-
 		public static string GetFilePath(Photo photo)
 		{
 			return Path.Combine(Application.persistentDataPath, photo.FileName);

@@ -1,24 +1,20 @@
 using System;
 
-namespace SyroLio.UI
-{
-	/// <summary>
-	/// Holds a controller's start until FinishTrigger is called.
-	/// </summary>
-	public abstract class UIControllerTriggerAttribute : Attribute
-	{
-		internal Action Finished;
+namespace SyroLio.UI {
+  /// <summary>
+  /// Holds a controller's start until FinishTrigger is called.
+  /// </summary>
+  public abstract class UIControllerTriggerAttribute : Attribute {
+    internal Action Finished;
 
-		public abstract void OnControllerStart(UIController controller);
+    public abstract void OnControllerStart(UIController controller);
 
-		protected void FinishTrigger()
-		{
-			Action finished = Finished;
-			Finished = null;
-			if (finished != null)
-			{
-				finished();
-			}
-		}
-	}
+    protected void FinishTrigger() {
+      Action finished = Finished;
+      Finished = null;
+      if (finished != null) {
+        finished();
+      }
+    }
+  }
 }

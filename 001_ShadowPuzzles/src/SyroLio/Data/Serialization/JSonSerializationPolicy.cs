@@ -55,7 +55,7 @@ namespace SyroLio.Data.Serialization
 			}
 		}
 
-		private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+		private static readonly JsonSerializerSettings _settings = new JsonSerializerSettings
 		{
 			ContractResolver = new FieldsContractResolver(),
 			TypeNameHandling = TypeNameHandling.Auto,
@@ -71,12 +71,12 @@ namespace SyroLio.Data.Serialization
 
 		public string Serialize(object value, Type type)
 		{
-			return JsonConvert.SerializeObject(value, type, Settings);
+			return JsonConvert.SerializeObject(value, type, _settings);
 		}
 
 		public object Deserialize(string text, Type type)
 		{
-			return JsonConvert.DeserializeObject(text, type, Settings);
+			return JsonConvert.DeserializeObject(text, type, _settings);
 		}
 	}
 }
