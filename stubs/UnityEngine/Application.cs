@@ -8,7 +8,6 @@ namespace UnityEngine
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
 		internal static LogCallback Handler;
-		internal static LogCallback ThreadedHandler;
 
 		/// <summary>The folder that holds GameData; the host sets it (by default the program's folder).</summary>
 		public static string dataPath { get; internal set; } = AppContext.BaseDirectory;
@@ -44,15 +43,9 @@ namespace UnityEngine
 			Handler = handler;
 		}
 
-		public static void RegisterLogCallbackThreaded(LogCallback handler)
-		{
-			ThreadedHandler = handler;
-		}
-
 		internal static void Reset()
 		{
 			Handler = null;
-			ThreadedHandler = null;
 			targetFrameRate = -1;
 			EngineHost.QuitRequested = false;
 		}

@@ -45,11 +45,6 @@ namespace UnityEngine
 			{
 				handler(condition, stackTrace, type);
 			}
-			handler = Application.ThreadedHandler;
-			if (handler != null)
-			{
-				handler(condition, stackTrace, type);
-			}
 		}
 	}
 

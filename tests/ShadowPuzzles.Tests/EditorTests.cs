@@ -8,6 +8,7 @@ using ShadowPuzzles.Domain.Troubles;
 using ShadowPuzzles.UI.EditorAddLevelTroubles;
 using ShadowPuzzles.UI.EditorCrouse;
 using ShadowPuzzles.UI.EditorMozaik;
+using ShadowPuzzles.UI.EditorMozaik.Components;
 using ShadowPuzzles.UI.EditorPipe;
 using ShadowPuzzles.UI.Game;
 using ShadowPuzzles.UI.Game.Elements;
@@ -197,7 +198,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J38_OverAPipeLevelAMozaikLevelIsSizedWithAMovedGap_MixFindsAShuffledStartAndItsSolution_AgainWithTheSameGap()
+		public void J38_OverAPipeLevelAMozaikLevelIsSizedWithAMovedGap_MixFindsAShuffledStartAndItsSolution_AgainWithTheSameGap_APickedPictureIsTheLevels_AMixThatGivesUpTurnsPlayOff()
 		{
 			// The level last played or edited is a Pipe one: the Mozaik editor starts a level of its own.
 			StartScenes();
@@ -222,6 +223,20 @@ namespace ShadowPuzzles.Tests
 			TestEngine.Click(editor.View.BtnMixPuzzles.gameObject, 30);
 			Assert.Equal(new PositionInField(3, 3), level.EmptyElementFinalPos);
 			AssertSolutionLeadsToTheWinningLayout(level, level.EmptyElementPos, level.EmptyElementFinalPos);
+
+			// The picture picker lists the mosaic pictures; the one picked is the level's.
+			TestEngine.Click(editor.View.BtnChangePuzzleSprite.gameObject);
+			EditorMozaikPictureItem picture = UnityEngine.Object.FindObjectsOfType<EditorMozaikPictureItem>().Single(item => item.ItemSpriteName == MozaikPictureAtlas.peru_2);
+			TestEngine.Click(picture, "_btnChoseImg");
+			Assert.Equal(MozaikPictureAtlas.peru_2, level.SpriteName);
+
+			// Sixteen freezes at one step on fifteen tiles: the mix gives up, and Play is off again.
+			for (int i = 0; i < 16; i++)
+				level.LstTroubles.Add(new TroubleFreezeElementInfo { StepForAction = 5, DurationInStep = 1 });
+			TestEngine.Click(editor.View.BtnMixPuzzles.gameObject, 30);
+			Assert.StartsWith("Could not resolve level!", editor.View.TxtEditorState.text);
+			Assert.False(level.IsLevelHaveSolution);
+			Assert.False(editor.View.BtnPlay.interactable);
 		}
 
 		[Fact]
@@ -229,6 +244,7 @@ namespace ShadowPuzzles.Tests
 		{
 			EditorMozaikSceneController editor = StartEditor<EditorMozaikSceneController>("EditorMozaik");
 			Slide(editor.View.SldrFieldSize, 4);
+			Type(editor.View.InptNeedStepForResolve, "10");
 			TestEngine.Click(editor.View.BtnAddTroubles.gameObject);
 			EditorLevelTroublesSceneController troubles = UnityEngine.Object.FindObjectOfType<EditorLevelTroublesSceneController>();
 			int[] steps = { 3, 1, 7, 5 };
@@ -252,6 +268,8 @@ namespace ShadowPuzzles.Tests
 			LevelInfo level = editor.Model;
 			Assert.True(level.IsLevelHaveSolution);
 			Assert.True(((TroubleFreezeElementInfo)level.LstTroubles[1]).TargetElementIndex >= 0);
+			// The gap the mix ends on is the tile the change-empty trouble made empty.
+			Assert.Equal(editor.Model.EmptyElementPos, level.LstPuzzleElements[((TroubleChangeEmptyElementTypeInfo)level.LstTroubles[2]).TargetIndex].Position);
 
 			TestEngine.Click(editor.View.BtnPlay.gameObject, 120);
 			PuzzleElementController first = FieldController.Instance.LstPuzzlesElements.First(element => element.Position == level.LstSolutionSteps[0]);

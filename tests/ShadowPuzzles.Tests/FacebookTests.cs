@@ -79,6 +79,15 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
+		public void J34_AFriendRecordKeepsTheScoreLoadedForThatUserAndMarksItInstalled()
+		{
+			FacebookUser scored = FacebookSettings.Map.Add(new FacebookUser { Id = "friend-j34", Name = "Ann", Score = 120 });
+			Assert.Same(scored, FacebookSettings.Map.Add(new FacebookUser { Id = "friend-j34", Name = "Ann", IsInstalled = true }));
+			Assert.Equal(120, scored.Score);
+			Assert.True(scored.IsInstalled);
+		}
+
+		[Fact]
 		public void J30_AChangeWithSavingOnStoresGamesettingsAndClearsTheFlag_AFailureOrNoAnswerIn5sKeepsIt()
 		{
 			AppModel model = LogIn();

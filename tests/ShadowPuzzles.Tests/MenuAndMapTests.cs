@@ -23,7 +23,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J05_APopUpOpensOverTheSceneWithItsGlassAndClosesWithItsButton_ASingletoneOneOpenedTwiceStaysOne()
+		public void J05_APopUpOpensOverTheSceneWithItsGlassAndClosesWithItsButton_ALaterOneIsDrawnOverIt_ASingletoneOneOpenedTwiceStaysOne()
 		{
 			TestEngine.StartMenu();
 			FacebookNeedLoginPopUpController popUp = UIManager.OpenPopUp<FacebookNeedLoginPopUpController>();
@@ -37,6 +37,10 @@ namespace ShadowPuzzles.Tests
 			UIManager.OpenPopUp<OnePopUp>();
 			TestEngine.Frames(2);
 			Assert.Single(Object.FindObjectsOfType<OnePopUp>());
+
+			// One opened by its type after one opened by the generic call is drawn over it.
+			popUp = UIManager.OpenPopUp<FacebookNeedLoginPopUpController>();
+			Assert.True(UIManager.OpenPopUp(typeof(FacebookNeedLoginPopUpController)).SortingOrder > popUp.SortingOrder);
 		}
 
 		[Fact]

@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using ShadowPuzzles.UI.Debugs;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +31,17 @@ namespace ShadowPuzzles.Tests
 			MonoLog.Channels.Clear();
 			MonoLog.Header = string.Empty;
 			Application.RegisterLogCallback(null);
+		}
+
+		[Fact]
+		public void J43_TheDebugPanelKeepsEachLogOnceAndAWarningSavesItsFile()
+		{
+			string documents = TestEngine.Start();
+			new DebugPanelAttribute().OnStart();
+			TestEngine.Frames(1);
+			Debug.LogWarning("panel line");
+			string log = File.ReadAllText(Directory.GetFiles(documents, "log*.txt", SearchOption.AllDirectories).Single());
+			Assert.Single(Regex.Matches(log, "panel line"));
 		}
 
 		[Fact]

@@ -4,6 +4,8 @@ using Newtonsoft.Json.Linq;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Troubles;
 using ShadowPuzzles.UI.Game;
+using ShadowPuzzles.UI.Game.Crouser.Elements;
+using ShadowPuzzles.UI.Game.Crouser.Elements.Commands;
 using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.UI.Game.Pipe.Elements;
 using ShadowPuzzles.UI.Game.PopUps;
@@ -23,7 +25,7 @@ namespace ShadowPuzzles.Tests
 	public sealed class PlayLevelTests
 	{
 		[Fact]
-		public void J15_J18_J21_Level1_TheTutorialLeadsTapDragTap_TheWinScoresSavesUnlocksAndNextGoesToTheMap()
+		public void J15_J18_J21_Level1_TheTutorialLeadsTapDragTap_TheDraggedCursorsBallsBlink_TheWinScoresSavesUnlocksAndNextGoesToTheMap()
 		{
 			GameSceneController game = OpenLevel(0);
 			GameObject joystick = game.CrouseNavigator.View.Joystick.gameObject;
@@ -45,8 +47,11 @@ namespace ShadowPuzzles.Tests
 			TestEngine.Frames(30);
 			Assert.Equal(new PositionInField(3, 3), game.CrouseNavigator.Model.PositionOfUpperLeftAncor);
 			Assert.Equal("1", StepsLeft(game));
+			// The balls under the cursor blink, and each blink ends once it has faded out.
+			Assert.Contains(FieldController.Instance.LstPuzzlesElements, element => ((CrousePuzzleElementView)element.View).ImgBlick.color.a > 0f);
 
 			TestEngine.Click(joystick, 240);
+			Assert.Empty(Object.FindObjectsOfType<BlickElementAnimCommand>());
 			LevelCompletePopUpController complete = Object.FindObjectOfType<LevelCompletePopUpController>();
 			Assert.Equal("Score: 300", Label(complete, "_txtScore"));
 			Assert.Equal("IconGem_ON", TestEngine.Find(complete, "_imgStar3").GetComponent<Image>().sprite.name);

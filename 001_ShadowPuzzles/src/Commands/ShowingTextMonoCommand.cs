@@ -47,6 +47,9 @@ namespace ShadowPuzzles.Commands
 
 			for (int i = 0; i < _txt.ShowingTxt.Length; ++i)
 			{
+				// Typing ends at a null label, so it and the labels after it are left as they are.
+				if (_txt.ShowingTxt [i] == null)
+					break;
 				_message [i] = _txt.ShowingTxt [i].text;
 				_txt.ShowingTxt [i].text = string.Empty;
 			}

@@ -83,13 +83,12 @@ namespace ShadowPuzzles.States
             }
         }
 
-        /// <summary>
-        /// This handler has no IsRunning check, so it switches to ready even after the state
-        /// stopped.
-        /// </summary>
         private void OnFacebookDownloadScoresFault(FacebookDownloadScoresCommand command)
         {
-            MonoSingleton<AppController>.Instance.StateMachine.ApplyState<AppReadyState>(); 
+            if (IsRunning)
+            {
+                MonoSingleton<AppController>.Instance.StateMachine.ApplyState<AppReadyState>();
+            }
         }   
     }
 }

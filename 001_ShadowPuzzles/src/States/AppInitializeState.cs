@@ -32,6 +32,7 @@ namespace ShadowPuzzles.States
             Application.targetFrameRate = 60; 
 
             AppModel model = GetAppModel();
+            Controller.ApplyModel(model);
             // Any exception in service setup is logged only; start-up still finishes.
             try
             {
@@ -39,8 +40,6 @@ namespace ShadowPuzzles.States
                 
     
                 AdvertisingSetting();  
-                // The model is applied after ad setup; if ad setup throws, it is never applied.
-                Controller.ApplyModel(model);         
                 FB.Init(() => { }, null, null);
                 
                 MonoSingleton<DownloadManager>.Instance.RegisterType<FacebookProfileImage,

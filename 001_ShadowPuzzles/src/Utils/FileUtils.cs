@@ -25,10 +25,11 @@ namespace Utils {
         return string.Empty;
       }
 
-      FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-      MD5 md5 = new MD5CryptoServiceProvider();
-      byte[] retVal = md5.ComputeHash(fs);
-      fs.Close();
+      byte[] retVal;
+      using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+      using (MD5 md5 = new MD5CryptoServiceProvider()) {
+        retVal = md5.ComputeHash(fs);
+      }
 
       StringBuilder sb = new StringBuilder();
       for (int i = 0; i < retVal.Length; i++) {

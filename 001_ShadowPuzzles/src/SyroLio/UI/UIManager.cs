@@ -182,8 +182,8 @@ namespace SyroLio.UI {
       if (PopUpIsOpen != null) {
         PopUpIsOpen(popUp);
       }
-      // Added before OnStart. The order comes from the list count: the third open pop-up gets 13
-      // here but 4 through the Type overload.
+      // Added before OnStart. The order comes from the list count: the third open pop-up gets 13,
+      // as through the Type overload.
       Instance._popUps.Add(popUp);
       popUp.OnStart(args);
 
@@ -217,7 +217,7 @@ namespace SyroLio.UI {
       Instance._popUps.Add(popUp);
       popUp.OnStart(args);
 
-      popUp.SortingOrder = Instance._popUps.Count + 1;
+      popUp.SortingOrder = Instance._popUps.Count + 10;
 
       return popUp;
     }

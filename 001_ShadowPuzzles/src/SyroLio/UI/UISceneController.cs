@@ -58,7 +58,7 @@ namespace SyroLio.UI {
 
     public bool IsShowedBlocker {
       get {
-        return !_eventSystem.enabled;
+        return null != _eventSystem && !_eventSystem.enabled;
       }
     }
 

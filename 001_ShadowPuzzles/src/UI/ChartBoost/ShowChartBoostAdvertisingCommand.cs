@@ -17,7 +17,7 @@ namespace ShadowPuzzles.UI.ChartBoost
 
 		private string _location;
 		/// <summary>
-		/// Not reset in OnStart. It only starts false on a fresh instance.
+		/// Reset in OnStart, since the [Singletone] command is reused.
 		/// </summary>
 		private bool _isLoadedADV;
 
@@ -35,6 +35,7 @@ namespace ShadowPuzzles.UI.ChartBoost
 			var adType = (AdvertisingType)(int)args[0];
 
 			_location = (string)args[1];
+			_isLoadedADV = false;
 
 			// Subscribe before any cache call so that synchronous or quick callbacks are caught.
 			Subscription(true);
@@ -178,8 +179,7 @@ namespace ShadowPuzzles.UI.ChartBoost
 
 			MonoLog.Log(MonoLogChannel.Chartboost, "didCacheMoreAppsEvent: " + location);
 
-			// Always shows the "None" location, not _location.
-			ChartboostAdapter.showMoreApps("None");
+			ChartboostAdapter.showMoreApps(_location);
 		}
 
 		private void OnDidFailToLoadMoreAppsEvent(string location, string error)

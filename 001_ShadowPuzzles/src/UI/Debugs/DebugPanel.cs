@@ -124,17 +124,15 @@ namespace ShadowPuzzles.UI.Debugs
 		protected override void OnStart()
 		{
 			base.OnStart();
+            // Only the main-thread callback is registered, so each message is logged once and the
+            // log and the button style are touched from the main thread alone.
             Application.RegisterLogCallback(LogCallback);
-            // Both the main-thread callback and the threaded callback are registered; a message
-            // delivered through both ends up in the log twice.
-            Application.RegisterLogCallbackThreaded(LogCallback);
         }
 
 		protected override void OnReleaseResources()
 		{
 			base.OnReleaseResources();
 		    Application.RegisterLogCallback(null);
-		    Application.RegisterLogCallbackThreaded(null);
         }
 
 		private GUIStyle GetButtonStyle()
@@ -416,10 +414,10 @@ namespace ShadowPuzzles.UI.Debugs
 			string email = WWW.EscapeURL( "debug.logs@studio.example" );
 			// The current time is used as the version label when the client version is empty.
 			string version = string.IsNullOrEmpty( AppConfig.ClienVersion ) ? DateTime.Now.ToString() : AppConfig.ClienVersion;
-			string subject = WWW.EscapeURL( "Logs " + version );
+			string subject = Uri.EscapeDataString( "Logs " + version );
 			
 			string bodyStr = _console.Log + "\n\nProtocol\n" + _protocol.Log + "\n\nDate:" + DateTime.Now + "\nVersion:" + version;
-			string body = WWW.EscapeURL( bodyStr );
+			string body = Uri.EscapeDataString( bodyStr );
 			// The body is URL-escaped, so very long logs give very long mailto URLs.
 			string mailToStr = string.Format( "mailto:{0}?subject={1}&body={2}&attachment=", email, subject, body );
 			Application.OpenURL( mailToStr );

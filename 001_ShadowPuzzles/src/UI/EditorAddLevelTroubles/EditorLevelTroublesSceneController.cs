@@ -47,6 +47,7 @@ namespace ShadowPuzzles.UI.EditorAddLevelTroubles
 			base.OnReleaseResources();
 
 			View.BtnToEditor.onClick.RemoveListener(OnGoToEditorClick);
+			View.BtnAddNewTrouble.onClick.RemoveListener(OnAddNewTroubleClick);
 		}
 
 

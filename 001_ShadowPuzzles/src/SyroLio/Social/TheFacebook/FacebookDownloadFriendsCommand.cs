@@ -65,17 +65,18 @@ namespace SyroLio.Social.TheFacebook
 	                    user.Id = (string)item["id"];
 	                    user.Name = (string)item["name"];
 	                    user.IsInstalled = item.Contains( "installed");
-						AllFriends.Add( FacebookSettings.Map.Add(user));
+						FacebookUser mappedUser = FacebookSettings.Map.Add(user);
+						AllFriends.Add( mappedUser);
 						if( user.IsInstalled)
 						{
-							InstalledOnly.Add( user);
+							InstalledOnly.Add( mappedUser);
 							downloadedInstalledFrindsId.Add( user.Id);
 						}
 	                }
                 }
 				else
 	            {
-	                MonoLog.Log(MonoLogChannel.Services, "The result does not mutch to expected type, received type is" + result.GetType());
+	                MonoLog.Log(MonoLogChannel.Services, "The result does not mutch to expected type, received type is" + (result == null ? null : result.GetType()));
 	            }
 				FinishCommand( true);
 			}

@@ -16,7 +16,13 @@ namespace SyroLio.Social.TheFacebook
 		protected override void Merge( FacebookUser currentItem, FacebookUser updatedItem )
 		{
 			currentItem.Name = updatedItem.Name;
-			currentItem.Score = updatedItem.Score;
+			// A record without a score (a friend or the signed-in user) keeps the loaded one; a record
+			// that says the app is installed marks the user installed.
+			if( updatedItem.Score != 0 )
+			{
+				currentItem.Score = updatedItem.Score;
+			}
+			currentItem.IsInstalled = currentItem.IsInstalled || updatedItem.IsInstalled;
 		}
 	}
 }

@@ -123,11 +123,12 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
                 if (_fieldUtil.Mix())
                 {
                     MakeNextStep();
-                    // When an obstacle cannot be placed, the positions are restored; unlike the
-                    // other failure paths, the helpers are not reset.
+                    // When an obstacle cannot be placed, the positions are restored and the
+                    // helpers reset, as on the other failure paths.
                     if (!IsAllTroubleCorrectRealized())
                     {
                         ReturnStartingElementPos();
+                        ResetUtilProgress();
                         return false;
                     }
                 }
@@ -185,7 +186,7 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
 
         private bool IsAllTroubleCorrectRealized()
         {
-            return !_fieldUtil.CouldNotRealizeTrouble && !_freezingUtil.CouldNotRealizeTrouble && !_swapUtil.CouldNotRealizeTrouble && !_crouseRotatingPowerUtil.CouldNotRealizeTrouble && !_crouseChangeTypeUtil.CouldNotRealizeTrouble && !_crouseRotatingPowerUtil.CouldNotRealizeTrouble;
+            return !_fieldUtil.CouldNotRealizeTrouble && !_freezingUtil.CouldNotRealizeTrouble && !_swapUtil.CouldNotRealizeTrouble && !_crouseRotatingPowerUtil.CouldNotRealizeTrouble && !_crouseChangeTypeUtil.CouldNotRealizeTrouble && !_crouserRotatingSideUntil.CouldNotRealizeTrouble;
         }
 
         private void SaveCurrentStartingPositionsInField()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SyroLio.Core;
 using SyroLio.UI;
 using SyroLio.UI.Atlas;
@@ -24,10 +25,10 @@ namespace ShadowPuzzles.UI.EditorMozaik.Components
 
         public Action<string> SelectedNewSprite;
         /// <summary>
-        /// Static, so the picture list is shared by every instance; an empty list gives the view
-        /// zero rows.
+        /// Static, so the picture list is shared by every instance: every sprite of the MozaikPicture
+        /// atlas.
         /// </summary>
-        private static List<string> _lstAllImagesForMozaik = new List<string>();
+        private static List<string> _lstAllImagesForMozaik = typeof(MozaikPictureAtlas).GetFields().Select(field => (string)field.GetValue(null)).ToList();
 
         protected override void OnStart ()
         {

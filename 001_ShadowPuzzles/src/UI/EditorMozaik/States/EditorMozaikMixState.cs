@@ -65,6 +65,8 @@ namespace ShadowPuzzles.UI.EditorMozaik.States
 				else
 				{
 					Model.LstSolutionSteps.Clear();
+					Model.IsLevelHaveSolution = false;
+					Model.SetChanged();
 					MonoLog.Log(MonoLogChannel.EditorResolving, string.Format("Could not find resolving for level"));
 					View.TxtEditorState.text = "Could not resolve level! Try again. Recomend to check troubles list ) ";
                     Controller.StateMachine.ApplyState<EditorMozaikReadyState>();

@@ -138,9 +138,10 @@ namespace ShadowPuzzles.UI.EditorPipe.States
 
                     if (IsAllTroubleCorrectRealized() == false)
                     {
-                        // On a broken constraint the positions are not reset here; the next
-                        // attempt overwrites the steps but keeps mixing from where this one
-                        // stopped.
+                        // On a broken constraint the next attempt starts again from the finish.
+                        ResetStartPosToFinal();
+                        ResetUtilProgress();
+
                         return false;
                     }
                 }

@@ -32,6 +32,7 @@ namespace ShadowPuzzles.UI.Game.PopUps
         public override void OnStart(object[] args)
         {
             base.OnStart(args);
+            _result = false;
             // Listeners are added on every start and removed in OnReleaseResources, so they do not
             // build up when the pop-up is reused.
             _btnCancel.onClick.AddListener(() =>

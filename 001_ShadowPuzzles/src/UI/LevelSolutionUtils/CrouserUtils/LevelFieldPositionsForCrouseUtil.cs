@@ -103,7 +103,7 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
             
             if ((Model as CrouserLevelInfo).IsVerticalGatesType)
             {
-                for (int x = _leftLowBound.X; x < _rightUpBound.X; x++)
+                for (int x = _leftLowBound.X; x <= _rightUpBound.X; x++)
                 {
                     if (_rightUpBound.Y < FieldController.Instance.Height - 1)
                     {

@@ -112,7 +112,7 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.MozaikUtils
 
                 // Cells off the field give null and are skipped; the base class may veto an
                 // element by its list index.
-                if (puzzle != null && AditionalCheckForTargetPuzzles(FieldController.Instance.LstPuzzlesElements.IndexOf(puzzle)))
+                if (puzzle != null && (AditionalCheckForTargetPuzzles == null || AditionalCheckForTargetPuzzles(FieldController.Instance.LstPuzzlesElements.IndexOf(puzzle))))
                 {                    
                     _lstPossibleMovedPuzzles.Add(puzzle);
 				}

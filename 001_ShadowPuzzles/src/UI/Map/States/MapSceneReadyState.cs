@@ -37,9 +37,7 @@ namespace ShadowPuzzles.UI.Map.States
         {
             base.OnReleaseResources();
             View.BtnToShop.onClick.RemoveListener(OnShopClicked);
-            // This adds a handler rather than removing OnExitClicked, so a later exit click still
-            // leads to the menu scene.
-            Controller.Options.ExitButtonClicked += () => {Controller.LoadScene<MenuSceneController>();}; 
+            Controller.Options.ExitButtonClicked -= OnExitClicked;
             MapScroll.ClickedLevel -= OnLevelClicked;
             MonoSingleton<AppController>.Instance.UploadingPlayerStatistic -= OnUploadPlayerStatistic;
         }

@@ -23,7 +23,7 @@ namespace ShadowPuzzles.UI.Game.Mozaik.Elements
 			base.OnApplyModel(model);
 			if(model != null)
 			{
-				float size = MozaikFieldController.kFieldSizeInCanvas / SyroLio.Core.MonoSingleton<MozaikFieldController>.Instance.Size;
+				float size = (float)MozaikFieldController.kFieldSizeInCanvas / SyroLio.Core.MonoSingleton<MozaikFieldController>.Instance.Size;
 				// Type is the tile's home cell in row-major order: with Size 3, type 5 gives
 				// column 2, row 1.
 				int posX = model.Type % SyroLio.Core.MonoSingleton<MozaikFieldController>.Instance.Size; 

@@ -153,6 +153,11 @@ namespace ShadowPuzzles.UI.Game.Trouble.States
 			}
 			else
 			{
+				// One with an undo step is kept all the same: the command waits for that undo to end.
+				if (troubleCommand.IsHasOppositeEffect == true)
+				{
+					_oppositeTroubles.Add(troubleCommand);
+				}
 				CheckTroublesStates();
 			}
 		}

@@ -23,6 +23,7 @@ namespace ShadowPuzzles.UI.Game.Crouser.Elements.Commands
             base.OnStart(args);
             gameObject.ValueTo(0f, 1f, iTween.EaseType.easeOutBack, kAnimTime, 0f, OnUpdateItween, null, false);
             gameObject.ValueTo(1f, 0f, iTween.EaseType.easeOutBack, kAnimTime, kAnimTime, OnUpdateItween, null, false);
+            ScheduleUpdate(kAnimTime * 2);
         }
 
         protected override void OnReleaseResources()
@@ -37,8 +38,7 @@ namespace ShadowPuzzles.UI.Game.Crouser.Elements.Commands
         protected override void OnScheduledUpdate()
         {
             base.OnScheduledUpdate();
-            // Finishes on the first scheduled update, so the tweens keep running on the game
-            // object after the command ends.
+            // Scheduled for the end of the fade out, so the whole blink is seen.
             FinishCommand(true);
         }
 
