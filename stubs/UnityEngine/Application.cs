@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Application: folders, scene loads, quitting and log handlers.
+// Stands in for UnityEngine.Application: folders, scene loads, quitting and the log handler.
 using System;
 
 namespace UnityEngine

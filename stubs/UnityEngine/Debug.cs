@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Debug, LogType and StackTraceUtility: logs go to the console and to the Application log handlers.
+// Stands in for UnityEngine.Debug, LogType and StackTraceUtility: logs go to the console and to the Application log handler.
 using System;
 
 namespace UnityEngine
