@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Crouser;
@@ -268,14 +269,22 @@ namespace ShadowPuzzles.Tests
 			LevelInfo level = editor.Model;
 			Assert.True(level.IsLevelHaveSolution);
 			Assert.True(((TroubleFreezeElementInfo)level.LstTroubles[1]).TargetElementIndex >= 0);
-			// The gap the mix ends on is the tile the change-empty trouble made empty.
-			Assert.Equal(editor.Model.EmptyElementPos, level.LstPuzzleElements[((TroubleChangeEmptyElementTypeInfo)level.LstTroubles[2]).TargetIndex].Position);
 
+			// The recorded solution, tapped in the Game with each trouble's message closed, wins the level.
 			TestEngine.Click(editor.View.BtnPlay.gameObject, 120);
-			PuzzleElementController first = FieldController.Instance.LstPuzzlesElements.First(element => element.Position == level.LstSolutionSteps[0]);
-			TestEngine.Click(first.gameObject, 120);
-			MessagePopUpController message = UnityEngine.Object.FindObjectOfType<MessagePopUpController>();
-			Assert.Equal("Shadow will swap two puzzle elements", TestEngine.Find(message, "_txtMessage").GetComponent<Text>().text);
+			var messages = new List<string>();
+			foreach (PositionInField step in level.LstSolutionSteps)
+			{
+				TestEngine.Click(FieldController.Instance.GetElementByPos(step).gameObject, 300);
+				for (MessagePopUpController message; (message = UnityEngine.Object.FindObjectOfType<MessagePopUpController>()) != null; )
+				{
+					messages.Add(TestEngine.Find(message, "_txtMessage").GetComponent<Text>().text);
+					TestEngine.Click(message, "_btnClose", 300);
+				}
+			}
+			TestEngine.Frames(240);
+			Assert.Equal(new[] { "Shadow will swap two puzzle elements", "Shadow will freeze puzzle element in a certain number of steps. You can not move this element", "Shadow will change missing mozaik element" }, messages);
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<LevelCompletePopUpController>());
 		}
 
 		[Fact]

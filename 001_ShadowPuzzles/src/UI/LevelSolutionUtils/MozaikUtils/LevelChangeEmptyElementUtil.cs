@@ -46,8 +46,6 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.MozaikUtils
 			// The indexes come from FieldController's list but are applied to the model's element
 			// list, so both lists must keep the same order.
 			SwapElements<PositionInField>.Swap(ref this.Model.LstPuzzleElements[this.GetRandomMovedElementIndex()].Position, ref this.Model.LstPuzzleElements[emptyElementIndex].Position);
-			// The model follows the empty element to its new cell, as after a mix move.
-			this.Model.EmptyElementPos = this.Model.LstPuzzleElements[emptyElementIndex].Position;
 		    trouble.TargetIndex = emptyElementIndex;
 	    }
     }
