@@ -1,5 +1,5 @@
 using System;
-using LinqTools;
+using System.Linq;
 using ShadowPuzzles.Domain;
 using ShadowPuzzles.Domain.Troubles;
 using System.Collections.Generic;
