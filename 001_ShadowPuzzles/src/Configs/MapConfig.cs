@@ -168,11 +168,11 @@ namespace ShadowPuzzles.Configs
         /// </summary>
         public EpisodeType GetEpisodeByLevel(int level)
         {
-            foreach (var endLevelForEpisode in _mappingEpisodeToEndLevel.Keys)
+            foreach (var episodeType in _mappingEpisodeToEndLevel.Keys)
             {
-                if (level < _mappingEpisodeToEndLevel[endLevelForEpisode])
+                if (level < _mappingEpisodeToEndLevel[episodeType])
                 {
-                    return endLevelForEpisode;
+                    return episodeType;
                 }
             }
             return EpisodeType.Mexico;
@@ -185,11 +185,11 @@ namespace ShadowPuzzles.Configs
 
         public FairyCostume GetFairyCostumeByEpisode(EpisodeType episode)
         {
-            foreach (var endLevelForEpisode in _mappingFairyToEpisode.Keys)
+            foreach (var costume in _mappingFairyToEpisode.Keys)
             {
-                if (_mappingFairyToEpisode[endLevelForEpisode] == episode)
+                if (_mappingFairyToEpisode[costume] == episode)
                 {
-                    return endLevelForEpisode;
+                    return costume;
                 }
             }
             return FairyCostume.Mexico;

@@ -87,9 +87,9 @@ namespace ShadowPuzzles.Configs
         public List<string> GetAllProductIds()
         {
             var retList = new List<string>();
-            foreach (var coinPackId in _mappingEpisodeToId.Values)
+            foreach (var episodeId in _mappingEpisodeToId.Values)
             {
-                retList.Add( coinPackId );
+                retList.Add( episodeId );
             }
 
             foreach (var productId in _mappingCoinsPackToId.Values)

@@ -12,7 +12,7 @@ namespace ShadowPuzzles.UI.AdMobe
 	[Singletone]
 	public sealed class ShowAdMobeAdvertisingCommand : StateCommand
 	{
-		private string _unityId;
+		private string _unitId;
 		private bool _isLoadedADV;
 
 		private const float kMaxTimeForAdvertisingLoading = 3.0f;
@@ -36,7 +36,7 @@ namespace ShadowPuzzles.UI.AdMobe
 
 			var isInterstitial = (bool)args[0];
 
-			_unityId = (string)args[1];
+			_unitId = (string)args[1];
 
 			if (isInterstitial)
 			{
@@ -48,7 +48,7 @@ namespace ShadowPuzzles.UI.AdMobe
 				}
 				else
 				{
-					AdMobeAdapter.requestInterstital(_unityId);
+					AdMobeAdapter.requestInterstital(_unitId);
 				}
 
 				// After 3 seconds without a load, OnScheduledUpdate fails the command.
@@ -60,7 +60,7 @@ namespace ShadowPuzzles.UI.AdMobe
 				var adMobeAndroidAd = (AdMobAndroidAd)(int)args[2];
 				var adMobeAdPlacement = (AdMobAdPlacement)(int)args[3];
 
-				AdMobeAdapter.CreateBanner(_unityId, adMobeAndroidAd, adMobeAdPlacement);
+				AdMobeAdapter.CreateBanner(_unitId, adMobeAndroidAd, adMobeAdPlacement);
 
 				// The banner finishes at once as a success, without waiting for its load events.
 				FinishCommand(true);
@@ -94,14 +94,14 @@ namespace ShadowPuzzles.UI.AdMobe
 				AdMobeManagerAdapter.InterstitialDidReceiveAdEvent += OnInterstitialDidReceiveAdEvent;
 				AdMobeManagerAdapter.InterstitialFailedToReceiveAdEvent += OnInterstitialFailedToReceiveAdEvent;
 				AdMobeManagerAdapter.AdViewDidReceiveAdEvent += OnAdViewDidReceiveAdEvent;
-				AdMobeManagerAdapter.AdViewFailedToReceiveAdEvent += AdViewFailedToReceiveAdEvent;
+				AdMobeManagerAdapter.AdViewFailedToReceiveAdEvent += OnAdViewFailedToReceiveAdEvent;
 			}
 			else
 			{
 				AdMobeManagerAdapter.InterstitialDidReceiveAdEvent -= OnInterstitialDidReceiveAdEvent;
 				AdMobeManagerAdapter.InterstitialFailedToReceiveAdEvent -= OnInterstitialFailedToReceiveAdEvent;
 				AdMobeManagerAdapter.AdViewDidReceiveAdEvent -= OnAdViewDidReceiveAdEvent;
-				AdMobeManagerAdapter.AdViewFailedToReceiveAdEvent -= AdViewFailedToReceiveAdEvent;
+				AdMobeManagerAdapter.AdViewFailedToReceiveAdEvent -= OnAdViewFailedToReceiveAdEvent;
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace ShadowPuzzles.UI.AdMobe
 
 			_isLoadedADV = true;
 
-			MonoLog.Log(MonoLogChannel.AdMobe, "OnInterstitialDidReceiveAdEvent: " + _unityId);
+			MonoLog.Log(MonoLogChannel.AdMobe, "OnInterstitialDidReceiveAdEvent: " + _unitId);
 
 			AdMobeAdapter.DisplayInterstital();
 
@@ -130,11 +130,11 @@ namespace ShadowPuzzles.UI.AdMobe
 
 		private void OnAdViewDidReceiveAdEvent()
 		{
-			MonoLog.Log(MonoLogChannel.AdMobe, "OnAdViewDidReceiveAdEvent: " + _unityId);
+			MonoLog.Log(MonoLogChannel.AdMobe, "OnAdViewDidReceiveAdEvent: " + _unitId);
 			FinishCommand(true);
 		}
 
-		private void AdViewFailedToReceiveAdEvent(string error)
+		private void OnAdViewFailedToReceiveAdEvent(string error)
 		{
 			MonoLog.Log(MonoLogChannel.AdMobe, "AdViewFailedToReceiveAdEvent: " + error);
 			FinishCommand(false);

@@ -57,96 +57,96 @@ namespace ShadowPuzzles.UI.ChartBoost
 		/// Each handler forwards only when someone is subscribed, because invoking a null event
 		/// would throw.
 		/// </summary>
-		private static void OnCacheInterstitialEvent(string arg1)
+		private static void OnCacheInterstitialEvent(string location)
 		{
 			if (didCacheInterstitialEvent != null)
 			{
-				didCacheInterstitialEvent.Invoke(arg1);
+				didCacheInterstitialEvent.Invoke(location);
 			}
 		}
 
-		private static void OnFailToCacheInterstitialEvent(string arg1, string arg2)
+		private static void OnFailToCacheInterstitialEvent(string location, string error)
 		{
 			if (didFailToCacheInterstitialEvent != null)
 			{
-				didFailToCacheInterstitialEvent.Invoke(arg1, arg2);
+				didFailToCacheInterstitialEvent.Invoke(location, error);
 			}
 		}
 
-		private static void OnFinishInterstitialEvent(string arg1, string arg2)
+		private static void OnFinishInterstitialEvent(string location, string reason)
 		{
 			if (didFinishInterstitialEvent != null)
 			{
-				didFinishInterstitialEvent.Invoke(arg1, arg2);
+				didFinishInterstitialEvent.Invoke(location, reason);
 			}
 		}
 
-		private static void OnCacheMoreAppsEvent(string arg1)
+		private static void OnCacheMoreAppsEvent(string location)
 		{
 			if (didCacheMoreAppsEvent != null)
 			{
-				didCacheMoreAppsEvent.Invoke(arg1);
+				didCacheMoreAppsEvent.Invoke(location);
 			}
 		}
 
-		private static void OnFailToCacheMoreAppsEvent(string arg1, string arg2)
+		private static void OnFailToCacheMoreAppsEvent(string location, string error)
 		{
 			if (didFailToCacheMoreAppsEvent != null)
 			{
-				didFailToCacheMoreAppsEvent.Invoke(arg1, arg2);
+				didFailToCacheMoreAppsEvent.Invoke(location, error);
 			}
 		}
 
-		private static void OnFinishMoreAppsEvent(string arg1, string arg2)
+		private static void OnFinishMoreAppsEvent(string location, string reason)
 		{
 			if (didFinishMoreAppsEvent != null)
 			{
-				didFinishMoreAppsEvent.Invoke(arg1, arg2);
+				didFinishMoreAppsEvent.Invoke(location, reason);
 			}
 		}
 
-		private static void OnCacheRewardedVideoEvent(string arg1)
+		private static void OnCacheRewardedVideoEvent(string location)
 		{
 			if (didCacheRewardedVideoEvent != null)
 			{
-				didCacheRewardedVideoEvent.Invoke(arg1);
+				didCacheRewardedVideoEvent.Invoke(location);
 			}
 		}
 
 		/// <summary>
 		/// Both strings are logged to the Unity console before forwarding.
 		/// </summary>
-		private static void OnFailToLoadRewardedVideoEvent(string arg1, string arg2)
+		private static void OnFailToLoadRewardedVideoEvent(string location, string error)
 		{
-			Debug.Log(arg1);
-			Debug.Log(arg2);
+			Debug.Log(location);
+			Debug.Log(error);
 			if (didFailToLoadRewardedVideoEvent != null)
 			{
-				didFailToLoadRewardedVideoEvent.Invoke(arg1, arg2);
+				didFailToLoadRewardedVideoEvent.Invoke(location, error);
 			}
 		}
 
-		private static void OnFinishRewardedVideoEvent(string arg1, string arg2)
+		private static void OnFinishRewardedVideoEvent(string location, string reason)
 		{
 			if (didFinishRewardedVideoEvent != null)
 			{
-				didFinishRewardedVideoEvent.Invoke(arg1, arg2);
+				didFinishRewardedVideoEvent.Invoke(location, reason);
 			}
 		}
 
-		private static void OnCompleteRewardedVideoEvent(int arg1)
+		private static void OnCompleteRewardedVideoEvent(int reward)
 		{
 			if (didCompleteRewardedVideoEvent != null)
 			{
-				didCompleteRewardedVideoEvent.Invoke(arg1);
+				didCompleteRewardedVideoEvent.Invoke(reward);
 			}
 		}
 
-		private static void OnFailToLoadUrlEvent(string arg1)
+		private static void OnFailToLoadUrlEvent(string url)
 		{
 			if (didFailToLoadUrlEvent != null)
 			{
-				didFailToLoadUrlEvent.Invoke(arg1);
+				didFailToLoadUrlEvent.Invoke(url);
 			}
 		}
 	}

@@ -171,7 +171,7 @@ namespace ShadowPuzzles.UI.Debugs
 			{
 				// Post-increment cycles the state Deactivate → ShowHelpers → Activate; a tap while
 				// Activate first goes past the last value, then wraps to Deactivate.
-				if ( ( int )State++ >= 2 )
+				if ( ( int )State++ >= ( int )DebugPanelState.Activate )
 				{
 					State = DebugPanelState.Deactivate;
 				}
@@ -344,17 +344,17 @@ namespace ShadowPuzzles.UI.Debugs
 		private bool DrawButton( string message, int i )
 		{
 			const float relativeScreenSize = 0.05f;
-			float width = Screen.height * relativeScreenSize * 2;
-			float height = Screen.height * relativeScreenSize * 4;
+			float height = Screen.height * relativeScreenSize * 2;
+			float width = Screen.height * relativeScreenSize * 4;
 			const float padding = 10;
 
 			float yShift = Screen.height * 0.3f;
 			// Buttons are placed in columns of six; for example, index 7 goes in the second
 			// column, second row up.
-			float xShift = Mathf.Floor( i / 6 ) * height + padding * Mathf.Floor( i / 6 );
+			float xShift = Mathf.Floor( i / 6 ) * width + padding * Mathf.Floor( i / 6 );
 			i = i - Mathf.FloorToInt( i / 6 ) * 6 + 1;
 
-			return GUI.Button( new Rect( xShift, Screen.height - width * i - yShift - padding * i, height, width ),
+			return GUI.Button( new Rect( xShift, Screen.height - height * i - yShift - padding * i, width, height ),
 			                  message );
 		}
 
