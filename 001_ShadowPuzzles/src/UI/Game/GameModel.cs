@@ -51,9 +51,9 @@ namespace ShadowPuzzles.UI.Game
 			StepsLeft--;
 		}
 
-		public void AddAditionalSteps(int stepNumber)
+		public void AddAditionalSteps(int stepCount)
 		{
-			StepsLeft += stepNumber;
+			StepsLeft += stepCount;
 		}
 	}
 }

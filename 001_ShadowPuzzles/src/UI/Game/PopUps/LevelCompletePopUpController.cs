@@ -190,13 +190,13 @@ namespace ShadowPuzzles.UI.Game.PopUps
 
             // Ratio of steps left to the steps needed. For example, 2 left of 10 gives 0.2, which
             // is 3 stars, and 1 left gives 0.1, which is 1 star.
-            float percent = (float)Model.StepsLeft / (float) Model.CurrentLevel.StepsToResolve;
+            float percent = (float)Model.StepsLeft / Model.CurrentLevel.StepsToResolve;
 
-            foreach (float starByPercent in _mappingPercentToStars.Keys)
+            foreach (float minPercent in _mappingPercentToStars.Keys)
             {
-                if (percent >= starByPercent)
+                if (percent >= minPercent)
                 {
-                    return _mappingPercentToStars[starByPercent];
+                    return _mappingPercentToStars[minPercent];
                 }
             }
             return 1;

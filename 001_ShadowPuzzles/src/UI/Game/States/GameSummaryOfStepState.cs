@@ -208,7 +208,7 @@ namespace ShadowPuzzles.UI.Game.States
         /// index is used for both the level list and the field list, so the two lists have to stay
         /// in the same order.
         /// </summary>
-        protected List<PuzzleElementController> GetElementsInNoneFinalPosCount()
+        protected List<PuzzleElementController> GetElementsInNoneFinalPos()
         {
             var res = new List<PuzzleElementController>();
             for (var i = 0; i < Model.CurrentLevel.LstPuzzleElements.Count; i++)
@@ -216,13 +216,13 @@ namespace ShadowPuzzles.UI.Game.States
                 var element = FieldController.Instance.LstPuzzlesElements[i];
                 if (element.Model.Position != Model.CurrentLevel.LstPuzzleWinnerPos[i])
                 {
-                    var k = false;
+                    var isOnEquivalentWinnerPos = false;
                     if (Model.CurrentLevel.LstPuzzleWinnerPos.Contains(element.Model.Position))
                     {
-                        var j = Model.CurrentLevel.LstPuzzleWinnerPos.IndexOf(element.Model.Position);
-                        k = FieldController.Instance.LstPuzzlesElements[j].Type == element.Type;
+                        var winnerPosIndex = Model.CurrentLevel.LstPuzzleWinnerPos.IndexOf(element.Model.Position);
+                        isOnEquivalentWinnerPos = FieldController.Instance.LstPuzzlesElements[winnerPosIndex].Type == element.Type;
                     }
-                    if (!k)
+                    if (!isOnEquivalentWinnerPos)
                     {
                         res.Add(element);
                     }

@@ -17,8 +17,8 @@ namespace ShadowPuzzles.UI.Game.Commands.BonusCommands
 		{
 			base.OnStart(args);
 
-			GameChangeCrouserTypePopUpController popUpAfterPlayerWin = UIManager.OpenPopUp<GameChangeCrouserTypePopUpController>(Controller.CrouseNavigator.Model.CrouserType) as GameChangeCrouserTypePopUpController;
-			popUpAfterPlayerWin.Closed += OnPopUpClosed;
+			GameChangeCrouserTypePopUpController changeCrouserPopUp = UIManager.OpenPopUp<GameChangeCrouserTypePopUpController>(Controller.CrouseNavigator.Model.CrouserType);
+			changeCrouserPopUp.Closed += OnPopUpClosed;
 		}
 		
 		#endregion

@@ -64,13 +64,13 @@ namespace ShadowPuzzles.UI.Game.Commands.TutorialCommands
         {
             // On the solving position rotation is allowed and movement is blocked; anywhere else
             // it is the other way round.
-            bool isNeedMove = position == SolvingStepPos;
-            Controller.CrouseNavigator.Model.CanRotate = isNeedMove;
-            Controller.CrouseNavigator.Model.CanMove = !isNeedMove;
+            bool isOnSolvingPos = position == SolvingStepPos;
+            Controller.CrouseNavigator.Model.CanRotate = isOnSolvingPos;
+            Controller.CrouseNavigator.Model.CanMove = !isOnSolvingPos;
             if(TutorialStep == 1)
                 SetTutorialText(kTextForFirstStep);
             else
-                SetTutorialText(isNeedMove ? kTextForNeedRotate : kTextForNeedMove);
+                SetTutorialText(isOnSolvingPos ? kTextForNeedRotate : kTextForNeedMove);
         }
     }
 }

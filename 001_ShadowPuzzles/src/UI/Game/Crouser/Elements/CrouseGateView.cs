@@ -72,16 +72,16 @@ namespace ShadowPuzzles.UI.Game.Crouser.Elements
         /// </summary>
         public void SetDirection(bool isVerticalType)
         {
-            MoveDirection type = MoveDirection.None;
+            MoveDirection direction = MoveDirection.None;
             if (isVerticalType)
             {
-                type = Model.Position.X > FieldController.Instance.Width / 2 ? MoveDirection.Right : MoveDirection.Left;
+                direction = Model.Position.X > FieldController.Instance.Width / 2 ? MoveDirection.Right : MoveDirection.Left;
             }
             else
             {
-                type = Model.Position.Y > FieldController.Instance.Height / 2 ? MoveDirection.Up : MoveDirection.Down;
+                direction = Model.Position.Y > FieldController.Instance.Height / 2 ? MoveDirection.Up : MoveDirection.Down;
             }
-            CachedTransform.eulerAngles = new Vector3(0, 0, _mappingDirectionToElementAngle[type]);
+            CachedTransform.eulerAngles = new Vector3(0, 0, _mappingDirectionToElementAngle[direction]);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace ShadowPuzzles.UI.Game.Crouser.States
 		/// A finished line must contain exactly this many gates, which means one at each end of the
 		/// line.
 		/// </summary>
-		private const int kGateNumberInColumn = 2;
+		private const int kGateNumberInLine = 2;
 
 		/// <summary>
 		/// Keyed by steps left. The value is the number of out-of-place elements at or above which
@@ -68,7 +68,7 @@ namespace ShadowPuzzles.UI.Game.Crouser.States
 				return !IsNextStepCanBeWinner ();
 
 			if (_mappingPlayerStepLose.ContainsKey (Model.StepsLeft))
-				return GetElementsInNoneFinalPosCount().Count >= _mappingPlayerStepLose [Model.StepsLeft];
+				return GetElementsInNoneFinalPos().Count >= _mappingPlayerStepLose [Model.StepsLeft];
 
 			return false;
 		}
@@ -83,7 +83,7 @@ namespace ShadowPuzzles.UI.Game.Crouser.States
 
 			if (_mappingPlayerStepWin.ContainsKey (Model.StepsLeft))
 			{
-				List<PuzzleElementController> lstElementsInNoneFinalPos = GetElementsInNoneFinalPosCount();
+				List<PuzzleElementController> lstElementsInNoneFinalPos = GetElementsInNoneFinalPos();
 
 				if (lstElementsInNoneFinalPos.Count <= _mappingPlayerStepWin [Model.StepsLeft])
 				{
@@ -132,7 +132,7 @@ namespace ShadowPuzzles.UI.Game.Crouser.States
 						gatesInLine++;
 				}
 
-				if (gatesInLine != kGateNumberInColumn && prevElementType != null)
+				if (gatesInLine != kGateNumberInLine && prevElementType != null)
 					return false;
 			}
 
@@ -164,7 +164,7 @@ namespace ShadowPuzzles.UI.Game.Crouser.States
 						gatesInLine++;
 				}
 
-				if (gatesInLine != kGateNumberInColumn && prevElementType != null)
+				if (gatesInLine != kGateNumberInLine && prevElementType != null)
 					return false;
 			}
 				
@@ -186,17 +186,17 @@ namespace ShadowPuzzles.UI.Game.Crouser.States
 				Controller.CrouseNavigator.Model.PositionOfUpperLeftAncor = element.Model.Position;
 
 				List<CrousePuzzleElementController> targetElements = Controller.CrouseNavigator.Strategy.GetTargetElements();
-				bool isNessBeElementExist = true;
+				bool allTargetsMovable = true;
 
 				foreach (var item in targetElements)
 				{
 					// Unlike CanRotate, any empty covered cell rules out this anchor; this also
 					// keeps the nulls from being dereferenced below.
 					if(item == null || !item.CanMoveElement)
-						isNessBeElementExist = false;
+						allTargetsMovable = false;
 				}
 
-				if(!isNessBeElementExist)
+				if(!allTargetsMovable)
 				{
 					Controller.CrouseNavigator.Model.PositionOfUpperLeftAncor = lastAncoPos;
 					continue;

@@ -70,7 +70,7 @@ namespace  ShadowPuzzles.UI.Game.Mozaik.States
 		{
 			// Near loss is only checked with 0 to 6 moves left.
 			if(_mappingPlayerStepLose.ContainsKey(Model.StepsLeft))
-				return GetElementsInNoneFinalPosCount().Count >= _mappingPlayerStepLose[Model.StepsLeft];
+				return GetElementsInNoneFinalPos().Count >= _mappingPlayerStepLose[Model.StepsLeft];
 			return false;
 		}
 		protected override bool IsPlayerSoonWin()
@@ -80,7 +80,7 @@ namespace  ShadowPuzzles.UI.Game.Mozaik.States
 			// which needs no misplaced tiles.
 			while(i > 0 && !_mappingPlayerStepWin.ContainsKey(i))
 				i--;
-			return GetElementsInNoneFinalPosCount().Count <= _mappingPlayerStepWin[i];
+			return GetElementsInNoneFinalPos().Count <= _mappingPlayerStepWin[i];
 		}
 
 		private PuzzleElementInfo GetElementByTypeFromModel(int type)

@@ -20,13 +20,13 @@ namespace  ShadowPuzzles.UI.Game.Pipe.Elements
 
 		public bool IsOneEnter { get; private set; }
 
-		public bool IsMovedElementType { get; private set; }
+		public bool IsMovableElementType { get; private set; }
 
 		public override bool CanMoveElement
 		{
 			get
 			{
-				return base.CanMoveElement && IsMovedElementType;
+				return base.CanMoveElement && IsMovableElementType;
 			}
 		}
 
@@ -58,7 +58,7 @@ namespace  ShadowPuzzles.UI.Game.Pipe.Elements
 			}
 			// Type 0 never counts as movable; a tile with one opening is fixed in place.
 			IsOneEnter =  PipeDirections.Count == 1 && Type != 0;
-			IsMovedElementType = !IsOneEnter && Type != 0;
+			IsMovableElementType = !IsOneEnter && Type != 0;
 		}
 
 		private bool IsElementHasDirection(int type, MoveDirection direction)

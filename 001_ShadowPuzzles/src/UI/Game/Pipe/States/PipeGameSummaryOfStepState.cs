@@ -95,10 +95,10 @@ namespace ShadowPuzzles.UI.Game.Pipe.States
             {
                 MonoLog.Log(MonoLogChannel.Test, string.Format("StepLeft: {0}, noneFinalPosElemen: {1}, player losing: {2} ",
                     this.Model.StepsLeft,
-                    this.GetElementsInNoneFinalPosCount(),
-                    (this.GetElementsInNoneFinalPosCount().Count >= _mappingPlayerStepLose[this.Model.StepsLeft]))
+                    this.GetElementsInNoneFinalPos(),
+                    (this.GetElementsInNoneFinalPos().Count >= _mappingPlayerStepLose[this.Model.StepsLeft]))
                     );
-                return this.GetElementsInNoneFinalPosCount().Count >= _mappingPlayerStepLose[this.Model.StepsLeft];
+                return this.GetElementsInNoneFinalPos().Count >= _mappingPlayerStepLose[this.Model.StepsLeft];
             }
             return false;
         }
@@ -111,7 +111,7 @@ namespace ShadowPuzzles.UI.Game.Pipe.States
             }
             else if (_mappingPlayerStepWin.ContainsKey(this.Model.StepsLeft))
             {
-                return this.GetElementsInNoneFinalPosCount().Count <= _mappingPlayerStepWin[this.Model.StepsLeft];
+                return this.GetElementsInNoneFinalPos().Count <= _mappingPlayerStepWin[this.Model.StepsLeft];
             }
             return false;
         }

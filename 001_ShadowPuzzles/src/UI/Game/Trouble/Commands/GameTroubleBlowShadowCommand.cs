@@ -101,9 +101,9 @@ namespace ShadowPuzzles.UI.Game.Trouble.Commands
 
         #region IGameState Implementation
 
-        public override void OnGameOver(bool res)
+        public override void OnGameOver(bool isWin)
         {
-            base.OnGameOver(res);
+            base.OnGameOver(isWin);
 
             // The tween is stopped first so it cannot override the alpha reset that follows.
             iTween.Stop(gameObject);

@@ -69,7 +69,7 @@ namespace ShadowPuzzles.UI.Game.Trouble.Commands
         /// <summary>
         /// Hook for cleaning up visual effects when the game ends mid-trouble.
         /// </summary>
-        public virtual void OnGameOver(bool res)
+        public virtual void OnGameOver(bool isWin)
         {
         }
 

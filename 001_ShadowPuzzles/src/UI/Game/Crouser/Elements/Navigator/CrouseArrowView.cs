@@ -43,9 +43,9 @@ namespace ShadowPuzzles.UI.Game.Crouser.Elements.Navigator
         /// </summary>
         void PlayAnim()
         {
-            var minValue = _isIncrease ? kMinValue : kMaxValue;
-            var maxValue = _isIncrease ? kMaxValue : kMinValue;
-            gameObject.ValueTo(minValue, maxValue, iTween.EaseType.linear, 1, 0, OnUpdateAnim, PlayAnim);
+            var fromValue = _isIncrease ? kMinValue : kMaxValue;
+            var toValue = _isIncrease ? kMaxValue : kMinValue;
+            gameObject.ValueTo(fromValue, toValue, iTween.EaseType.linear, 1, 0, OnUpdateAnim, PlayAnim);
             _isIncrease = !_isIncrease;
         }
 
@@ -53,9 +53,9 @@ namespace ShadowPuzzles.UI.Game.Crouser.Elements.Navigator
         {
             // All arrows share the first arrow's colour and differ only in alpha; an empty list
             // throws.
-            var tmp = _lstImgArrow[0].color;
-            tmp.a = value;
-            _lstImgArrow.ForEach(arrow=> arrow.color = tmp);
+            var arrowColor = _lstImgArrow[0].color;
+            arrowColor.a = value;
+            _lstImgArrow.ForEach(arrow=> arrow.color = arrowColor);
         }
 
         #endregion

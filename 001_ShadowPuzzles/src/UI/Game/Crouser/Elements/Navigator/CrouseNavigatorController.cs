@@ -72,9 +72,9 @@ namespace ShadowPuzzles.UI.Game.Crouser.Elements.Navigator
         /// </summary>
         public Vector3 GetTargetPos()
         {          
-            Vector2 pos1 = (Vector2)FieldController.Instance.GetPosForElement(Model.PositionOfUpperLeftAncor);
-            Vector2 pos2 = (Vector2)FieldController.Instance.GetPosForElement(Model.PositionOfLowerRightAncor);
-            return new Vector3(pos1.x +(pos2.x - pos1.x)/2, pos2.y + (pos1.y - pos2.y) / 2, CachedTransform.position.z);
+            Vector2 upperLeftPos = FieldController.Instance.GetPosForElement(Model.PositionOfUpperLeftAncor);
+            Vector2 lowerRightPos = FieldController.Instance.GetPosForElement(Model.PositionOfLowerRightAncor);
+            return new Vector3(upperLeftPos.x +(lowerRightPos.x - upperLeftPos.x)/2, lowerRightPos.y + (upperLeftPos.y - lowerRightPos.y) / 2, CachedTransform.position.z);
         }
 
         /// <summary>

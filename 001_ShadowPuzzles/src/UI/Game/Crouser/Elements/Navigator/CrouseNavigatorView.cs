@@ -51,11 +51,11 @@ namespace ShadowPuzzles.UI.Game.Crouser.Elements.Navigator
             ImgLowerLeftPart.gameObject.SetActive(Model.CrouserType != CrouserType.WithoutDownLeft);
             // A positive RotatingPower keeps the quarters as drawn; zero or a negative value
             // mirrors them on x.
-            var deg = new Vector3(Model.RotatingPower > 0 ? 1 : -1, 1,1);
-            ImgUpperLeftPart.transform.localScale = deg;
-            ImgUpperRightPart.transform.localScale = deg;
-            ImgLowerRightPart.transform.localScale = deg;
-            ImgLowerLeftPart.transform.localScale = deg;
+            var scale = new Vector3(Model.RotatingPower > 0 ? 1 : -1, 1,1);
+            ImgUpperLeftPart.transform.localScale = scale;
+            ImgUpperRightPart.transform.localScale = scale;
+            ImgLowerRightPart.transform.localScale = scale;
+            ImgLowerLeftPart.transform.localScale = scale;
         }
         #endregion
     }

@@ -59,10 +59,10 @@ namespace ShadowPuzzles.UI.Game.Crouser.Elements.Navigator
         protected override void OnStart()
         {
             base.OnStart();
-            Vector2 pos1 = Camera.main.ScreenToWorldPoint(Vector3.zero);
-            Vector2 pos2 = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height));
-            _widthCoeff = (pos2.x - pos1.x) / Screen.width;
-            _heightCoeff = (pos2.y - pos1.y) / Screen.height;
+            Vector2 lowerLeftWorld = Camera.main.ScreenToWorldPoint(Vector3.zero);
+            Vector2 upperRightWorld = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height));
+            _widthCoeff = (upperRightWorld.x - lowerLeftWorld.x) / Screen.width;
+            _heightCoeff = (upperRightWorld.y - lowerLeftWorld.y) / Screen.height;
         }
 
         public void OnPointerDown(PointerEventData eventData)
