@@ -38,8 +38,8 @@ namespace ShadowPuzzles.UI.EditorMozaik
 			base.OnApplyModel(model);
 			if (model != null)
 			{
-				SldrFieldSize.minValue = 2;
-				SldrFieldSize.maxValue = 8;
+				SldrFieldSize.minValue = MozaikLevelInfo.MinFieldSize;
+				SldrFieldSize.maxValue = MozaikLevelInfo.MaxFieldSize;
 				SldrFieldSize.value = model.FieldSize;
 			}
 		}

@@ -113,12 +113,12 @@ namespace ShadowPuzzles.UI.EditorAddLevelTroubles.CreateNewTrouble
 		{
 
 			// Only types present in the mapping can be created; others throw here.
-			var item = PrefabFactory.CreateInstance(_mappingTroubleTypeToTroubleCreator[type]);
+			var creator = PrefabFactory.CreateInstance(_mappingTroubleTypeToTroubleCreator[type]);
 
-			(item as ITroubleCreatorController).SetInfo(Info);
+			(creator as ITroubleCreatorController).SetInfo(Info);
 			// Parents the creator under the second Canvas found, so it relies on at least two
 			// canvases being in the scene.
-			item.gameObject.transform.SetParent(GameObject.FindObjectsOfType<Canvas>()[1].transform, false);
+			creator.gameObject.transform.SetParent(GameObject.FindObjectsOfType<Canvas>()[1].transform, false);
 
 			// The list closes after the creator opens; the creator saves into Info on its own.
 			Close();

@@ -37,7 +37,7 @@ namespace ShadowPuzzles.UI.EditorAddLevelTroubles.TroubleCreator
 			_btnSave.onClick.AddListener(OnSaveClick);
 
 			_inptStepForAction.contentType = InputField.ContentType.IntegerNumber;
-			_inptStepForAction.onEndEdit.AddListener(OnEndInputDuration);
+			_inptStepForAction.onEndEdit.AddListener(OnEndInputStepForAction);
 		}
 
 		protected override void OnReleaseResources()
@@ -47,7 +47,7 @@ namespace ShadowPuzzles.UI.EditorAddLevelTroubles.TroubleCreator
 			_btnClose.onClick.RemoveListener(OnCloseClick);
 			_btnSave.onClick.RemoveListener(OnSaveClick);
 
-			_inptStepForAction.onEndEdit.RemoveListener(OnEndInputDuration);
+			_inptStepForAction.onEndEdit.RemoveListener(OnEndInputStepForAction);
 		}
 
 		private void OnCloseClick()
@@ -78,10 +78,10 @@ namespace ShadowPuzzles.UI.EditorAddLevelTroubles.TroubleCreator
 		}
 
 		/// <summary>
-		/// Despite its name, this handler sets the step the obstacle fires on, clamped to 0..100;
-		/// text that does not parse is ignored.
+		/// Sets the step the obstacle fires on, clamped to 0..100; text that does not parse is
+		/// ignored.
 		/// </summary>
-		private void OnEndInputDuration(string value)
+		private void OnEndInputStepForAction(string value)
 		{
 			int intValue;
 			if (int.TryParse(value, out intValue))

@@ -31,8 +31,8 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
             CreateDrawingPanelElements();
             // Only a true boolean first argument triggers a new mix; no arguments means the editor
             // simply becomes ready.
-            var resultState = (args.Length > 0) && (bool)args[0];
-            if (resultState)
+            var needMix = (args.Length > 0) && (bool)args[0];
+            if (needMix)
             {
                 Controller.StateMachine.ApplyState<EditorCrouseMixElementsState>();
             }
@@ -95,12 +95,12 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
             {
                 // Y of -1 places the swatch outside the field rows, so it never matches a real
                 // cell position.
-                var elementInfo = new PositionInField(i, -1);
+                var swatchPosition = new PositionInField(i, -1);
                 var item = PrefabFactory.CreateInstance<CrousePuzzleElementController>();
                 item.CachedTransform.localScale = new Vector3(0.8f, 0.8f, 1);
                 item.CachedTransform.SetParent(View.TrnsfPuzzleElements, false);
                 // Swatch i takes the type of gate pair i, which is the even index i * 2.
-                item.Model = new PuzzleElementInfo(elementInfo, Model.LstPuzzleGates[i * 2].Type);
+                item.Model = new PuzzleElementInfo(swatchPosition, Model.LstPuzzleGates[i * 2].Type);
                 View.LstColorPalette.Add(item);
             }
         }

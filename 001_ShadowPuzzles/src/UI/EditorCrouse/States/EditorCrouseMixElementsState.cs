@@ -29,7 +29,7 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
         private LevelFreezingUtil _freezingUtil;
         private LevelSwapElementsUtil _swapUtil;
         private LevelCrouserRotatePowerUtil _crouseRotatingPowerUtil;
-        private LevelCrouserRotateSideUtil _crouserRotatingSideUntil;
+        private LevelCrouserRotateSideUtil _crouserRotatingSideUtil;
         private LevelCrouserTypeUtil _crouseChangeTypeUtil;
 
         public EditorCrouseMixElementsState()
@@ -159,7 +159,7 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
             _swapUtil = new LevelSwapElementsUtil(Model);
             _crouseRotatingPowerUtil = new LevelCrouserRotatePowerUtil(Controller);
             _crouseChangeTypeUtil = new LevelCrouserTypeUtil(Controller);
-            _crouserRotatingSideUntil = new LevelCrouserRotateSideUtil(Controller);
+            _crouserRotatingSideUtil = new LevelCrouserRotateSideUtil(Controller);
             ResetUtilProgress();
         }
 
@@ -170,7 +170,7 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
             _swapUtil.NextStep();
             _crouseRotatingPowerUtil.NextStep();
             _crouseChangeTypeUtil.NextStep();
-            _crouserRotatingSideUntil.NextStep();
+            _crouserRotatingSideUtil.NextStep();
             _fieldUtil.NextStep();
         }
 
@@ -181,12 +181,12 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
             _swapUtil.ResetProgress();
             _crouseRotatingPowerUtil.ResetProgress();
             _crouseChangeTypeUtil.ResetProgress();
-            _crouserRotatingSideUntil.ResetProgress();
+            _crouserRotatingSideUtil.ResetProgress();
         }
 
         private bool IsAllTroubleCorrectRealized()
         {
-            return !_fieldUtil.CouldNotRealizeTrouble && !_freezingUtil.CouldNotRealizeTrouble && !_swapUtil.CouldNotRealizeTrouble && !_crouseRotatingPowerUtil.CouldNotRealizeTrouble && !_crouseChangeTypeUtil.CouldNotRealizeTrouble && !_crouserRotatingSideUntil.CouldNotRealizeTrouble;
+            return !_fieldUtil.CouldNotRealizeTrouble && !_freezingUtil.CouldNotRealizeTrouble && !_swapUtil.CouldNotRealizeTrouble && !_crouseRotatingPowerUtil.CouldNotRealizeTrouble && !_crouseChangeTypeUtil.CouldNotRealizeTrouble && !_crouserRotatingSideUtil.CouldNotRealizeTrouble;
         }
 
         private void SaveCurrentStartingPositionsInField()
@@ -219,7 +219,7 @@ namespace ShadowPuzzles.UI.EditorCrouse.States
             {
                 foreach (TroubleChangeCrouserTypeInfo currItem in allCursorTroubles)
                 {
-                    if ((object)item != (object)currItem && IsSameTroubleDiapazon(item,currItem))
+                    if (item != currItem && IsSameTroubleDiapazon(item,currItem))
                     {
                         View.TxtEditorState.text = "The are two change cursor troubles in same diapazon, need change trouble list";
                         return false;

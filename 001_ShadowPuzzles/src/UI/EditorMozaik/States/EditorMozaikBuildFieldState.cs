@@ -54,8 +54,8 @@ namespace ShadowPuzzles.UI.EditorMozaik.States
 		/// </summary>
 		private Vector3 GetScaleForEmptyElement()
 		{
-			float _scale = (float)MonoSingleton<FieldController>.Instance.Height / Model.FieldSize;
-			return new Vector3(_scale, _scale, 1);
+			float scale = (float)MonoSingleton<FieldController>.Instance.Height / Model.FieldSize;
+			return new Vector3(scale, scale, 1);
 		}
 
 		/// <summary>

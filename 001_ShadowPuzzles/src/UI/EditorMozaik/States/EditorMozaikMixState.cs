@@ -162,9 +162,9 @@ namespace ShadowPuzzles.UI.EditorMozaik.States
 			return true;
 		}
 
-		private bool IsElementUnfreezing (int puzzle)
+		private bool IsElementUnfreezing (int index)
 		{
-			return !_freezingUtil.IsElementFreezed(puzzle);
+			return !_freezingUtil.IsElementFreezed(index);
 		}
 
 		private bool IsEmptyElementCheck(int index)

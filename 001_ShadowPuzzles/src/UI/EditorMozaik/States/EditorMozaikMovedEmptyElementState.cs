@@ -63,7 +63,7 @@ namespace ShadowPuzzles.UI.EditorMozaik.States
 		{
 			var curNavPos = (Vector2)View.EmptyElement.CachedTransform.position;
 			PositionInField pos = new PositionInField (0, 0);
-			float mindDistance = 1000;
+			float minDistance = 1000;
 
 			for (int x = 0; x < MonoSingleton<MozaikFieldController>.Instance.Size; ++x)
 			{
@@ -71,10 +71,10 @@ namespace ShadowPuzzles.UI.EditorMozaik.States
 				{
 					var elPos = (Vector2)MonoSingleton<MozaikFieldController>.Instance.GetPosForElement (new PositionInField (x, y));
 					var dist = Vector2.Distance (elPos, curNavPos);
-					if (dist < mindDistance)
+					if (dist < minDistance)
 					{
 						pos = new PositionInField (x, y);
-						mindDistance = dist;
+						minDistance = dist;
 					}
 				}	
 			}

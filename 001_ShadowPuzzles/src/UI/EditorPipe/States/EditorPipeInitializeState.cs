@@ -8,7 +8,6 @@ using ShadowPuzzles.UI.Game.Elements;
 using ShadowPuzzles.UI.Game.Pipe.Elements;
 using ShadowPuzzles.UI.LevelSolutionUtils.PipeUtils;
 using UnityEngine;
-using EditorPuzzleElement = ShadowPuzzles.UI.Game.Elements.PuzzleElementController;
 
 namespace ShadowPuzzles.UI.EditorPipe.States
 {
@@ -48,7 +47,7 @@ namespace ShadowPuzzles.UI.EditorPipe.States
             {
                 var drawElement = PrefabFactory.CreateInstance<PipePuzzleElementController>();
                 
-                drawElement.View.CachedTransform.SetParent( (Transform)View.GameView.TrnsfPuzzleElements, false);
+                drawElement.View.CachedTransform.SetParent(View.GameView.TrnsfPuzzleElements, false);
 
                 drawElement.Model = new PuzzleElementInfo(nextDrawerPosition, (int)type);
                 drawElement.View.CachedTransform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
@@ -66,13 +65,13 @@ namespace ShadowPuzzles.UI.EditorPipe.States
 
         private void CreatePuzzleField()
         {
-            foreach (PuzzleElementInfo levelInfo in Model.Level.LstPuzzleElements)
+            foreach (PuzzleElementInfo elementInfo in Model.Level.LstPuzzleElements)
             {
                 var puzzleElement = PrefabFactory.CreateInstance<PipePuzzleElementController>();
                 
-                puzzleElement.View.CachedTransform.SetParent((Transform)View.GameView.TrnsfPuzzleElements, false);
+                puzzleElement.View.CachedTransform.SetParent(View.GameView.TrnsfPuzzleElements, false);
 
-                puzzleElement.Model = levelInfo;
+                puzzleElement.Model = elementInfo;
 
                 // Field tiles must not take pointer input; clicks go through to the editor's own
                 // drawing handling.
@@ -80,7 +79,7 @@ namespace ShadowPuzzles.UI.EditorPipe.States
 
                 puzzleElement.TurnWater(false, 0f);
 
-                FieldController.Instance.LstPuzzlesElements.Add( (EditorPuzzleElement)puzzleElement);
+                FieldController.Instance.LstPuzzlesElements.Add(puzzleElement);
             }
         }
 

@@ -164,30 +164,30 @@ namespace ShadowPuzzles.UI.EditorPipe.States
 
         private void OnEditStepForResolve(string value)
         {
-            int num;
-            if(int.TryParse(value, out num))
+            int newValue;
+            if(int.TryParse(value, out newValue))
             {
                 // Values are clamped to the configured range; only a real change drops the
                 // existing solution.
-                num = Mathf.Clamp(num, AppConfig.Game.MinStepsToResolve, AppConfig.Game.MaxStepsToResolve);
-                if (num != Controller.Model.Level.StepsToResolve)
+                newValue = Mathf.Clamp(newValue, AppConfig.Game.MinStepsToResolve, AppConfig.Game.MaxStepsToResolve);
+                if (newValue != Controller.Model.Level.StepsToResolve)
                 {
                     Controller.Model.Level.IsLevelHaveSolution = false;
 
-                    Controller.Model.Level.StepsToResolve = num;
+                    Controller.Model.Level.StepsToResolve = newValue;
                     Controller.Model.SetChanged();
                 }
             }
         }
         private void OnEditStepForResolveManualy(string value)
         {
-            int num;
-            if (int.TryParse(value, out num))
+            int newValue;
+            if (int.TryParse(value, out newValue))
             {
-                num = Mathf.Clamp(num, AppConfig.Game.MinStepsToResolve, AppConfig.Game.MaxStepsToResolve);
+                newValue = Mathf.Clamp(newValue, AppConfig.Game.MinStepsToResolve, AppConfig.Game.MaxStepsToResolve);
 
                 // This value does not drop the solution, because it does not change the shuffle.
-                Controller.Model.Level.ManuallyStepsToResolve = num;
+                Controller.Model.Level.ManuallyStepsToResolve = newValue;
                 Controller.Model.SetChanged();
             }
         }

@@ -22,11 +22,11 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
 			base.NextStep();
 
 			// Counts obstacles that start on the coming step.
-			var countOfStarts = LstTroubles.FindAll(item => item.StepForAction == CurrentStep + 1).Count;
+			var troubleCount = LstTroubles.FindAll(item => item.StepForAction == CurrentStep + 1).Count;
 
-			if (countOfStarts != 0)
+			if (troubleCount != 0)
 			{
-				_navigatorStrategy.ChangeRotatingPower(false, countOfStarts);
+				_navigatorStrategy.ChangeRotatingPower(false, troubleCount);
 			}
 
 			// On the first step every obstacle whose end has not passed is counted, so the state
@@ -34,16 +34,16 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
 			if (IsFirstStep == true)
 			{
 				// Starts at 2 with duration 3 ends at 5 and counts for every step up to 4.
-				countOfStarts = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep >= CurrentStep + 1).Count;
+				troubleCount = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep >= CurrentStep + 1).Count;
 			}
 			else
 			{
-				countOfStarts = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep == CurrentStep + 1).Count;
+				troubleCount = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep == CurrentStep + 1).Count;
 			}
 
-			if (countOfStarts != 0)
+			if (troubleCount != 0)
 			{
-				_navigatorStrategy.ChangeRotatingPower(true, countOfStarts);
+				_navigatorStrategy.ChangeRotatingPower(true, troubleCount);
 			}
 		}
 	}

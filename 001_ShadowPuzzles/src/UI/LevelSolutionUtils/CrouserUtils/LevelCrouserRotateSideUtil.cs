@@ -21,27 +21,27 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
 		{
 			base.NextStep();
 
-			var countOfStarts = LstTroubles.FindAll(item => item.StepForAction == CurrentStep + 1).Count;
+			var troubleCount = LstTroubles.FindAll(item => item.StepForAction == CurrentStep + 1).Count;
 
-			if (countOfStarts != 0)
+			if (troubleCount != 0)
 			{
-				_navigatorStrategy.ChangeRotatingSide(countOfStarts);
+				_navigatorStrategy.ChangeRotatingSide(troubleCount);
 			}
 
 			// As in the power util: on the first step every obstacle not yet ended counts, later
 			// only exact ends.
 			if (IsFirstStep == true)
 			{
-				countOfStarts = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep >= CurrentStep + 1).Count;
+				troubleCount = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep >= CurrentStep + 1).Count;
 			}
 			else
 			{
-				countOfStarts = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep == CurrentStep + 1).Count;
+				troubleCount = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep == CurrentStep + 1).Count;
 			}
 			
-			if(countOfStarts != 0)
+			if(troubleCount != 0)
 			{
-				_navigatorStrategy.ChangeRotatingSide(countOfStarts);
+				_navigatorStrategy.ChangeRotatingSide(troubleCount);
 			}
 		}
 	}

@@ -27,13 +27,13 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
 		{
 			base.NextStep();
 
-			List<TroubleChangeCrouserTypeInfo> list;
+			List<TroubleChangeCrouserTypeInfo> troubles;
 
 			// Obstacles starting on the coming step put the crouser back to the start type if it
 			// currently shows their target type.
-			list = LstTroubles.FindAll(item => item.StepForAction == CurrentStep + 1);
+			troubles = LstTroubles.FindAll(item => item.StepForAction == CurrentStep + 1);
 
-			foreach (var info in list)
+			foreach (var info in troubles)
 			{
 				if (_crouseNavigator.Model.CrouserType == info.TargetCrouserType)
 				{
@@ -43,15 +43,15 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
 
 			if (IsFirstStep == true)
 			{
-				list = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep >= CurrentStep + 1);
+				troubles = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep >= CurrentStep + 1);
 			}
 			else
 			{
-				list = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep == CurrentStep + 1);
+				troubles = LstTroubles.FindAll(item => item.StepForAction + item.DurationInStep == CurrentStep + 1);
 			}
 
 			// Where several apply, the last in the list sets the type.
-			foreach (var info in list)
+			foreach (var info in troubles)
 			{
 				_crouseNavigator.Model.CrouserType = info.TargetCrouserType;
 			}

@@ -341,11 +341,11 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
                 return false;
             }
 
-            // At most 100 random outside anchors are tried; setting safe to 0 after a success ends
-            // the loop.
-            int safe = 100;
+            // At most 100 random outside anchors are tried; setting attemptsLeft to 0 after a
+            // success ends the loop.
+            int attemptsLeft = 100;
             Boolean isMixingSuccess = false;
-            while (safe > 0)
+            while (attemptsLeft > 0)
             {
                 _controller.CrouseNavigator.Model.PositionOfUpperLeftAncor = _lstPossiblePosForOutside[MathUtil.random(0, _lstPossiblePosForOutside.Count - 1)];
                 List<CrousePuzzleElementController> playerElements = _controller.CrouseNavigator.Strategy.GetTargetElements();
@@ -357,7 +357,7 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
                     Model.LstSolutionSteps.Add(_controller.CrouseNavigator.Model.PositionOfUpperLeftAncor);
                     RotateTargetElements(playerElements);
                     isMixingSuccess = true;
-                    safe = 0;
+                    attemptsLeft = 0;
                     CrousePuzzleElementController controllerOutSide = playerElements.Find((item) => item != null && IsPositionOutField(item.Model.Position));
                     currentTrouble.TargetElementIndex = FieldController.Instance.LstPuzzlesElements.IndexOf(controllerOutSide);
                     // The trouble records where the element landed off the field. The element is
@@ -373,7 +373,7 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
                 }
                 else
                 {
-                    safe--;
+                    attemptsLeft--;
                 }
             }
 
@@ -422,7 +422,7 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
             RotateTargetElements(playerElements);
             for (int i = 0; i < Model.LstPuzzleWinnerPos.Count; i++)
             {
-                changeCoeff += DistanceCoeffToSource(FieldController.Instance.LstPuzzlesElements[i].Position, Model.LstPuzzleWinnerPos[i]);
+                changeCoeff += DistanceCoeff(FieldController.Instance.LstPuzzlesElements[i].Position, Model.LstPuzzleWinnerPos[i]);
             }
             foreach (CrousePuzzleElementController item in playerElements)
             {
@@ -437,7 +437,7 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.CrouserUtils
         /// <summary>
         /// Squared Euclidean distance; for example, (1,2) to (4,6) gives 9+16=25.
         /// </summary>
-        private Int32 DistanceCoeffToSource(PositionInField first, PositionInField second)
+        private Int32 DistanceCoeff(PositionInField first, PositionInField second)
         {
             return ((first.X - second.X) * (first.X - second.X) + (first.Y - second.Y) * (first.Y - second.Y));
         }

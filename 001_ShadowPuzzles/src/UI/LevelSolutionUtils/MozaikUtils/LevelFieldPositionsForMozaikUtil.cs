@@ -66,16 +66,16 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.MozaikUtils
 
 			if(_lstPossibleMovedPuzzles.Count > 0)
 			{
-				int width = MathUtil.random(0, _lstPossibleMovedPuzzles.Count - 1);
+				int randomIndex = MathUtil.random(0, _lstPossibleMovedPuzzles.Count - 1);
 
 				// Remembering where the empty cell was stops the next move from sliding the same
 				// tile straight back.
 				_lastMovedPostion = Model.EmptyElementPos;
 
-				MoveTargetElement(_lstPossibleMovedPuzzles[width]);
+				MoveTargetElement(_lstPossibleMovedPuzzles[randomIndex]);
                 // Read after the move, so the recorded step is the cell the tile now occupies,
                 // i.e. the empty cell before the move.
-                Model.LstSolutionSteps.Add(_lstPossibleMovedPuzzles[width].Model.Position);
+                Model.LstSolutionSteps.Add(_lstPossibleMovedPuzzles[randomIndex].Model.Position);
 
 				return true;
 			}

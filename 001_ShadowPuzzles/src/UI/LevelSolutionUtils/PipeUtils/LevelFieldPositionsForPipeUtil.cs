@@ -222,7 +222,7 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.PipeUtils
         private PuzzleElementController GetZigZagElement(List<PuzzleElementController> candidates)
         {
             //далее ищем элемент-поллучший для перемешивания
-            PuzzleElementController mostWarty = null;
+            PuzzleElementController firstZigzagElement = null;
 
             //перебираем кандидатов
             foreach (PuzzleElementController puzzle in candidates)
@@ -231,19 +231,19 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.PipeUtils
                 if (_lastMovedPostion.X == Model.EmptyElementPos.X && Model.EmptyElementPos.Y == puzzle.Model.Position.Y
                     || _lastMovedPostion.Y == Model.EmptyElementPos.Y && Model.EmptyElementPos.X == puzzle.Model.Position.X)
                 {
-                    if (mostWarty == null)
+                    if (firstZigzagElement == null)
                     {
-                        mostWarty = puzzle;
+                        firstZigzagElement = puzzle;
                     }
-                    else //а если mostWarty был не null - это означает, что зигзагов несколько и мы получим какой-то
+                    else //а если firstZigzagElement был не null - это означает, что зигзагов несколько и мы получим какой-то
                     {
                         // Only the first two zig-zag candidates are weighed, each with even odds.
-                        return MathUtil.randomBool ? mostWarty : puzzle;
+                        return MathUtil.randomBool ? firstZigzagElement : puzzle;
                     }
                 }
             }
 
-            return mostWarty;
+            return firstZigzagElement;
         }
 
         private PuzzleElementController GetMostClosedToSourceElement(List<PuzzleElementController> candidates)

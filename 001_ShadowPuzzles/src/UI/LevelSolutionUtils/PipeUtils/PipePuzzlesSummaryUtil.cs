@@ -119,10 +119,10 @@ namespace ShadowPuzzles.UI.LevelSolutionUtils.PipeUtils
                     }
                     else if (pipePuzzle.IsOneEnter) //а дальше обращаем внимание на выходы труб
                     {
-                        _puzzleExits.Add(puzzle as PipePuzzleElementController);
+                        _puzzleExits.Add(pipePuzzle);
                     }
 
-                    _allPipes.Add(puzzle as PipePuzzleElementController);
+                    _allPipes.Add(pipePuzzle);
                 }
             }
 
