@@ -29,13 +29,13 @@ namespace ShadowPuzzles.UI.FairyStore.States
 			_itemTransform = View.MainItem.GetComponent<RectTransform>();
 			_itemNormalPosX = _itemTransform.anchoredPosition.x;
 
-			int firstValue = _toNextFairy ? kMostLeftAncorPosX : kMostRightAncorPosX;
+			int exitPosX = _toNextFairy ? kMostLeftAncorPosX : kMostRightAncorPosX;
 			// The first tween moves the item out; the second starts after a kAnimTime delay and
 			// comes in from the opposite edge.
-			gameObject.ValueTo(_itemNormalPosX, firstValue, iTween.EaseType.easeInExpo, kAnimTime, 0f, OnUpdateItemPosX);
+			gameObject.ValueTo(_itemNormalPosX, exitPosX, iTween.EaseType.easeInExpo, kAnimTime, 0f, OnUpdateItemPosX);
 
-			int secondValue = _toNextFairy ? kMostRightAncorPosX : kMostLeftAncorPosX;
-			gameObject.ValueTo(secondValue, _itemNormalPosX, iTween.EaseType.easeOutExpo, kAnimTime, kAnimTime, OnUpdateItemPosX, OnCompleteSecondMoveAnimPath);
+			int entryPosX = _toNextFairy ? kMostRightAncorPosX : kMostLeftAncorPosX;
+			gameObject.ValueTo(entryPosX, _itemNormalPosX, iTween.EaseType.easeOutExpo, kAnimTime, kAnimTime, OnUpdateItemPosX, OnCompleteSecondMoveAnimPath);
 
 			// Fires at the midpoint, while the item is off-screen, so the costume change is not
 			// visible.

@@ -72,12 +72,12 @@ namespace ShadowPuzzles.UI.Map.Components
 		/// </summary>
 		protected override void OnModelChanged(LevelStatisticInfo model)
 		{
-			string strAtlasName = string.Empty;
+			string spriteName = string.Empty;
 			if(!model.IsLevelUnlocked)
-				strAtlasName = LevelButtonAtlas.IconLevel_Close;
+				spriteName = LevelButtonAtlas.IconLevel_Close;
 			else
-				strAtlasName = _mappingGameTypeToButtonSpriteName[model.Parametrs.GameType];
-			_imgLevel.SetSprite(strAtlasName);
+				spriteName = _mappingGameTypeToButtonSpriteName[model.Parametrs.GameType];
+			_imgLevel.SetSprite(spriteName);
 			_lstStarts.ForEach(star=>star.SetSprite(_mappingGameTypeToStarSpriteName[model.Parametrs.GameType]));
 			ShowStarts();
 			_txtTestLevelNumber.text = (model.Number + 1).ToString();

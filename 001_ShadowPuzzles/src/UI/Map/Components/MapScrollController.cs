@@ -22,7 +22,7 @@ namespace ShadowPuzzles.UI.Map.Components
 		/// Start level of each map item, with the last entry as the end of the final item. Item i
 		/// covers levels from entry i up to just below entry i+1, so there are Count-1 items.
 		/// </summary>
-		static List<int> _lstItemsLevelsCount = new List<int>{0, 9, 17, 24, 33, 40, 47, 53, 61, 68, 75, 80, 88, 95, 100, 104, 111, 120, 127, 135, 141, 147, 153, 159, 168, 175, 183, 189, 198, 200};
+		static List<int> _lstItemsStartLevels = new List<int>{0, 9, 17, 24, 33, 40, 47, 53, 61, 68, 75, 80, 88, 95, 100, 104, 111, 120, 127, 135, 141, 147, 153, 159, 168, 175, 183, 189, 198, 200};
 
 		[SerializeField]
 		ScrollRect _scroll;
@@ -46,12 +46,12 @@ namespace ShadowPuzzles.UI.Map.Components
 			float shiftForItemPos = 0f;
 			// Searches from the highest item down for the first item whose start is at or below
 			// startLevel.
-			for(int i = _lstItemsLevelsCount.Count - 1; i >= 0; i--)
+			for(int i = _lstItemsStartLevels.Count - 1; i >= 0; i--)
 			{
-				if(startLevel >= _lstItemsLevelsCount[i])
+				if(startLevel >= _lstItemsStartLevels[i])
 				{
 					baseItemNumber = i;
-					if(i == _lstItemsLevelsCount.Count - 1)
+					if(i == _lstItemsStartLevels.Count - 1)
 						baseItemNumber -= 2;
 					else
 					{
@@ -59,14 +59,14 @@ namespace ShadowPuzzles.UI.Map.Components
 						// is already loaded.
 						if(i > 0)
 							baseItemNumber --;
-						int levelsCountOnItem = _lstItemsLevelsCount[i + 1] - _lstItemsLevelsCount[i];
-						int currentLevel = startLevel - _lstItemsLevelsCount[i];
+						int levelsCountOnItem = _lstItemsStartLevels[i + 1] - _lstItemsStartLevels[i];
+						int currentLevel = startLevel - _lstItemsStartLevels[i];
 						// Nudges the view by 0.4 of an item toward the start or end when the level
 						// sits in the first 30% or last 40% of the item. With 9 levels, level 1
 						// (under 2.7) shifts by +0.4.
 						if(currentLevel < 0.3f * levelsCountOnItem && i > 0)
 							shiftForItemPos = 0.4f;
-						else if(currentLevel > 0.6f * levelsCountOnItem && i < _lstItemsLevelsCount.Count - 1)
+						else if(currentLevel > 0.6f * levelsCountOnItem && i < _lstItemsStartLevels.Count - 1)
 							shiftForItemPos = -0.4f;
 					}
 					_scroll.content.anchoredPosition = new Vector2(0, -i * kItemSize + shiftForItemPos * kItemSize);
@@ -75,16 +75,16 @@ namespace ShadowPuzzles.UI.Map.Components
 			}
 			// Clamps the window so kPoolNumber consecutive items fit in the list without passing
 			// the final item.
-			if(baseItemNumber == _lstItemsLevelsCount.Count - 1)
+			if(baseItemNumber == _lstItemsStartLevels.Count - 1)
 				baseItemNumber --;
-			while(baseItemNumber >= _lstItemsLevelsCount.Count - kPoolNumber)
+			while(baseItemNumber >= _lstItemsStartLevels.Count - kPoolNumber)
 				baseItemNumber--;
 
 			for(int i = baseItemNumber; i < kPoolNumber + baseItemNumber; i++)
 				AddItemElement(i, true);
 
 			// Content height covers every real item plus the extra bottom space.
-			_scroll.content.sizeDelta = new Vector2(_scroll.content.sizeDelta.x, kItemSize * (_lstItemsLevelsCount.Count - 1) + kAditionalContentSizeY);
+			_scroll.content.sizeDelta = new Vector2(_scroll.content.sizeDelta.x, kItemSize * (_lstItemsStartLevels.Count - 1) + kAditionalContentSizeY);
 
 			_scroll.onValueChanged.AddListener(this.OnScrollValueChanged);
 		}
@@ -96,25 +96,25 @@ namespace ShadowPuzzles.UI.Map.Components
 		}
 
 		/// <summary>
-		/// topLevel is the item index nearest the current offset, rounded by adding half an item.
+		/// topItemIndex is the item index nearest the current offset, rounded by adding half an item.
 		/// When scrolling backward it loads the item before the first pooled one; when scrolling
 		/// forward it loads the item after the last.
 		/// </summary>
 		void OnScrollValueChanged(Vector2 scrollValue)
 		{
-			int topLevel = (Mathf.Abs((int)_scroll.content.anchoredPosition.y) + kItemSize/2) / kItemSize;
-			int scrollPos = topLevel - _previousScrollPos;
-			if(scrollPos < 0)
+			int topItemIndex = (Mathf.Abs((int)_scroll.content.anchoredPosition.y) + kItemSize/2) / kItemSize;
+			int scrollStep = topItemIndex - _previousScrollPos;
+			if(scrollStep < 0)
 			{
-				if(_lstItems[0].OrderNumber >= topLevel && topLevel > 0)
-					AddItemElement(topLevel - 1, false);
+				if(_lstItems[0].OrderNumber >= topItemIndex && topItemIndex > 0)
+					AddItemElement(topItemIndex - 1, false);
 			}
 			else
 			{
-				if(scrollPos > 0 && _lstItems[_lstItems.Count - 1].OrderNumber <= topLevel && topLevel <= _lstItemsLevelsCount.Count - 1)
-					AddItemElement(topLevel + 1, true);
+				if(scrollStep > 0 && _lstItems[_lstItems.Count - 1].OrderNumber <= topItemIndex && topItemIndex <= _lstItemsStartLevels.Count - 1)
+					AddItemElement(topItemIndex + 1, true);
 			}
-			_previousScrollPos = topLevel;
+			_previousScrollPos = topItemIndex;
 		}
 
 		/// <summary>
@@ -123,18 +123,18 @@ namespace ShadowPuzzles.UI.Map.Components
 		/// </summary>
 		void AddItemElement(int elementIndex, bool addNext)
 		{
-			if(elementIndex >= _lstItemsLevelsCount.Count - 1)
+			if(elementIndex >= _lstItemsStartLevels.Count - 1)
 				return;
 			string strPathToFab = string.Format(kPathToItem, elementIndex);
 			var item = PrefabFactory.InstatiatePrefab(strPathToFab).GetComponent<MapScrollItem>();
 			item.CachedTransform.SetParent(_scroll.content, false);
 			item.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, kItemSize * elementIndex);
 			item.OrderNumber = elementIndex;
-			item.StartLevelIndex = _lstItemsLevelsCount[elementIndex];
+			item.StartLevelIndex = _lstItemsStartLevels[elementIndex];
 			item.Model = AppModel.Instance.Player.Statistic;
-			item.ClickedLevel += (obj) =>
+			item.ClickedLevel += (clickedLevel) =>
 			{
-				this.ClickedLevel.SafeInvoke(obj);
+				this.ClickedLevel.SafeInvoke(clickedLevel);
 			};
 
 			// With a full pool, the item at the opposite end is destroyed: adding ahead drops the

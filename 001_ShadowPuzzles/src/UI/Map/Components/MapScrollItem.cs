@@ -69,9 +69,9 @@ namespace ShadowPuzzles.UI.Map.Components
 				// Each point maps in order to one level, so the statistic must have at least
 				// StartLevelIndex + point count levels.
 				level.Model = model.Levels[this.StartLevelIndex + i];
-				level.ClickedLevel += (obj) =>
+				level.ClickedLevel += (clickedLevel) =>
 				{
-					this.ClickedLevel.SafeInvoke(obj);
+					this.ClickedLevel.SafeInvoke(clickedLevel);
 				};
 				_lstLevels.Add(level);
 			}

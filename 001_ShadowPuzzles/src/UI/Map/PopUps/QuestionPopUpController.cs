@@ -25,7 +25,7 @@ namespace ShadowPuzzles.UI.Map.PopUps
 
         #region misc
 
-        private const float kAnimTime = 1;
+        private const float kTimerTickTime = 1;
 
         #endregion
 
@@ -97,7 +97,7 @@ namespace ShadowPuzzles.UI.Map.PopUps
                     _lstBtnAnswers[1].GetComponent<RectTransform>().sizeDelta = new Vector2(_lstBtnAnswers[1].GetComponent<RectTransform>().sizeDelta.x, kButtonHeightForTwoButtonLeft);
                 }
             }
-            // The countdown ticks once per kAnimTime (1 s), so TimeForAnswer is in seconds. A
+            // The countdown ticks once per kTimerTickTime (1 s), so TimeForAnswer is in seconds. A
             // TimeForAnswer of 10 shows "10", then "09", and so on.
             _timeLeft = _question.TimeForAnswer;
             UpdateTimeLeft();
@@ -105,7 +105,7 @@ namespace ShadowPuzzles.UI.Map.PopUps
             _imgTimerBackground.gameObject.ScaleTo(Vector3.one, 0.5f, 0.5f);
             // One-shot schedule that OnScheduledUpdate re-arms each tick, so the timer stops as
             // soon as it is no longer re-armed.
-            ScheduleUpdate(kAnimTime, false);
+            ScheduleUpdate(kTimerTickTime, false);
         }
 
         #endregion
@@ -128,7 +128,7 @@ namespace ShadowPuzzles.UI.Map.PopUps
                 Close();
             }
             else
-                ScheduleUpdate(kAnimTime, false);
+                ScheduleUpdate(kTimerTickTime, false);
         }
         #region private methods
 
@@ -140,8 +140,7 @@ namespace ShadowPuzzles.UI.Map.PopUps
         private void OnAnswerClick(int index)
         {
             MonoSingleton<SoundManager>.Instance.PlayTapEffect();
-            bool answer = index == _question.CorrectAnswerIndex;
-            _result = answer;
+            _result = index == _question.CorrectAnswerIndex;
             Close();
         }
 
