@@ -31,13 +31,13 @@ public class SoundManagerElement : MonoScheduledBehaviour
         if (IsNeedPlayNextClip())
         {
             // The last added clip plays first, so waiting clips run in reverse order of adding.
-            int lastElement = _nextAudioClip.Count - 1;
+            int lastIndex = _nextAudioClip.Count - 1;
             
-            _audioSource.clip = _nextAudioClip[lastElement];
-            _audioSource.loop = _nextElementLooping[lastElement];
+            _audioSource.clip = _nextAudioClip[lastIndex];
+            _audioSource.loop = _nextElementLooping[lastIndex];
 
-            _nextAudioClip.RemoveAt(lastElement);
-            _nextElementLooping.RemoveAt(lastElement);
+            _nextAudioClip.RemoveAt(lastIndex);
+            _nextElementLooping.RemoveAt(lastIndex);
             _audioSource.Play();
         }
 

@@ -67,9 +67,9 @@ namespace ShadowPuzzles.Commands
 			{
 				int currentTime = DateUtils.SecondsFromStartYear(DateTime.Now);
 				int lastTimeFixed = DateUtils.SecondsFromStartYear(Model.Player.TimeOfLastRespawningLive);
-				int sredLives = (currentTime - lastTimeFixed);
+				int elapsedSeconds = currentTime - lastTimeFixed;
 				// With 1800 seconds per life, 4000 seconds elapsed gives 2 lives.
-				numberLives = sredLives / AppConfig.Game.NeedSecondToRespawnOnLife;
+				numberLives = elapsedSeconds / AppConfig.Game.NeedSecondToRespawnOnLife;
 			}
 			return numberLives;
 		}

@@ -27,7 +27,7 @@ namespace ShadowPuzzles.Commands
 			}
 		}
 
-		private Params _txt;
+		private Params _params;
 		private string[] _message;
 		private int _countLetter;
 		private int _countTxt;
@@ -41,30 +41,30 @@ namespace ShadowPuzzles.Commands
 		{
 			// Takes the text set in the labels as the message and clears the labels before typing
 			// starts.
-			_txt = args[0] as Params;
+			_params = args[0] as Params;
 			
-			_message = new string[_txt.ShowingTxt.Length];
+			_message = new string[_params.ShowingTxt.Length];
 
-			for (int i = 0; i < _txt.ShowingTxt.Length; ++i)
+			for (int i = 0; i < _params.ShowingTxt.Length; ++i)
 			{
 				// Typing ends at a null label, so it and the labels after it are left as they are.
-				if (_txt.ShowingTxt [i] == null)
+				if (_params.ShowingTxt [i] == null)
 					break;
-				_message [i] = _txt.ShowingTxt [i].text;
-				_txt.ShowingTxt [i].text = string.Empty;
+				_message [i] = _params.ShowingTxt [i].text;
+				_params.ShowingTxt [i].text = string.Empty;
 			}
 
 			_countTxt = 0;
 			_countLetter = 0;
 			// The first update comes after Delay; from there it switches to repeating every frame.
-			ScheduleUpdate(_txt.Delay, false);
+			ScheduleUpdate(_params.Delay, false);
 		}
 
 		protected override void OnScheduledUpdate()
 		{
 			base.OnScheduledUpdate();
 			// A null label ends the whole command, so labels after it are never typed.
-			if (_txt.ShowingTxt.Length <= _countTxt || _txt.ShowingTxt[_countTxt] == null)
+			if (_params.ShowingTxt.Length <= _countTxt || _params.ShowingTxt[_countTxt] == null)
 			{
 				UnscheduleUpdate();
 				FinishCommand(true);
@@ -75,7 +75,7 @@ namespace ShadowPuzzles.Commands
 				{
 					ScheduleUpdate(0, true);
 				}
-				if (_countTxt == _txt.ShowingTxt.Length)
+				if (_countTxt == _params.ShowingTxt.Length)
 				{
 					UnscheduleUpdate();
 					FinishCommand(true);
@@ -87,7 +87,7 @@ namespace ShadowPuzzles.Commands
 				} 
 				else
 				{
-					_txt.ShowingTxt[_countTxt].text += _message[_countTxt][_countLetter];
+					_params.ShowingTxt[_countTxt].text += _message[_countTxt][_countLetter];
 					++_countLetter;
 				}
 			}

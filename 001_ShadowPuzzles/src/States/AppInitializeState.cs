@@ -64,13 +64,13 @@ namespace ShadowPuzzles.States
         private AppModel GetAppModel()
         {   
             AppModel model = null;
-            if (Config<AppModel, JSonSerializationPolicy>.IsExists(StorageType.Documents, "model") == false)
+            if (Config<AppModel, JSonSerializationPolicy>.IsExists(StorageType.Documents, AppModel.FILE_NAME) == false)
             {
                 model = InitModel();
             }
             else
             {
-                model = Config<AppModel, JSonSerializationPolicy>.Load(StorageType.Documents, "model");
+                model = Config<AppModel, JSonSerializationPolicy>.Load(StorageType.Documents, AppModel.FILE_NAME);
                 if (AppConfig.ClienDataVersion != model.ClienDataVersion)
                 {
                     model = InitModel();

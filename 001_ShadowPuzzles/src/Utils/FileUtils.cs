@@ -25,15 +25,15 @@ namespace Utils {
         return string.Empty;
       }
 
-      byte[] retVal;
+      byte[] hash;
       using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
       using (MD5 md5 = new MD5CryptoServiceProvider()) {
-        retVal = md5.ComputeHash(fs);
+        hash = md5.ComputeHash(fs);
       }
 
       StringBuilder sb = new StringBuilder();
-      for (int i = 0; i < retVal.Length; i++) {
-        sb.Append(retVal[i].ToString("x2"));
+      for (int i = 0; i < hash.Length; i++) {
+        sb.Append(hash[i].ToString("x2"));
       }
       return sb.ToString();
     }

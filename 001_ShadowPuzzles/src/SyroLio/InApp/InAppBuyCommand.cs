@@ -11,7 +11,7 @@ namespace SyroLio.InApp
 		}
 
 	    public string ProductId { get; private set; }
-        public string TransactionId { get; private set; }
+        public string PurchasedProductId { get; private set; }
 
 
 	    protected override void OnStart( Object[] args )
@@ -41,10 +41,10 @@ namespace SyroLio.InApp
 		{
 			MonoLog.Log( MonoLogChannel.InApp, "Successfully processed transaction with product:" + transaction.productId);
 
-		    TransactionId = transaction.productId;
+		    PurchasedProductId = transaction.productId;
             // Remove-ads stays owned, so a later restore finds it.
-            if (TransactionId != ShadowPuzzles.AppConfig.Purchases.RemoveAdId)
-                GoogleIAB.consumeProduct(TransactionId);
+            if (PurchasedProductId != ShadowPuzzles.AppConfig.Purchases.RemoveAdId)
+                GoogleIAB.consumeProduct(PurchasedProductId);
             FinishCommand(true);
 		}
 

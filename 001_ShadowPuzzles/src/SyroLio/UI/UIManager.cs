@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 using UnityEngine;
 
@@ -121,8 +120,7 @@ namespace SyroLio.UI {
         throw new Exception(string.Format("Scene name for type {0} not defined. Use UISceneNameAttribute", _currentSceneType));
       }
 
-      AsyncOperation loadingScene = Application.LoadLevelAsync(nameAttribute.Name);
-      return loadingScene;
+      return Application.LoadLevelAsync(nameAttribute.Name);
     }
 
 
@@ -162,8 +160,7 @@ namespace SyroLio.UI {
     /// </summary>
     public static T OpenPopUp<T>(params object[] args) where T : UIPopUpController {
       bool singleton = false;
-      MemberInfo currentInfo = typeof(T);
-      object[] attributes = currentInfo.GetCustomAttributes(false);
+      object[] attributes = typeof(T).GetCustomAttributes(false);
       foreach (Attribute attribute in attributes) {
         if (attribute is SingletoneAttribute) {
           singleton = true;
@@ -172,7 +169,7 @@ namespace SyroLio.UI {
       }
 
       if (singleton) {
-        UIPopUpController controller = (UIPopUpController)UnityEngine.Object.FindObjectOfType<T>();
+        UIPopUpController controller = UnityEngine.Object.FindObjectOfType<T>();
         if (controller != null) {
           ClosePopUp(controller);
         }
@@ -194,8 +191,7 @@ namespace SyroLio.UI {
 
     public static UIPopUpController OpenPopUp(Type type, params object[] args) {
       bool singleton = false;
-      MemberInfo currentInfo = type;
-      object[] attributes = currentInfo.GetCustomAttributes(false);
+      object[] attributes = type.GetCustomAttributes(false);
       foreach (Attribute attribute in attributes) {
         if (attribute is SingletoneAttribute) {
           singleton = true;

@@ -120,10 +120,10 @@ namespace SyroLio.UI {
 
     private void AddGlass()
     {
-      UIPopUpGlass popUp = PrefabFactory.CreateInstance<UIPopUpGlass>();
-      popUp.transform.SetParent(PopUpCanvas.transform, false);
+      UIPopUpGlass glass = PrefabFactory.CreateInstance<UIPopUpGlass>();
+      glass.transform.SetParent(PopUpCanvas.transform, false);
       // First sibling draws behind the pop-up content.
-      popUp.transform.SetAsFirstSibling();
+      glass.transform.SetAsFirstSibling();
     }
   }
 }

@@ -32,8 +32,7 @@ namespace SyroLio.Utils {
 
     private static Dictionary<string, FieldInfo> GetFieldsMap(object source) {
       Dictionary<string, FieldInfo> fieldsMap = new Dictionary<string, FieldInfo>();
-      Type t = source.GetType();
-      foreach (FieldInfo field in t.GetFields()) {
+      foreach (FieldInfo field in source.GetType().GetFields()) {
         // Key such as "count_System.Int32", so fields with the same name but a different type
         // never match.
         fieldsMap.Add(field.Name + "_" + field.FieldType, field);

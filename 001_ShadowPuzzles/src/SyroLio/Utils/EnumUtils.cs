@@ -39,8 +39,7 @@ namespace SyroLio.Utils {
     }
 
     public static T? ParseSafe<T>(string enumString) where T : struct {
-      Type enumType = typeof(T);
-      object enumObject = ParseSafe(enumString, enumType);
+      object enumObject = ParseSafe(enumString, typeof(T));
       if (enumObject != null) {
         return (T)enumObject;
       }
