@@ -25,7 +25,7 @@ using Xunit;
 
 namespace ShadowPuzzles.Tests
 {
-	/// <summary>J35–J41: the level editors, opened as a designer does, through their own controls.</summary>
+	/// <summary>The level editors, opened as a designer does, through their own controls.</summary>
 	public sealed class EditorTests
 	{
 		/// <summary>Every scene registered as the Player does; a saved game already holds the level number.</summary>
@@ -111,7 +111,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J35_TheMenuKeepsItsEditorButtonsHidden_ItsLevelListOpensTheChosenEditorForTheChosenLevel()
+		public void TheMenuKeepsItsEditorButtonsHidden_ItsLevelListOpensTheChosenEditorForTheChosenLevel()
 		{
 			StartScenes();
 			MenuSceneController menu = Load<MenuSceneController>("Menu");
@@ -129,7 +129,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J36_APipeLevelIsPaintedWithAMovedGap_MixNeedsTwoSources_ThenFindsAShuffledStartAndItsSolution_ClearFieldEmptiesIt()
+		public void APipeLevelIsPaintedWithAMovedGap_MixNeedsTwoSources_ThenFindsAShuffledStartAndItsSolution_ClearFieldEmptiesIt()
 		{
 			EditorPipeSceneController editor = StartEditor<EditorPipeSceneController>("EditorPipe");
 			PaintPipe(editor, 3, 0, 1);
@@ -159,7 +159,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J37_ACrouserLevelIsSizedAndRecolouredRowByRow_ItsCursorPopUpOpensAtTheLevelsType_MixFindsASolution_AgainWithTheSameColours()
+		public void ACrouserLevelIsSizedAndRecolouredRowByRow_ItsCursorPopUpOpensAtTheLevelsType_MixFindsASolution_AgainWithTheSameColours()
 		{
 			EditorCrouseSceneController editor = StartEditor<EditorCrouseSceneController>("EditorCrouse");
 			TestEngine.Click(editor.View.TglIsVerticalGate.gameObject);
@@ -199,7 +199,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J38_OverAPipeLevelAMozaikLevelIsSizedWithAMovedGap_MixFindsAShuffledStartAndItsSolution_AgainWithTheSameGap_APickedPictureIsTheLevels_AMixThatGivesUpTurnsPlayOff()
+		public void OverAPipeLevelAMozaikLevelIsSizedWithAMovedGap_MixFindsAShuffledStartAndItsSolution_AgainWithTheSameGap_APickedPictureIsTheLevels_AMixThatGivesUpTurnsPlayOff()
 		{
 			// The level last played or edited is a Pipe one: the Mozaik editor starts a level of its own.
 			StartScenes();
@@ -241,7 +241,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J39_TroublesOfEachMozaikKindAreScheduled_OneDeleted_MixPlacesTheRest_AndThePlayedLevelShowsThem()
+		public void TroublesOfEachMozaikKindAreScheduled_OneDeleted_MixPlacesTheRest_AndThePlayedLevelShowsThem()
 		{
 			EditorMozaikSceneController editor = StartEditor<EditorMozaikSceneController>("EditorMozaik");
 			Slide(editor.View.SldrFieldSize, 4);
@@ -288,7 +288,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J40_ACrouserMixThrowsABallOutAtItsStep_AndAMixThatCannotPlaceItsTroublesLeavesTheDrawnLayout()
+		public void ACrouserMixThrowsABallOutAtItsStep_AndAMixThatCannotPlaceItsTroublesLeavesTheDrawnLayout()
 		{
 			EditorCrouseSceneController editor = StartEditor<EditorCrouseSceneController>("EditorCrouse");
 			TroubleThrowElementFromFieldInfo throwOut = new TroubleThrowElementFromFieldInfo { StepForAction = 5 };
@@ -311,7 +311,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J41_PlayStartsTheGameSceneWithTheEditedLevel()
+		public void PlayStartsTheGameSceneWithTheEditedLevel()
 		{
 			EditorMozaikSceneController editor = StartEditor<EditorMozaikSceneController>("EditorMozaik");
 			Type(editor.View.InptNeedStepForResolve, "10");

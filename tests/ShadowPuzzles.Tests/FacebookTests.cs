@@ -22,7 +22,7 @@ using Xunit;
 namespace ShadowPuzzles.Tests
 {
 	/// <summary>
-	/// J29–J32 behind AppController.CheckInternetConnection (false here): each test starts with the code that check
+	/// Facebook behind AppController.CheckInternetConnection (false here): each test starts with the code that check
 	/// guards. The Graph is the Facebook stand-in's: it keeps what the game saves, and is reset after each test.
 	/// </summary>
 	public sealed class FacebookTests : IDisposable
@@ -33,7 +33,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J29_J30_ARefusedSignInChangesNothing_AFirstOneTurnsSavingOn_TheAutomaticSaveIsRestoredOnAnotherDevice()
+		public void ARefusedSignInChangesNothing_AFirstOneTurnsSavingOn_TheAutomaticSaveIsRestoredOnAnotherDevice()
 		{
 			AppModel model = StartMenu().Model;
 			string freshLevels = ProgressSavingInFacebookUtil.GetPlayerStatisticData();
@@ -79,16 +79,16 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J34_AFriendRecordKeepsTheScoreLoadedForThatUserAndMarksItInstalled()
+		public void AFriendRecordKeepsTheScoreLoadedForThatUserAndMarksItInstalled()
 		{
-			FacebookUser scored = FacebookSettings.Map.Add(new FacebookUser { Id = "friend-j34", Name = "Ann", Score = 120 });
-			Assert.Same(scored, FacebookSettings.Map.Add(new FacebookUser { Id = "friend-j34", Name = "Ann", IsInstalled = true }));
+			FacebookUser scored = FacebookSettings.Map.Add(new FacebookUser { Id = "friend", Name = "Ann", Score = 120 });
+			Assert.Same(scored, FacebookSettings.Map.Add(new FacebookUser { Id = "friend", Name = "Ann", IsInstalled = true }));
 			Assert.Equal(120, scored.Score);
 			Assert.True(scored.IsInstalled);
 		}
 
 		[Fact]
-		public void J30_AChangeWithSavingOnStoresGamesettingsAndClearsTheFlag_AFailureOrNoAnswerIn5sKeepsIt()
+		public void AChangeWithSavingOnStoresGamesettingsAndClearsTheFlag_AFailureOrNoAnswerIn5sKeepsIt()
 		{
 			AppModel model = LogIn();
 			AppController app = AppController.Instance;
@@ -122,7 +122,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J31_LogoutShowsTheUser_SavesFirstThenResetsProgressKeepingCoinsAndLivesAndDropsTheUser()
+		public void LogoutShowsTheUser_SavesFirstThenResetsProgressKeepingCoinsAndLivesAndDropsTheUser()
 		{
 			AppModel model = LogIn();
 			AppController app = AppController.Instance;
@@ -159,7 +159,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J32_ThePostAfterAWinGoesThroughFacebookPostCommandToTheSdkFeed()
+		public void ThePostAfterAWinGoesThroughFacebookPostCommandToTheSdkFeed()
 		{
 			TestEngine.Start();
 			// LevelCompletePopUpController.OnFacebookPostClick past the connection check: its parameters and command.

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace ShadowPuzzles.Tests
 {
-	/// <summary>J05–J08 from the Menu, through the game's own buttons.</summary>
+	/// <summary>The Menu, the Map and pop-ups from the Menu, through the game's own buttons.</summary>
 	public sealed class MenuAndMapTests
 	{
 		[Singletone]
@@ -23,7 +23,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J05_APopUpOpensOverTheSceneWithItsGlassAndClosesWithItsButton_ALaterOneIsDrawnOverIt_ASingletoneOneOpenedTwiceStaysOne()
+		public void APopUpOpensOverTheSceneWithItsGlassAndClosesWithItsButton_ALaterOneIsDrawnOverIt_ASingletoneOneOpenedTwiceStaysOne()
 		{
 			TestEngine.StartMenu();
 			FacebookNeedLoginPopUpController popUp = UIManager.OpenPopUp<FacebookNeedLoginPopUpController>();
@@ -44,7 +44,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J05_LoadingAControllerWithoutASceneNameThrows()
+		public void LoadingAControllerWithoutASceneNameThrows()
 		{
 			TestEngine.StartMenu();
 			System.Exception exception = Assert.Throws<System.Exception>(() => UIManager.Load(typeof(UISceneController)));
@@ -52,7 +52,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J06_TheMenuShowsMapAndOptions_MapLoadsTheMap_EscapeThereComesBackAndEscapeInTheMenuQuits()
+		public void TheMenuShowsMapAndOptions_MapLoadsTheMap_EscapeThereComesBackAndEscapeInTheMenuQuits()
 		{
 			TestEngine.StartMenu();
 			MenuSceneController menu = Object.FindObjectOfType<MenuSceneController>();
@@ -71,7 +71,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J07_SoundAndMusicToggleInTheOptionsAndStayToggledAfterARestart()
+		public void SoundAndMusicToggleInTheOptionsAndStayToggledAfterARestart()
 		{
 			string documents = TestEngine.StartMenu();
 			OptionButtonController options = Object.FindObjectOfType<OptionButtonController>();
@@ -89,7 +89,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J08_TheMapStartsAroundTheLastUnlockedLevelWithHeaderAndFairy_OptionsExitGoesToTheMenu_TheShopToTheStoreAndBack()
+		public void TheMapStartsAroundTheLastUnlockedLevelWithHeaderAndFairy_OptionsExitGoesToTheMenu_TheShopToTheStoreAndBack()
 		{
 			TestEngine.StartMenu();
 			TestEngine.Click(Object.FindObjectOfType<MenuSceneController>().View.BtnMap.gameObject);

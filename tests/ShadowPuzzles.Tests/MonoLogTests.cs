@@ -34,7 +34,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J43_TheDebugPanelKeepsEachLogOnceAndAWarningSavesItsFile()
+		public void TheDebugPanelKeepsEachLogOnceAndAWarningSavesItsFile()
 		{
 			string documents = TestEngine.Start();
 			new DebugPanelAttribute().OnStart();

@@ -21,11 +21,11 @@ using Xunit;
 
 namespace ShadowPuzzles.Tests
 {
-	/// <summary>J13–J18, J21, J22: shipped levels opened from the Map and played with the game's own input.</summary>
+	/// <summary>Shipped levels opened from the Map and played with the game's own input.</summary>
 	public sealed class PlayLevelTests
 	{
 		[Fact]
-		public void J15_J18_J21_Level1_TheTutorialLeadsTapDragTap_TheDraggedCursorsBallsBlink_TheWinScoresSavesUnlocksAndNextGoesToTheMap()
+		public void Level1_TheTutorialLeadsTapDragTap_TheDraggedCursorsBallsBlink_TheWinScoresSavesUnlocksAndNextGoesToTheMap()
 		{
 			GameSceneController game = OpenLevel(0);
 			GameObject joystick = game.CrouseNavigator.View.Joystick.gameObject;
@@ -66,7 +66,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J13_J16_Level5_EachTapSlidesAPipeIntoTheGapAndCountsAStep_TheSolutionFloodsThePipesAndWins()
+		public void Level5_EachTapSlidesAPipeIntoTheGapAndCountsAStep_TheSolutionFloodsThePipesAndWins()
 		{
 			GameSceneController game = OpenLevel(4);
 			Assert.Equal("3", StepsLeft(game));
@@ -86,7 +86,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J14_J18_Level8_TheTutorialShowsTheFreePicture_TheSolutionRebuildsItWithThePanelTileAndWins()
+		public void Level8_TheTutorialShowsTheFreePicture_TheSolutionRebuildsItWithThePanelTileAndWins()
 		{
 			GameSceneController game = OpenLevel(7);
 			Assert.Equal("The image is mixed up. Tap to see the full image", TutorialText(game));
@@ -106,7 +106,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J22_Level6_OutOfStepsRefusingExtraStepsLoses_RestartCostsALifeAndReloads_PauseExitSureExitLosesToTheMap()
+		public void Level6_OutOfStepsRefusingExtraStepsLoses_RestartCostsALifeAndReloads_PauseExitSureExitLosesToTheMap()
 		{
 			GameSceneController game = OpenLevel(5);
 			for (int i = 0; i < 3; i++)
@@ -138,7 +138,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J17_Level7_TheFirstFreezeIsExplained_ThenFreezesItsPipeAtStep2AndThawsItAtStep4()
+		public void Level7_TheFirstFreezeIsExplained_ThenFreezesItsPipeAtStep2AndThawsItAtStep4()
 		{
 			GameSceneController game = OpenLevel(6);
 			Assert.True(game.Demon.gameObject.activeSelf);

@@ -31,7 +31,7 @@ using Object = UnityEngine.Object;
 namespace ShadowPuzzles.Tests
 {
 	/// <summary>
-	/// J19, J20, J23–J28: coins, lives, bonuses, ads and the fairy store, from a save that has the progress each needs.
+	/// Coins, lives, bonuses, ads and the fairy store, from a save that has the progress each needs.
 	/// Billing is reachable and unpaid unless a test pays; no ad is ever cached.
 	/// </summary>
 	public sealed class ShopTests : IDisposable
@@ -43,7 +43,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J24_TheLivesButtonSellsFiveLivesFor12Coins_WithTooFewCoinsTheCoinShopOpens()
+		public void TheLivesButtonSellsFiveLivesFor12Coins_WithTooFewCoinsTheCoinShopOpens()
 		{
 			MapSceneController map = OpenMap(Save(model => { model.Player.Lives = 2; model.Player.Coins = 8; }));
 			TestEngine.Click(map.CoinsWithLives, "_btnBuyLives");
@@ -64,7 +64,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J25_J26_TheCoinShopShowsFourPacksAtCachedPrices_OfflineItSaysSo_PastThatUnpaidChangesNothingPaidCreditsOrRemovesAds_ARestoreOnAFreshSaveFindsRemoveAds()
+		public void TheCoinShopShowsFourPacksAtCachedPrices_OfflineItSaysSo_PastThatUnpaidChangesNothingPaidCreditsOrRemovesAds_ARestoreOnAFreshSaveFindsRemoveAds()
 		{
 			MapSceneController map = OpenMap(Save(model => { }));
 			TestEngine.Click(map.CoinsWithLives, "_btnBuyCoins");
@@ -103,7 +103,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J27_FreeGoldWithNoAdCachedShowsTheCommandsErrorAfterItsThreeSeconds()
+		public void FreeGoldWithNoAdCachedShowsTheCommandsErrorAfterItsThreeSeconds()
 		{
 			MapSceneController map = OpenMap(Save(model => { }));
 			TestEngine.Click(map.CoinsWithLives, "_btnBuyCoins");
@@ -124,7 +124,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J28_TheStoreBrowsesCostumes_BuysAReachableOne_ActivatesAndSavesIt_ShowsTheNextLocked()
+		public void TheStoreBrowsesCostumes_BuysAReachableOne_ActivatesAndSavesIt_ShowsTheNextLocked()
 		{
 			MapSceneController map = OpenMap(Save(model => { Reach(model, 50); model.Player.Coins = 30; }));
 			TestEngine.Click(map.View.BtnToShop.gameObject);
@@ -155,7 +155,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J19_InACrouserLevelSwapAndCursorBonusesRunAndSpendOne_AtZeroTheBuyPanelSellsOneOrOpensTheCoinShop()
+		public void InACrouserLevelSwapAndCursorBonusesRunAndSpendOne_AtZeroTheBuyPanelSellsOneOrOpensTheCoinShop()
 		{
 			GameSceneController game = OpenLevel(2, model =>
 			{
@@ -194,7 +194,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J19_ShowPictureShowsThePipeLevelSolvedUntilTheTouchIsLifted()
+		public void ShowPictureShowsThePipeLevelSolvedUntilTheTouchIsLifted()
 		{
 			GameSceneController game = OpenLevel(5, model => model.Player.GameBonuses[GameBonusType.ShowPicture] = 1);
 			PuzzleElementController[] pieces = FieldController.Instance.LstPuzzlesElements.Where(p => p.gameObject.activeSelf).ToArray();
@@ -212,7 +212,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J19_ResolveSpendsOneResolveLevelAndAutoPlaysTheCrouserLevelToAWin()
+		public void ResolveSpendsOneResolveLevelAndAutoPlaysTheCrouserLevelToAWin()
 		{
 			GameSceneController game = OpenLevel(2, model => model.Player.GameBonuses[GameBonusType.ResolveLevel] = 1);
 			TestEngine.Click(Bonus(game, 0), 60);
@@ -223,7 +223,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J20_OutOfStepsNineCoinsBuyMaxOfTwoAndTwentyPercentOfTheStartSteps()
+		public void OutOfStepsNineCoinsBuyMaxOfTwoAndTwentyPercentOfTheStartSteps()
 		{
 			GameSceneController game = OpenLevel(5, model => model.Player.Coins = 20);
 			GameObject piece = FieldController.Instance.GetElementByPos(new PositionInField(3, 2)).gameObject;
@@ -241,7 +241,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J23_AfterTheSecondLossOrTheThirdWinWithNoAdCachedPlayGoesOn()
+		public void AfterTheSecondLossOrTheThirdWinWithNoAdCachedPlayGoesOn()
 		{
 			GameSceneController game = OpenLevel(4, model => { model.LoosingLevelsCount = 1; model.CompleteLevelCount = 2; });
 			foreach (PositionInField pos in new[] { new PositionInField(3, 2), new PositionInField(2, 2), new PositionInField(2, 3) })

@@ -13,8 +13,8 @@ using Xunit;
 
 namespace ShadowPuzzles.Tests
 {
-	/// <summary>J09–J12 on the Map: a level's pop-up, the next level after a win, the episode question and the episode for coins.</summary>
-	public sealed class MapJobsTests
+	/// <summary>On the Map: a level's pop-up, the next level after a win, the episode question and the episode for coins.</summary>
+	public sealed class MapLevelsAndEpisodesTests
 	{
 		/// <summary>The Menu over a saved game whose last unlocked level is the one given, with the Game scene registered too.</summary>
 		private static AppModel StartWithUnlocked(int lastUnlocked)
@@ -46,7 +46,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J08_J10_ALevelShowsItsStarsNumberScoreAndStepsAndPlayLoadsIt_WithoutLivesTheLivesShopOpens()
+		public void ALevelShowsItsStarsNumberScoreAndStepsAndPlayLoadsIt_WithoutLivesTheLivesShopOpens()
 		{
 			AppModel model = StartWithUnlocked(0);
 			model.Player.Statistic.Levels[0].LevelStars = 2;
@@ -71,7 +71,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J09_AfterAWinTheFairyFliesToTheNextLevelWhichUnlocksAndOpens()
+		public void AfterAWinTheFairyFliesToTheNextLevelWhichUnlocksAndOpens()
 		{
 			AppModel model = StartWithUnlocked(0);
 			// A win of level 1 as LevelCompletePopUpController and GameFinishLevelState leave it, then its "Next level" load.
@@ -99,7 +99,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J10_ALevelThatIsNotShippedOpensItsPopUpAndLogsIt()
+		public void ALevelThatIsNotShippedOpensItsPopUpAndLogsIt()
 		{
 			StartWithUnlocked(8);
 			List<string> lines = new List<string>();
@@ -127,7 +127,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J11_TheRightAnswerUnlocksTheEpisode_AWrongOneOrTheTimeOutOffersToBuyIt()
+		public void TheRightAnswerUnlocksTheEpisode_AWrongOneOrTheTimeOutOffersToBuyIt()
 		{
 			MapSceneController map;
 			QuestionPopUpController question = OpenQuestion(out map);
@@ -154,7 +154,7 @@ namespace ShadowPuzzles.Tests
 		}
 
 		[Fact]
-		public void J12_TheEpisodeCosts35CoinsAndThenOpens_WithFewerCoinsTheCoinShopOpens()
+		public void TheEpisodeCosts35CoinsAndThenOpens_WithFewerCoinsTheCoinShopOpens()
 		{
 			AppModel model = StartWithUnlocked(50);
 			model.Player.LstOfLevelWrongAnswers.Add(50);
